@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public class PlayVideo : MonoBehaviour
+{
+    VideoPlayer videoPlayer;
+
+    void Awake()
+    {
+        // Needs a VideoPlayer on the same object, or Play throws.
+        videoPlayer = GetComponent<VideoPlayer>();
+    }
+
+    public void Play(string path)
+    {
+        // Only assigns the URL and does not start playback.
+        videoPlayer.url = path;
+    }
+
+}
