@@ -1,0 +1,94 @@
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Unity is not on this machine; README,
+// "Stand-ins"). The lifecycle messages (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy ...)
+// are found by name, private ones and ones declared in a base class too, and called by Engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Component : Object
+    {
+        GameObject m_GameObject;
+        internal virtual void Attach(GameObject go) { m_GameObject = go; }
+
+        public GameObject gameObject => m_GameObject;
+        public Transform transform => m_GameObject?.transform;
+        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
+        public bool CompareTag(string t) => m_GameObject.CompareTag(t);
+
+        public T GetComponent<T>() => m_GameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
+        public Component GetComponent(string type) => m_GameObject.GetComponent(type);
+        public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
+        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
+        public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
+        public void GetComponents<T>(List<T> results) => m_GameObject.GetComponents(results);
+        public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
+        public Component GetComponentInChildren(Type type) => m_GameObject.GetComponentInChildren(type);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => m_GameObject.GetComponentInChildren(type, includeInactive);
+        public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => m_GameObject.GetComponentsInChildren(includeInactive, results);
+        public void GetComponentsInChildren<T>(List<T> results) => m_GameObject.GetComponentsInChildren(results);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(type, includeInactive);
+        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
+        public T GetComponentInParent<T>(bool includeInactive) => m_GameObject.GetComponentInParent<T>(includeInactive);
+        public Component GetComponentInParent(Type type) => m_GameObject.GetComponentInParent(type);
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
+
+        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+            m_GameObject.BroadcastMessage(methodName, value, options);
+    }
+
+    public partial class Behaviour : Component
+    {
+        bool m_Enabled = true;
+        internal bool m_Awoken;
+        internal bool m_Started;
+        internal bool m_EnableCalled;
+
+        public bool enabled
+        {
+            get => m_Enabled;
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                Engine.EnabledChanged(this);
+            }
+        }
+        internal void SetEnabledSilently(bool value) { m_Enabled = value; }
+        public bool isActiveAndEnabled => m_Enabled && gameObject is not null && gameObject.activeInHierarchy && !m_Destroyed;
+    }
+
+    public partial class MonoBehaviour : Behaviour
+    {
+        public bool useGUILayout { get; set; } = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var routine = Engine.CallMessage(this, methodName, value, out _) as IEnumerator;
+            return routine is null ? null : StartCoroutine(routine);
+        }
+        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.Routine == routine);
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.MethodName == methodName);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
+
+        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
+            StartCoroutine(Engine.Invoker(this, methodName, time, repeatRate));
+        public void CancelInvoke() => Engine.StopCoroutines(this, c => c.InvokeName is not null);
+        public void CancelInvoke(string methodName) => Engine.StopCoroutines(this, c => c.InvokeName == methodName);
+        public bool IsInvoking(string methodName) => Engine.HasCoroutine(this, c => c.InvokeName == methodName);
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}
