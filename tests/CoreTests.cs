@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Starts a fresh play session of the engine stand-in in a folder of its own.</summary>
+static class Play
+{
+    public static string Start()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Engine.Init(dir);
+        return dir;
+    }
+}
+
+class Keeper : MonoSingleton<Keeper>
+{
+    public int Value;
+}
+
+[Collection("Engine")]
+public class CoreTests
+{
+    [Fact]
+    public void MonoSingletonKeepsTheFirstInstanceAndDestroysASecondCopy()
+    {
+        Play.Start();
+        Keeper first = Keeper.Instance;
+        first.Value = 7;
+        var copy = new GameObject("copy");
+        copy.AddComponent<Keeper>();
+        Engine.Step();
+        Assert.True(copy == null);
+        Assert.Same(first, Keeper.Instance);
+        Assert.Equal(7, Keeper.Instance.Value);
+
+        Keeper.DestroyInstance();
+        Engine.Step();
+        Assert.NotSame(first, Keeper.Instance);
+    }
+
+    [Fact]
+    public void GZipRoundTrip()
+    {
+        byte[] data = Encoding.UTF8.GetBytes(new string('x', 5000) + "end");
+        byte[] packed = GZip.Compress(data);
+        Assert.True(packed.Length < data.Length);
+        Assert.Equal(data, GZip.Decompress(packed));
+    }
+
+    [Fact]
+    public void DateTimeExCountsFromTheUnixEpoch()
+    {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        Assert.InRange(DateTimeEx.Since1970Seconds(), now - 2, now + 2);
+        Assert.InRange(DateTimeEx.Since1970MilSeconds() / 1000, now - 2, now + 2);
+    }
+
+    [Fact]
+    public void StringExtensionParsesOrGivesZeroAndChecksNames()
+    {
+        Assert.Equal(42, libx.StringExtension.IntValue("42"));
+        Assert.Equal(0, libx.StringExtension.IntValue("4x2"));
+        Assert.Equal(0u, libx.StringExtension.UIntValue("-1"));
+        Assert.Equal(1L << 40, libx.StringExtension.Int64Value((1L << 40).ToString()));
+        Assert.False(libx.StringExtension.HasOtherStr("Player1名字"));
+        Assert.True(libx.StringExtension.HasOtherStr("bad name!"));
+    }
+
+    [Fact]
+    public void FileExSavesAndReadsAndFailsOnABadPath()
+    {
+        string dir = Play.Start();
+        string path = Path.Combine(dir, "note.txt");
+        Assert.Null(FileEx.ReadAllTxt(path));
+        Assert.True(FileEx.SaveText(path, "hello"));
+        Assert.Equal("hello", FileEx.ReadAllTxt(path));
+        Assert.False(FileEx.SaveText(Path.Combine(dir, "missing", "note.txt"), "x"));
+    }
+
+    [Fact]
+    public void PercentageBounds()
+    {
+        for (int i = 0; i < 200; i++)
+        {
+            Assert.True(MathEx.PercentageI(100));
+            Assert.False(MathEx.PercentageI(0));
+            Assert.False(MathEx.PercentageF(-1f));
+        }
+    }
+}
