@@ -451,7 +451,7 @@ namespace DRAVIREX
         /// Does nothing for an element without a resource. It is safe to call again for an element
         /// already shown, but OnShow runs on every call.
         /// </summary>
-        public void ShowElement(MapLayerElement element, bool withupdate)
+        public void ShowElement(MapLayerElement element, bool withupdate = true)
         {
             if (element.Resource == null)
             {

@@ -158,7 +158,7 @@ namespace Map
                 render.transform.position = Vector3.Lerp(startPos, pathList[i + 1], 0.4f);
                 render.transform.rotation = Quaternion.AngleAxis(angle, Vector3.back);
                 var trans = render.transform.Find("linearrow");
-                render.color = i >= currentIdx ?Color.white :Color.grey;
+                render.color = i >= currentIdx ?UnityEngine.Color.white :UnityEngine.Color.grey;
                 if (trans)
                 {
                     // Puts the arrow just past the sprite's far end, 0.055 beyond half its width.
