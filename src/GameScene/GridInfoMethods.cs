@@ -216,7 +216,7 @@ namespace GameScene
             return grid;
         }
 
-        public static UnityEngine.Vector2Int[] CalcPlayerRefGrid(Vector2Int center, bool isFei)
+        public static UnityEngine.Vector2Int[] CalcPlayerRefGrid(Vector2Int center, bool isFei = false)
         {
             // isFei gives a one-tile footprint holding just the centre. Otherwise the array is
             // sized 11, to match both offset tables.

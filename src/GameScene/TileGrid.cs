@@ -76,7 +76,7 @@ namespace GameScene
         }
 
         byte bDirty = 0;
-        public void SetGridDirty(bool _bDirty)
+        public void SetGridDirty(bool _bDirty = true)
         {
             // Bit 1 is the grid flag and bit 2 the army flag; clearing one masks with the other's
             // bit so that flag survives.

@@ -67,7 +67,7 @@ namespace Map
             else if (meshFilter)
                 meshFilter.gameObject.SetActive(false);
         }
-        public override void SetVisible(bool vis)
+        public override void SetVisible(bool vis = true)
         {
             // No-op when the state is unchanged, so repeated calls do not rebuild the mesh.
             if (isVisible == 1 && vis)
