@@ -19,6 +19,7 @@ namespace UnityEngine
         internal bool Done;
         object m_Wait;
         Coroutine m_Child;
+        Coroutine m_Parent;
         int m_LastFrame = -1;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -61,6 +62,8 @@ namespace UnityEngine
             if (!more || Done)
             {
                 Stop();
+                // A routine waiting on this one goes on at once, as in Unity.
+                if (more == false && m_Parent is not null && !m_Parent.Done && m_Parent.m_Wait == this) m_Parent.Step();
                 return;
             }
             object y = Routine.Current;
@@ -69,8 +72,9 @@ namespace UnityEngine
                 case WaitForSeconds w: w.m_Until = Time.time + w.m_Seconds; m_Wait = w; break;
                 case WaitForSecondsRealtime w: w.m_Until = Time.realtimeSinceStartup + w.waitTime; m_Wait = w; break;
                 case IEnumerator nested:
-                    m_Child = Engine.StartCoroutine(Owner, nested);
-                    m_Wait = m_Child;
+                    m_Wait = m_Child = new Coroutine(Owner, nested) { m_Parent = this };
+                    Engine.Adopt(m_Child);
+                    m_Child.Step();
                     break;
                 default: m_Wait = y; break;
             }

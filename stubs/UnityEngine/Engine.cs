@@ -342,6 +342,7 @@ namespace UnityEngine
         internal static bool HasCoroutine(MonoBehaviour owner, Func<Coroutine, bool> which) =>
             s_Coroutines.Any(c => c.Owner == owner && !c.Done && which(c));
         internal static void Forget(Coroutine c) => s_Coroutines.Remove(c);
+        internal static void Adopt(Coroutine c) => s_Coroutines.Add(c);
 
         static void RunCoroutines(bool endOfFrame)
         {

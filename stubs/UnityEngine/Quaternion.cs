@@ -48,7 +48,7 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
-        static float Norm(float a) { a %= 360f; if (a < 0f) a += 360f; return a; }
+        static float Norm(float a) { a %= 360f; if (a < 0f) a += 360f; return a + 0f; }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
