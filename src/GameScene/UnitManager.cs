@@ -476,7 +476,7 @@ namespace GameScene
 
             return false;
         }
-        public static void ServerGridHandle(Dictionary<int, Network.MapInfo.map_grid> serverInfo)
+        public static void ServerGridHandle(Dictionary<int, MapInfo.map_grid> serverInfo)
         {
 
         }
