@@ -1,0 +1,29 @@
+using System;
+
+namespace XLua.CSObjectWrap
+{
+    /// <summary>
+    /// The generated registration of the wraps: each wrap's __Register runs the first time Lua
+    /// reaches its type (CS.T, or an object of type T pushed to Lua). Types without a line here are
+    /// reached by reflection. One line per wrap whose type is in the build; add the others as their
+    /// types come in:
+    ///   DOTweenExtension, DebugLogger, DragGroup (+ DragGroupBeganEvent, DragGroupEndEvent): Gen_XLua.cs
+    ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
+    ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
+    ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager, FlowGameUnit, FlowObjectHud,
+    ///   FlowTileComponent, GameScene.CacheData, RedPointBehaviour, ThreeCountries.MapTileManager,
+    ///   UniGifImage, UniGifImageAspectController: their own *Wrap.cs files.
+    /// </summary>
+    public class XLua_Gen_Initer_Register__
+    {
+        static XLua_Gen_Initer_Register__()
+        {
+            XLua.LuaEnv.AddIniter(Init);
+        }
+
+        static void Init(LuaEnv luaenv, ObjectTranslator translator)
+        {
+            translator.DelayWrapLoader(typeof(RecyclePool), RecyclePoolWrap.__Register);
+        }
+    }
+}
