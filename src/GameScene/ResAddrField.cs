@@ -1,8 +1,9 @@
 namespace GameScene
 {
     /// <summary>
-    /// Column indices of a row of the Lua config Data/ConfigData/Resources, as ResAddrInfo reads
-    /// them. Column 3 is the resource kind ("106" is a resource building, UnitManager.OnUpdate).
+    /// Indices of the fields of a resource-address config row (the Lua module
+    /// Data/ConfigData/Resources), read by ResAddrInfo.ConvertLuaTable. UnitManager reads index 3 of
+    /// the same row as the type ("106"); the other indices are placeholders until the config is seen.
     /// </summary>
     public enum ResAddrField
     {
