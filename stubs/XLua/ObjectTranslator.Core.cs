@@ -44,6 +44,7 @@ namespace XLua
         // Delegates handed to native code must stay alive as long as the Lua state.
         readonly List<Delegate> keepAlive = new List<Delegate>();
         Dictionary<string, Type> typesByName;
+        Dictionary<string, List<Type>> genericsByName;
         int assemblyCount;
 
         static readonly int structDataOffset = Lua.xlua_struct_data_offset();
@@ -152,11 +153,39 @@ namespace XLua
                 PushClassTable(L, type);
                 return 1;
             }
+            List<Type> generics;
+            if (genericsByName.TryGetValue(fqn, out generics))
+            {
+                PushGenericType(L, generics);
+                return 1;
+            }
             PushNamespace(L, fqn);
             Lua.lua_pushstring(L, key);
             Lua.lua_pushvalue(L, -2);
             Lua.lua_rawset(L, 1);
             return 1;
+        }
+
+        /// <summary>A table that, called with class tables, gives the class table of the constructed type.</summary>
+        void PushGenericType(IntPtr L, List<Type> defs)
+        {
+            Lua.lua_newtable(L);
+            Lua.lua_newtable(L);
+            SetFunc(L, -1, "__call", L2 =>
+            {
+                int n = Lua.lua_gettop(L2) - 1;
+                var args = new Type[n];
+                for (int i = 0; i < n; i++)
+                {
+                    args[i] = ClassTableType(L2, i + 2);
+                    if (args[i] == null) return Lua.luaL_error(L2, "generic type arguments must be C# types");
+                }
+                var def = defs.FirstOrDefault(d => d.GetGenericArguments().Length == n);
+                if (def == null) return Lua.luaL_error(L2, "no generic type " + defs[0].FullName + " with " + n + " arguments");
+                PushClassTable(L2, def.MakeGenericType(args));
+                return 1;
+            });
+            Lua.lua_setmetatable(L, -2);
         }
 
         void PushNamespace(IntPtr L, string fqn)
@@ -176,6 +205,7 @@ namespace XLua
             {
                 assemblyCount = assemblies.Length;
                 typesByName = new Dictionary<string, Type>();
+                genericsByName = new Dictionary<string, List<Type>>();
                 foreach (var a in assemblies)
                 {
                     Type[] types;
@@ -184,8 +214,17 @@ namespace XLua
                     catch { continue; }
                     foreach (var t in types)
                     {
-                        if (t.FullName == null || t.IsGenericTypeDefinition) continue;
+                        if (t.FullName == null) continue;
                         if (!(t.IsPublic || t.IsNestedPublic)) continue;
+                        if (t.IsGenericTypeDefinition)
+                        {
+                            // List`1 is reached as CS...List(CS.T)
+                            string gname = t.FullName.Substring(0, t.FullName.IndexOf('`')).Replace('+', '.');
+                            List<Type> defs;
+                            if (!genericsByName.TryGetValue(gname, out defs)) genericsByName[gname] = defs = new List<Type>();
+                            defs.Add(t);
+                            continue;
+                        }
                         var name = t.FullName.Replace('+', '.');
                         if (!typesByName.ContainsKey(name)) typesByName.Add(name, t);
                     }
