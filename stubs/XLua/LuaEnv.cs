@@ -17,7 +17,6 @@ namespace XLua
 
         public IntPtr L { get; private set; }
         internal ObjectTranslator translator;
-        public ObjectTranslator Translator => translator;
 
         readonly List<CustomLoader> customLoaders = new List<CustomLoader>();
         readonly Dictionary<string, lua_CSFunction> buildin_initer = new Dictionary<string, lua_CSFunction>();
@@ -164,11 +163,6 @@ end
             {
                 Lua.lua_settop(L, oldTop);
             }
-        }
-
-        public T LoadString<T>(string chunk, string chunkName = "chunk", LuaTable env = null)
-        {
-            return LoadString<T>(Encoding.UTF8.GetBytes(chunk), chunkName, env);
         }
 
         public LuaTable Global
