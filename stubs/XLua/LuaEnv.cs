@@ -17,7 +17,6 @@ namespace XLua
 
         public IntPtr L { get; private set; }
         internal ObjectTranslator translator;
-        public ObjectTranslator Translator => translator;
 
         readonly List<CustomLoader> customLoaders = new List<CustomLoader>();
         readonly Dictionary<string, lua_CSFunction> buildin_initer = new Dictionary<string, lua_CSFunction>();
@@ -29,6 +28,13 @@ table.insert(searchers, 2, CS.__xlua_buildin_searcher)
 table.insert(searchers, 3, CS.__xlua_loader_searcher)
 rawset(CS, '__xlua_buildin_searcher', nil)
 rawset(CS, '__xlua_loader_searcher', nil)
+-- as xLua in Unity: print goes to the log
+local log, select, tostring, concat = CS.UnityEngine.Debug.Log, select, tostring, table.concat
+function print(...)
+    local t = {}
+    for i = 1, select('#', ...) do t[i] = tostring((select(i, ...))) end
+    log('LUA: ' .. concat(t, '\t'))
+end
 ";
 
         public static void AddIniter(Action<LuaEnv, ObjectTranslator> initer)
@@ -157,11 +163,6 @@ rawset(CS, '__xlua_loader_searcher', nil)
             {
                 Lua.lua_settop(L, oldTop);
             }
-        }
-
-        public T LoadString<T>(string chunk, string chunkName = "chunk", LuaTable env = null)
-        {
-            return LoadString<T>(Encoding.UTF8.GetBytes(chunk), chunkName, env);
         }
 
         public LuaTable Global

@@ -1,5 +1,7 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
+using RealStatePtr = System.IntPtr;
 
 
 namespace XLua.CSObjectWrap
@@ -43,7 +45,7 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 // The class table is stack slot 1, so a top of 1 means the call had no arguments.
                 // Anything else falls through to the error below.
-                if(LuaDLL.lua_gettop(L) == 1)
+                if(LuaAPI.lua_gettop(L) == 1)
                 {
                     
                     FlowTileComponent __cl_gen_ret = new FlowTileComponent();
@@ -54,10 +56,10 @@ namespace XLua.CSObjectWrap
                 
             }
             catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             
-            return LuaDLL.luaL_error(L, "invalid arguments to FlowTileComponent constructor!");
+            return LuaAPI.luaL_error(L, "invalid arguments to FlowTileComponent constructor!");
             
         }
         
@@ -91,7 +93,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
         }
         
@@ -113,7 +115,7 @@ namespace XLua.CSObjectWrap
                 // x is pushed as a Lua integer.
                 LuaAPI.xlua_pushinteger(L, __cl_gen_to_be_invoked.x);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -126,7 +128,7 @@ namespace XLua.CSObjectWrap
 			    FlowTileComponent __cl_gen_to_be_invoked = (FlowTileComponent)translator.FastGetCSObj(L, 1);
                 LuaAPI.xlua_pushinteger(L, __cl_gen_to_be_invoked.y);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -141,7 +143,7 @@ namespace XLua.CSObjectWrap
                 // once it is assigned back through the offset setter.
                 translator.PushUnityEngineVector2(L, __cl_gen_to_be_invoked.offset);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -158,7 +160,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.Vector2 __cl_gen_value;translator.Get(L, 2, out __cl_gen_value);
 				__cl_gen_to_be_invoked.offset = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
