@@ -47,7 +47,7 @@ public class TestNetwork : MonoBehaviour {
 
 			network.Request(1001, tokenReq.ToByteArray(), (pack) => {
 				CheckingTokenRes res = CheckingTokenRes.Parser.ParseFrom(pack.Packet);
-				Debug.Log("[TestNetwork] recive pack:"+1001 + " ret:"+ pack.CmdCode);
+				Debug.Log("[TestNetwork] recive pack:"+1001 + " ret:"+ pack.RetCode);
 			}, null, 5000);
 			
 			Debug.Log("[TestNetwork] connected:");

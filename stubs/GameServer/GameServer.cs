@@ -26,6 +26,9 @@ namespace GameServer
         readonly CancellationTokenSource stop = new CancellationTokenSource();
         Task acceptLoop;
 
+        /// <summary>Milliseconds added to this machine's clock for the server time the ping reply carries.</summary>
+        public long ClockOffsetMs;
+
         /// <summary>Where log lines go (the console by default).</summary>
         public Action<string> Log = line => Console.WriteLine(line);
 
@@ -43,7 +46,8 @@ namespace GameServer
         {
             listener.Start();
             Log($"[GameServer] listening on 127.0.0.1:{Port}");
-            acceptLoop = AcceptLoop();
+            // Its work runs on the thread pool, whatever context the caller (a game's main thread) has.
+            acceptLoop = Task.Run(AcceptLoop);
         }
 
         public void Stop()
@@ -76,7 +80,7 @@ namespace GameServer
             while (!stop.IsCancellationRequested)
             {
                 TcpClient client;
-                try { client = await listener.AcceptTcpClientAsync(); }
+                try { client = await listener.AcceptTcpClientAsync().ConfigureAwait(false); }
                 catch (Exception) { return; }
                 lock (clients) clients.Add(client);
                 Log($"[GameServer] client connected from {client.Client.RemoteEndPoint}");
@@ -92,12 +96,12 @@ namespace GameServer
             {
                 while (!stop.IsCancellationRequested)
                 {
-                    if (!await ReadExactly(stream, head)) break;
+                    if (!await ReadExactly(stream, head).ConfigureAwait(false)) break;
                     uint length = BitConverter.ToUInt32(head, 0);
                     ushort cmd = BitConverter.ToUInt16(head, 11);
                     if (length > 1 << 20) throw new InvalidDataException("frame too long: " + length);
                     var payload = new byte[length];
-                    if (!await ReadExactly(stream, payload)) break;
+                    if (!await ReadExactly(stream, payload).ConfigureAwait(false)) break;
                     Answer(client, cmd, payload);
                 }
             }
@@ -124,7 +128,7 @@ namespace GameServer
                 var pong = new Heartbeat.ping_res
                 {
                     ClientTimestamp = ping.ClientTimestamp,
-                    ServerMsec = DateTimeOffset.Now.ToUnixTimeMilliseconds(),
+                    ServerMsec = DateTimeOffset.Now.ToUnixTimeMilliseconds() + ClockOffsetMs,
                 };
                 Log($"[GameServer] ping {ping.ClientTimestamp} -> server time {pong.ServerMsec}");
                 Send(client, cmd, 0, pong.ToByteArray());
@@ -168,7 +172,7 @@ namespace GameServer
             int read = 0;
             while (read < buffer.Length)
             {
-                int n = await stream.ReadAsync(buffer, read, buffer.Length - read);
+                int n = await stream.ReadAsync(buffer, read, buffer.Length - read).ConfigureAwait(false);
                 if (n == 0) return false;
                 read += n;
             }

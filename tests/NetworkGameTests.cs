@@ -1,0 +1,164 @@
+// The jobs that go through GameConnection: login and heartbeat with the server clock, TestNetwork,
+// CalendarSch, TimeCounter and the disconnect on quit. GameConnection.cs names GameScene's UnitManager,
+// ArmyMethods, GridInfoMethods and GridInfo, so this file is compiled only once those are in the build
+// (tests/Tests.csproj leaves it out until then).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Google.Protobuf;
+using Network;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class NetworkGameTests
+{
+    [Fact]
+    public void GameConnectionLogsInAndItsHeartbeatSetsTheServerClock()
+    {
+        Play.Start();
+        var log = new ConcurrentQueue<string>();
+        var server = LoopbackServer.Start(log);
+        server.ClockOffsetMs = -60000;
+        var game = GameConnection.Instance();
+        try
+        {
+            game.Initialize("127.0.0.1", (short)server.Port, 1);
+            var connecting = game.ConnectAsync();
+            Assert.True(LoopbackServer.Frames(() => !connecting.MoveNext()));
+            // As the game does after the token check: replay what waited for it and start the heartbeat.
+            game.TryPost(77, new byte[] { 1 });
+            bool loggedIn = false;
+            var req = new Login.CheckingTokenReq { Account = "1111", Token = "123", PlatformId = Login.PlatformIdType.Email };
+            Assert.True(game.Request(1001, req.ToByteArray(), p =>
+            {
+                loggedIn = true;
+                game.ResendCacheMessages();
+                game.StartSyncTime(1f);
+            }));
+            Assert.True(LoopbackServer.Frames(() => loggedIn && Count(log, "] ping ") >= 2, 200));
+            Assert.Contains(log, l => l.Contains("cmd 77"));
+            // The server runs a minute behind: the local clock is ahead by that much, less the one-way delay.
+            Assert.InRange(game.ServerTimeDelta, 60000 - 1000, 60000 + 1000);
+            Assert.InRange(game.NetDelay, 0, 1000);
+            long serverNow = DateTimeOffset.Now.ToUnixTimeMilliseconds() - 60000;
+            Assert.InRange(game.GetServerMillSeconds(), serverNow - 1000, serverNow + 1000);
+        }
+        finally
+        {
+            GameConnection.ResetInstance();
+            server.Stop();
+        }
+    }
+
+    static int Count(ConcurrentQueue<string> log, string part)
+    {
+        int n = 0;
+        foreach (var line in log) if (line.Contains(part)) n++;
+        return n;
+    }
+
+    [Fact]
+    public void TestNetworkConnectsAndLogsInOnClick()
+    {
+        string data = Play.Start();
+        var log = new ConcurrentQueue<string>();
+        var server = LoopbackServer.Start(log);
+        var lines = new List<string>();
+        Application.LogCallback onLog = (text, stack, type) => lines.Add(text);
+        Application.logMessageReceived += onLog;
+        try
+        {
+            // The scene's settings, as the inspector holds them: the server's address and the button.
+            Directory.CreateDirectory(Path.Combine(data, "Resources"));
+            File.WriteAllText(Path.Combine(data, "Resources", "TestNetwork.prefab"),
+                "{\"name\":\"TestNetwork\",\"components\":[{\"type\":\"TestNetwork\",\"fields\":{\"ip\":\"127.0.0.1\",\"port\":" + server.Port +
+                ",\"btn_Network\":{\"ref\":\"Button\",\"type\":\"UnityEngine.UI.Button\"}}}],\"children\":[{\"name\":\"Button\",\"components\":[{\"type\":\"UnityEngine.UI.Button\"}]}]}");
+            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("TestNetwork"));
+            Engine.Step();
+            go.GetComponentInChildren<Button>().onClick.Invoke();
+            Assert.True(LoopbackServer.Frames(() => lines.Exists(l => l.StartsWith("[TestNetwork] recive pack:1001"))));
+            Assert.Contains(log, l => l.Contains("login account=1111"));
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+            GameConnection.ResetInstance();
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void CalendarTriggersFireAtTheNextServerTimeOffset()
+    {
+        Play.Start();
+        DateTime now = DateTime.Now.AddMilliseconds(-GameConnection.Instance().ServerTimeDelta);
+        int offset = (int)(now - now.Date).TotalSeconds + 3;
+        int calls = 0;
+        var day = CalendarSch.WhenDay(offset, (n, dt) => calls++, true);
+        var week = CalendarSch.WhenWeak(((int)now.DayOfWeek + 1) % 7, 0, (n, dt) => { });
+        try
+        {
+            Assert.InRange(day.Delay, 2, 4);
+            Assert.InRange(week.Delay, 1, 86400);
+            for (int i = 0; i < 4; i++) Engine.Step(0.5f);
+            Assert.True(calls == 0 || day.Delay < 3);
+            for (int i = 0; i < 8; i++) Engine.Step(0.5f);
+            Assert.Equal(1, calls);
+        }
+        finally
+        {
+            TimeScheduler.RemoveSchedule(day);
+            TimeScheduler.RemoveSchedule(week);
+        }
+    }
+
+    [Fact]
+    public void TimeCounterCountsDownToZeroAndUpFromServerTime()
+    {
+        Play.Start();
+        var go = new GameObject("counter");
+        var text = go.AddComponent<Text>();
+        var counter = go.AddComponent<TimeCounter>();
+        bool done = false;
+        counter.doneAction = () => done = true;
+        counter.SetRemainMilSeconds(400);
+        Assert.Equal("01s", text.text);
+        Assert.True(LoopbackServer.Frames(() => done, 100));
+        Assert.Equal("00s", text.text);
+
+        counter.countertype = TimeCounter.TimerType.MSECOND;
+        counter.format = "{0}:{1:D2}";
+        counter.StartWith(GameConnection.Instance().GetServerMillSeconds() - 125000);
+        Assert.Equal("2:05", text.text);
+    }
+
+    [Fact]
+    public void QuittingDisconnectsTheGameConnection()
+    {
+        Play.Start();
+        var log = new ConcurrentQueue<string>();
+        var server = LoopbackServer.Start(log);
+        var game = GameConnection.Instance();
+        try
+        {
+            typeof(ApplicationEx).GetMethod("RunOnStart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            game.Initialize("127.0.0.1", (short)server.Port, 1);
+            game.Connect();
+            Assert.True(LoopbackServer.Frames(() => game.isConnected() && server.ClientCount == 1));
+            Engine.Shutdown();
+            Assert.True(ApplicationEx.isQuiting);
+            Assert.Equal(NetWorkState.CLOSED, game.GetState());
+            Assert.True(SpinWait.SpinUntil(() => server.ClientCount == 0, 2000), string.Join("\n", log));
+        }
+        finally
+        {
+            ApplicationEx.isQuiting = false;
+            GameConnection.ResetInstance();
+            server.Stop();
+        }
+    }
+}
