@@ -1,5 +1,7 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
+using RealStatePtr = System.IntPtr;
 
 
 namespace XLua.CSObjectWrap
@@ -71,7 +73,7 @@ namespace XLua.CSObjectWrap
                 // When the class table is called, that table is stack slot 1, so a top of exactly
                 // 1 means no constructor arguments were given. Any argument count other than zero
                 // falls through to the "invalid arguments" error below.
-                if(LuaDLL.lua_gettop(L) == 1)
+                if(LuaAPI.lua_gettop(L) == 1)
                 {
                     
                     FlowGameUnit __cl_gen_ret = new FlowGameUnit();
@@ -84,13 +86,13 @@ namespace XLua.CSObjectWrap
             catch(System.Exception __gen_e) {
                 // The exception is turned into a Lua error so it never crosses into native code.
                 // The message holds the full exception text, including its stack trace.
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             
             // This is reached only when an argument count other than zero was passed. The return
             // exists to satisfy the signature, because luaL_error raises rather than returning
             // normally.
-            return LuaDLL.luaL_error(L, "invalid arguments to FlowGameUnit constructor!");
+            return LuaAPI.luaL_error(L, "invalid arguments to FlowGameUnit constructor!");
             
         }
         
@@ -129,7 +131,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
         }
         
@@ -155,7 +157,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
         }
         
@@ -182,7 +184,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
         }
         
@@ -215,7 +217,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
         }
         
@@ -235,7 +237,7 @@ namespace XLua.CSObjectWrap
                 // object changes the live UI element.
                 translator.Push(L, __cl_gen_to_be_invoked.img_panel);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             // Exactly 1 value is returned on success. The error path leaves through luaL_error
             // instead.
@@ -252,7 +254,7 @@ namespace XLua.CSObjectWrap
                 // script does nothing until it is assigned back through the setter.
                 translator.PushUnityEngineVector2(L, __cl_gen_to_be_invoked.flowOffset);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -265,7 +267,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.img_state);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -278,7 +280,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.txt_name);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -291,7 +293,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.img_bingzhong);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -304,7 +306,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.img_shiqi);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -317,7 +319,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.txt_remain);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -330,7 +332,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.mul_panel);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -343,7 +345,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.txt_dui);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -356,7 +358,7 @@ namespace XLua.CSObjectWrap
 			    FlowGameUnit __cl_gen_to_be_invoked = (FlowGameUnit)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.img_mianzhan);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -373,7 +375,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.UI.Image __cl_gen_value = (UnityEngine.UI.Image)translator.GetObject(L, 2, typeof(UnityEngine.UI.Image));
 				__cl_gen_to_be_invoked.img_panel = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -389,7 +391,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.Vector2 __cl_gen_value;translator.Get(L, 2, out __cl_gen_value);
 				__cl_gen_to_be_invoked.flowOffset = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -403,7 +405,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.UI.Image __cl_gen_value = (UnityEngine.UI.Image)translator.GetObject(L, 2, typeof(UnityEngine.UI.Image));
 				__cl_gen_to_be_invoked.img_state = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -417,7 +419,7 @@ namespace XLua.CSObjectWrap
                 TMPro.TextMeshProUGUI __cl_gen_value = (TMPro.TextMeshProUGUI)translator.GetObject(L, 2, typeof(TMPro.TextMeshProUGUI));
 				__cl_gen_to_be_invoked.txt_name = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -431,7 +433,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.UI.Image __cl_gen_value = (UnityEngine.UI.Image)translator.GetObject(L, 2, typeof(UnityEngine.UI.Image));
 				__cl_gen_to_be_invoked.img_bingzhong = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -445,7 +447,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.UI.Image __cl_gen_value = (UnityEngine.UI.Image)translator.GetObject(L, 2, typeof(UnityEngine.UI.Image));
 				__cl_gen_to_be_invoked.img_shiqi = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -459,7 +461,7 @@ namespace XLua.CSObjectWrap
                 TMPro.TextMeshProUGUI __cl_gen_value = (TMPro.TextMeshProUGUI)translator.GetObject(L, 2, typeof(TMPro.TextMeshProUGUI));
 				__cl_gen_to_be_invoked.txt_remain = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -475,7 +477,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.GameObject __cl_gen_value = (UnityEngine.GameObject)translator.GetObject(L, 2, typeof(UnityEngine.GameObject));
 				__cl_gen_to_be_invoked.mul_panel = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -489,7 +491,7 @@ namespace XLua.CSObjectWrap
                 TMPro.TextMeshProUGUI __cl_gen_value = (TMPro.TextMeshProUGUI)translator.GetObject(L, 2, typeof(TMPro.TextMeshProUGUI));
 				__cl_gen_to_be_invoked.txt_dui = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -503,7 +505,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.UI.Image __cl_gen_value = (UnityEngine.UI.Image)translator.GetObject(L, 2, typeof(UnityEngine.UI.Image));
 				__cl_gen_to_be_invoked.img_mianzhan = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
