@@ -1,10 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using libx;
 using UnityEditor;
 using UnityEngine;
 using Xunit;
+using Version = libx.Version;
 
 [Collection("Engine")]
 public class AssetsTests
@@ -21,6 +26,16 @@ public class AssetsTests
         }
         BundleBuilder.Build(dir);
         return dir;
+    }
+
+    static void StepUntil(Func<bool> done, int maxFrames = 600)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+        {
+            Engine.Step();
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), "timed out");
     }
 
     [Fact]
@@ -44,5 +59,69 @@ public class AssetsTests
         Engine.Step();
         Assert.Equal(LoadState.Unload, request.loadState);
         Assert.Null(request.assetBundle);
+    }
+
+    [Fact]
+    public void AssetsLoadSharedAndCompleteOnTheNextFrameAndUnloadWhenNoLongerUsed()
+    {
+        StartPacked(new Dictionary<string, string>
+        {
+            ["SGResources/Config/bounds.txt"] = "{\"name\":\"a\"}",
+            ["SGResources/Prefabs/Box.prefab"] = "{\"name\":\"Box\",\"children\":[{\"name\":\"Lid\"}]}",
+        });
+
+        // Synchronous: the asset is there on return, completed still comes on the next frame, and a
+        // release made right after setting completed does not drop the asset before it fires.
+        AssetRequest text = Assets.LoadAsset("Assets/SGResources/Config/bounds.txt", typeof(TextAsset));
+        Assert.Equal("{\"name\":\"a\"}", (text.asset as TextAsset).text);
+        string seen = null;
+        text.completed = r => seen = (r.asset as TextAsset).text;
+        text.Release();
+        Assert.Null(seen);
+        Engine.Step();
+        Assert.Equal("{\"name\":\"a\"}", seen);
+        Assert.Equal(LoadState.Unload, text.loadState);
+
+        // Asynchronous and awaited; a second load shares the request, a cache hit completes again.
+        AssetRequest prefab = Assets.LoadAssetAsync("Assets/SGResources/Prefabs/Box.prefab", typeof(GameObject));
+        Assert.False(prefab.isDone);
+        bool resumed = false;
+        async void Await() { await prefab; resumed = true; }
+        Await();
+        StepUntil(() => resumed);
+        Assert.NotNull((prefab.asset as GameObject).transform.Find("Lid"));
+
+        AssetRequest again = Assets.LoadAsset("Assets/SGResources/Prefabs/Box.prefab", typeof(GameObject));
+        Assert.Same(prefab, again);
+        Assert.Equal(2, again.refCount);
+        int hits = 0;
+        again.completed = r => hits++;
+        Engine.Step();
+        Assert.Equal(1, hits);
+
+        // Released more often than loaded: clamped, unloaded once; a missing asset reports an error.
+        Assets.UnloadAsset(prefab);
+        Assets.UnloadAsset(prefab);
+        Assets.UnloadAsset(prefab);
+        Assert.Equal(0, prefab.refCount);
+        Engine.Step();
+        Assert.Equal(LoadState.Unload, prefab.loadState);
+        Assert.NotNull(Assets.LoadAsset("Assets/SGResources/none.prefab", typeof(GameObject)).error);
+    }
+
+    [Fact]
+    public void VersionSavedIsTheVersionLoaded()
+    {
+        Play.Start();
+        var v = new Version { version = "1.2.5" };
+        v.bundles.Add(new BundleRef { name = "lua", hash = "abc", len = 3, crc = "0a0b0c0d", deps = new string[0], assets = new[] { "Assets/LuaBytes/Main.bytes" } });
+        Directory.CreateDirectory(Application.persistentDataPath + "/" + Application.version + "/");
+        Version.SaveVersion(v, null);
+
+        Assert.Equal(Utility.GetMD5Hash("1.2.5"), PlayerPrefs.GetString(Version.VersionKey));
+        Version loaded = Version.LoadUpdateVersion();
+        Assert.Equal("1.2.5", loaded.version);
+        Assert.Equal("0a0b0c0d", loaded.bundles[0].crc);
+        Assert.Equal("Assets/LuaBytes/Main.bytes", loaded.bundles[0].assets[0]);
     }
 }

@@ -138,9 +138,9 @@ namespace libx {
 
                     if (Assets.verifyBy == VerifyBy.CRC) {
                         var crc = Utility.GetCRC32Hash(fs);
-                        if (!crc.Equals(hashCode, System.StringComparison.OrdinalIgnoreCase)) {
+                        if (!crc.Equals(this.crc, System.StringComparison.OrdinalIgnoreCase)) {
                             bOk = false;
-                            Error = string.Format("文件hash校验不通过，期望值:{0}，实际值:{1}", hashCode, crc);
+                            Error = string.Format("文件hash校验不通过，期望值:{0}，实际值:{1}", this.crc, crc);
                         }
                     }
                 }

@@ -118,7 +118,7 @@ namespace libx {
                     for (var i = 0; i < mUpdateList.Count;) {
                         var handle = mUpdateList[i];
                         if (handle.IsDone()) {
-                            if (handle.GetError() != null) {
+                            if (handle.GetError() != null || !handle.CheckFile()) {
                                 mUpdateFailedList.Add(handle);
                             }
 
