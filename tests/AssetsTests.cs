@@ -124,4 +124,68 @@ public class AssetsTests
         Assert.Equal("0a0b0c0d", loaded.bundles[0].crc);
         Assert.Equal("Assets/LuaBytes/Main.bytes", loaded.bundles[0].assets[0]);
     }
+
+    /// <summary>A fresh session whose Resources hold the settings shipped in the repository's Assets/Resources.</summary>
+    static void StartWithShippedSettings()
+    {
+        string dir = Play.Start();
+        string repo = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(repo, "Program.csproj"))) repo = Path.GetDirectoryName(repo);
+        Directory.CreateDirectory(Path.Combine(dir, "Resources"));
+        foreach (string f in Directory.GetFiles(Path.Combine(repo, "Assets", "Resources"), "*.json"))
+            File.Copy(f, Path.Combine(dir, "Resources", Path.GetFileName(f)));
+    }
+
+    [Fact]
+    public void ChannelRemoteUrlPointsAtThisMachineUnlessAnOverrideIsSet()
+    {
+        StartWithShippedSettings();
+        Assert.Equal("http://127.0.0.1:8090/version?sign=1&sdk_type=0", ChannelData.GetRemoteUrl());
+        Assert.False(ChannelData.SetDebugEnvUrl("not a url"));
+        Assert.True(ChannelData.SetDebugEnvUrl("http://127.0.0.1:9000/cfg"));
+        Assert.Equal("http://127.0.0.1:9000/cfg?sign=1", ChannelData.GetRemoteUrl());
+        Assert.Equal("standlone", RemoteConfig.GetCurPlatform());
+    }
+
+    [Fact]
+    public void LanguageFitFillsArgumentsInTheChosenLanguage()
+    {
+        StartWithShippedSettings();
+        LanguageFit.Initialize();
+        Assert.Equal("发现新资源1.0.1，大小2.00MB，是否更新？", LanguageFit.GetValue("update_size@1.0.1@2.00MB"));
+        PlayerPrefs.SetString("language_type", "English");
+        Assert.Equal("3 files failed to download. Retry?", LanguageFit.GetValue("update_failed@3@extra"));
+        Assert.Equal("no_such_id", LanguageFit.GetValue("no_such_id"));
+    }
+
+    [Fact]
+    public void DownloadSizeAndSpeedReadInTheLargestWholeUnit()
+    {
+        Assert.Equal("2.00MB", DownloadUnit.GetDisplaySize(2 * 1024 * 1024));
+        Assert.Equal("1.50KB", DownloadUnit.GetDisplaySize(1536));
+        Assert.Equal("512.00B/s", DownloadUnit.GetDisplaySpeed(512));
+        Assert.Equal("1.00MB/s", DownloadUnit.GetDisplaySpeed(1048576));
+    }
+
+    [Fact]
+    public void AudioManagerPlaysMusicAndEffectsByAssetPath()
+    {
+        StartPacked(new Dictionary<string, string>
+        {
+            ["SGResources/Audios/BGM01.mp3"] = "",
+            ["SGResources/Audios/click.wav"] = "",
+        });
+        var audio = GameScene.AudioManager.Instance;
+        audio.SetMusicVolume(80);
+        Engine.Step();
+        audio.PlayEffect("Assets/SGResources/Audios/click.wav");
+        Engine.Step();
+        Engine.Step();
+        var sources = audio.GetComponents<AudioSource>();
+        Assert.Equal("BGM01", sources[0].clip.name);
+        Assert.True(sources[0].isPlaying && sources[0].loop);
+        Assert.Equal(0.8f, audio.GetMusicVolume(), 3);
+        Assert.Equal("click", sources[1].clip.name);
+        Assert.True(sources[1].isPlaying);
+    }
 }
