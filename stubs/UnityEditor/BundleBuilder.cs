@@ -4,7 +4,10 @@
 // one bundle named after the folder in lower case, in the stand-in's bundle format (a zip archive whose entry
 // names are the asset paths "Assets/<folder>/..."), written to StreamingAssets/<md5 of the bundle>; and the
 // package version, Resources/Version.bytes, is the gzip of the JSON that libx.Version reads, made from the
-// text source Assets/Version.json ({"version":"1.0.0","needExpand":false}). Nothing of it is committed.
+// text source Assets/Version.json ({"version":"1.0.0","needExpand":false}). With a server folder it also lays
+// out what the resource server serves (any static file server, e.g. python3 -m http.server): the remote
+// config at the path of the channel's remoteUrl (Resources/channel.json), {platform}/{version}.bytes and
+// {platform}/{hash}. Nothing of it is committed.
 // Compiled into the game's assembly too (tests pack their own bundles with it); the MSBuild task part is
 // compiled only by MSBuild's code task factory (NET is not defined there).
 using System;
@@ -22,6 +25,8 @@ namespace UnityEditor
     {
         public static readonly string[] NotBundled = { "Resources", "StreamingAssets", "Persistent", "Editor" };
         public const string VersionSource = "Version.json";
+        /// <summary>libx.Utility.GetCurrentPlatform() of the player on this machine.</summary>
+        public const string ServerPlatform = "Linux";
 
         public class Bundle
         {
@@ -32,7 +37,7 @@ namespace UnityEditor
         }
 
         /// <summary>Packs the data folder's bundles and writes its package version; returns the bundles.</summary>
-        public static List<Bundle> Build(string dataFolder)
+        public static List<Bundle> Build(string dataFolder, string serverFolder = null)
         {
             dataFolder = Path.GetFullPath(dataFolder);
             string version = "1.0.0";
@@ -72,7 +77,23 @@ namespace UnityEditor
 
             string resources = Path.Combine(dataFolder, "Resources");
             Directory.CreateDirectory(resources);
-            File.WriteAllBytes(Path.Combine(resources, "Version.bytes"), Gzip(Encoding.UTF8.GetBytes(VersionJson(version, needExpand, bundles))));
+            byte[] versionFile = Gzip(Encoding.UTF8.GetBytes(VersionJson(version, needExpand, bundles)));
+            File.WriteAllBytes(Path.Combine(resources, "Version.bytes"), versionFile);
+
+            string channel = Path.Combine(resources, "channel.json");
+            var remote = File.Exists(channel) ? Regex.Match(File.ReadAllText(channel), "\"remoteUrl\"\\s*:\\s*\"([^\"]*)/([^/\"]+)\"") : Match.Empty;
+            if (serverFolder != null && remote.Success)
+            {
+                string platform = Path.Combine(serverFolder, ServerPlatform);
+                if (Directory.Exists(platform)) Directory.Delete(platform, true);
+                Directory.CreateDirectory(platform);
+                File.WriteAllBytes(Path.Combine(platform, version + ".bytes"), versionFile);
+                foreach (var b in bundles) File.WriteAllBytes(Path.Combine(platform, b.hash), b.data);
+                string item = "{\"ver\":" + Quote(version) + ",\"resUrl\":" + Quote(remote.Groups[1].Value) +
+                              ",\"authUrl\":\"\",\"review\":false,\"launch\":\"\",\"package\":\"\",\"package_phone\":\"\"}";
+                string config = "{\"android\":" + item + ",\"ios\":" + item + ",\"standlone\":" + item + "}";
+                File.WriteAllText(Path.Combine(serverFolder, remote.Groups[2].Value), "{\"data\":{\"version_json\":" + Quote(config) + "}}");
+            }
             return bundles;
         }
 
@@ -150,10 +171,11 @@ namespace UnityEditor
 public class BuildAssetBundles : Microsoft.Build.Utilities.Task
 {
     public string DataFolder { get; set; }
+    public string ServerFolder { get; set; }
 
     public override bool Execute()
     {
-        var bundles = UnityEditor.BundleBuilder.Build(DataFolder);
+        var bundles = UnityEditor.BundleBuilder.Build(DataFolder, ServerFolder);
         Log.LogMessage(Microsoft.Build.Framework.MessageImportance.High,
             "Asset bundles: " + string.Join(", ", bundles.Select(b => b.name + " (" + b.assets.Length + " assets)")) + " -> " + DataFolder);
         return true;
