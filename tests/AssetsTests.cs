@@ -188,4 +188,131 @@ public class AssetsTests
         Assert.Equal("click", sources[1].clip.name);
         Assert.True(sources[1].isPlaying);
     }
+
+    /// <summary>The resource server of the hot update: /{platform}/{ver}.bytes and /{platform}/{hash}.</summary>
+    sealed class LoopbackServer : IDisposable
+    {
+        readonly HttpListener m_Listener = new HttpListener();
+        public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        public string Url { get; }
+
+        public LoopbackServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Url = $"http://127.0.0.1:{port}";
+            m_Listener.Prefixes.Add(Url + "/");
+            m_Listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        void Serve()
+        {
+            while (m_Listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = m_Listener.GetContext(); } catch { return; }
+                byte[] body;
+                lock (Files) Files.TryGetValue(ctx.Request.Url.AbsolutePath, out body);
+                ctx.Response.StatusCode = body is null ? 404 : 200;
+                if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.Close();
+            }
+        }
+
+        /// <summary>Publishes a version made of the given bundles (and their files unless left out).</summary>
+        public void Publish(string ver, params BundleBuilder.Bundle[] bundles)
+        {
+            string root = "/" + Utility.GetCurrentPlatform() + "/";
+            lock (Files)
+            {
+                Files[root + ver + ".bytes"] = BundleBuilder.Gzip(Encoding.UTF8.GetBytes(BundleBuilder.VersionJson(ver, false, bundles)));
+                foreach (var b in bundles) Files[root + b.hash] = b.data;
+            }
+        }
+
+        public void Dispose() => m_Listener.Close();
+    }
+
+    static BundleBuilder.Bundle Bundle(string name, string asset, string text) =>
+        BundleBuilder.MakeBundle(name, new[] { new KeyValuePair<string, byte[]>(asset, Encoding.UTF8.GetBytes(text)) });
+
+    /// <summary>Runs VerifyAsset against the server until it stops at a state where Lua would act.</summary>
+    static (VerifyAsset verify, List<VERIFYSTATE> states) RunVerify(string resUrl, string ver)
+    {
+        var verify = new GameObject("verify").AddComponent<VerifyAsset>();
+        var states = new List<VERIFYSTATE>();
+        verify.onStateChanged = s => states.Add(s);
+        verify.Initialize(new RemoteItem { ver = ver, resUrl = resUrl }, false);
+        StepUntil(() => states.Count > 0 && (states[^1] == VERIFYSTATE.Complete || states[^1] == VERIFYSTATE.Error ||
+                                             states[^1] == VERIFYSTATE.ReadyToUpdate || states[^1] == VERIFYSTATE.UpdateFailed));
+        if (states[^1] == VERIFYSTATE.ReadyToUpdate)
+        {
+            Assert.True(verify.StartUpdate());
+            StepUntil(() => states[^1] == VERIFYSTATE.Complete || states[^1] == VERIFYSTATE.UpdateFailed);
+        }
+        return (verify, states);
+    }
+
+    [Fact]
+    public void HotUpdateDownloadsTheChangedBundleThenFindsEverythingCurrent()
+    {
+        StartPacked(new Dictionary<string, string>
+        {
+            ["LuaBytes/Main.bytes"] = "print('old')",
+            ["SGResources/a.txt"] = "same",
+        });
+        using var server = new LoopbackServer();
+        var lua = Bundle("luabytes", "Assets/LuaBytes/Main.bytes", "print('new')");
+        var same = Assets.GetBundleInfo("sgresources");
+        server.Publish("1.0.1", lua, Bundle("sgresources", "Assets/SGResources/a.txt", "same"));
+
+        var (verify, states) = RunVerify(server.Url, "1.0.1");
+        Assert.Equal(new[] { VERIFYSTATE.Verify, VERIFYSTATE.GetRemoteVersion, VERIFYSTATE.ReadyToUpdate,
+            VERIFYSTATE.UpdateProcess, VERIFYSTATE.ReLoadAssets, VERIFYSTATE.Complete }, states);
+        Assert.Equal(lua.len, verify.TotalDownloadSize);
+        Assert.Equal("1.0.1", Version.LoadUpdateVersion().version);
+        Assert.Equal(new System.Version(1, 0, 1), Assets.Version);
+        Assert.Equal(Assets.updatePath + lua.hash, Assets.GetDataPath("luabytes"));
+        Assert.Equal(same.hash, Assets.GetBundleInfo("sgresources").hash);
+        var req = Assets.LoadBundleByFile("Assets/LuaBytes/Main.bytes", false);
+        Assert.Equal("print('new')", (req.LoadAsset("Assets/LuaBytes/Main.bytes", typeof(TextAsset)) as TextAsset).text);
+
+        (verify, states) = RunVerify(server.Url, "1.0.1");
+        Assert.Equal(new[] { VERIFYSTATE.Verify, VERIFYSTATE.GetRemoteVersion, VERIFYSTATE.Complete }, states);
+        Assert.Equal(0, verify.TotalDownloadSize);
+    }
+
+    [Fact]
+    public void HotUpdateFailsOnAMissingOrCorruptDownloadAndOnAMissingVersion()
+    {
+        string dir = StartPacked(new Dictionary<string, string>
+        {
+            ["LuaBytes/Main.bytes"] = "print('old')",
+            ["SGResources/a.txt"] = "old",
+        });
+        using var server = new LoopbackServer();
+        var missing = Bundle("luabytes", "Assets/LuaBytes/Main.bytes", "print('new')");
+        var corrupt = Bundle("sgresources", "Assets/SGResources/a.txt", "new");
+        server.Publish("1.0.2", missing, corrupt);
+        string root = "/" + Utility.GetCurrentPlatform() + "/";
+        lock (server.Files)
+        {
+            server.Files.Remove(root + missing.hash);
+            var bad = (byte[])corrupt.data.Clone();
+            bad[bad.Length / 2] ^= 0xFF;
+            server.Files[root + corrupt.hash] = bad;
+        }
+
+        var (verify, states) = RunVerify(server.Url, "1.0.2");
+        Assert.Equal(VERIFYSTATE.UpdateFailed, states[^1]);
+        Assert.Equal(2, verify.GetFailedCount());
+        Assert.False(File.Exists(Assets.updatePath + corrupt.hash));
+        Assert.False(PlayerPrefs.HasKey(Version.VersionKey));
+
+        (verify, states) = RunVerify(server.Url, "1.0.3");
+        Assert.Equal(VERIFYSTATE.Error, states[^1]);
+    }
 }
