@@ -125,16 +125,26 @@ public class AssetsTests
         Assert.Equal("Assets/LuaBytes/Main.bytes", loaded.bundles[0].assets[0]);
     }
 
-    /// <summary>A fresh session whose Resources hold the settings shipped in the repository's Assets/Resources.</summary>
-    static void StartWithShippedSettings()
+    /// <summary>A fresh session whose data folder holds copies of the repository's Assets/ files under the given folders.</summary>
+    static string StartWithShipped(params string[] folders)
     {
         string dir = Play.Start();
         string repo = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(repo, "Program.csproj"))) repo = Path.GetDirectoryName(repo);
-        Directory.CreateDirectory(Path.Combine(dir, "Resources"));
-        foreach (string f in Directory.GetFiles(Path.Combine(repo, "Assets", "Resources"), "*.json"))
-            File.Copy(f, Path.Combine(dir, "Resources", Path.GetFileName(f)));
+        string assets = Path.Combine(repo, "Assets");
+        foreach (string folder in folders)
+            foreach (string f in Directory.GetFiles(Path.Combine(assets, folder), "*", SearchOption.AllDirectories))
+            {
+                if (f.EndsWith("Version.bytes")) continue;
+                string to = Path.Combine(dir, Path.GetRelativePath(assets, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+        File.Copy(Path.Combine(assets, BundleBuilder.VersionSource), Path.Combine(dir, BundleBuilder.VersionSource));
+        return dir;
     }
+
+    static void StartWithShippedSettings() => StartWithShipped("Resources");
 
     [Fact]
     public void ChannelRemoteUrlPointsAtThisMachineUnlessAnOverrideIsSet()
@@ -314,5 +324,22 @@ public class AssetsTests
 
         (verify, states) = RunVerify(server.Url, "1.0.3");
         Assert.Equal(VERIFYSTATE.Error, states[^1]);
+    }
+
+    [Fact]
+    public void BootRunsTheUpdateFromLuaAndLoadsTheViewThroughLibx()
+    {
+        string dir = StartWithShipped("Resources", "LuaBytes", "SGResources");
+        BundleBuilder.Build(dir);
+        using var server = new LoopbackServer();
+        string config = "{\"standlone\":{\"ver\":\"1.0.0\",\"resUrl\":\"" + server.Url + "\",\"review\":false}}";
+        server.Files["/cfg"] = Encoding.UTF8.GetBytes("{\"data\":{\"version_json\":" + System.Text.Json.JsonSerializer.Serialize(config) + "}}");
+        server.Files["/" + Utility.GetCurrentPlatform() + "/1.0.0.bytes"] = File.ReadAllBytes(Path.Combine(dir, "Resources", "Version.bytes"));
+        Assert.True(ChannelData.SetDebugEnvUrl(server.Url + "/cfg"));
+
+        new GameObject("StartUp").AddComponent<StartUp>();
+        StepUntil(() => GameObject.Find("UpdateView(Clone)") != null);
+        Assert.NotNull(GameObject.Find("UpdateView(Clone)").transform.Find("Progress"));
+        Assert.Equal("1.0.0", Version.LoadUpdateVersion().version);
     }
 }

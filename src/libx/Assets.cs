@@ -47,6 +47,13 @@ namespace libx {
             activeVersion = null;
             if (!development) {
                 activeVersion = libx.Version.LoadUpdateVersion();
+                // A downloaded version whose files are gone (a package built anew) cannot be loaded from.
+                if (activeVersion != null && activeVersion.bundles.Exists(b =>
+                        !File.Exists(updatePath + b.hash) && !File.Exists(basePath + b.hash))) {
+                    Debug.LogWarning("[Assets] files of the downloaded version " + activeVersion.version + " are missing; using the package version");
+                    activeVersion = null;
+                }
+
                 if (activeVersion == null) {
                     try {
                         activeVersion = libx.Version.LoadPackageVersion();
