@@ -1,5 +1,7 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
+using RealStatePtr = System.IntPtr;
 
 
 namespace XLua.CSObjectWrap
@@ -50,7 +52,7 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 // The class table is stack slot 1, so a top of exactly 1 means the call had no
                 // arguments. Any other argument count falls through to the error below.
-                if(LuaDLL.lua_gettop(L) == 1)
+                if(LuaAPI.lua_gettop(L) == 1)
                 {
                     
                     FlowObjectHud __cl_gen_ret = new FlowObjectHud();
@@ -61,10 +63,10 @@ namespace XLua.CSObjectWrap
                 
             }
             catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             
-            return LuaDLL.luaL_error(L, "invalid arguments to FlowObjectHud constructor!");
+            return LuaAPI.luaL_error(L, "invalid arguments to FlowObjectHud constructor!");
             
         }
         
@@ -88,7 +90,7 @@ namespace XLua.CSObjectWrap
                 // script reflects the live object.
                 translator.Push(L, __cl_gen_to_be_invoked.FlowObject);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -103,7 +105,7 @@ namespace XLua.CSObjectWrap
                 // whole vector back.
                 translator.PushUnityEngineVector3(L, __cl_gen_to_be_invoked.offset);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -116,7 +118,7 @@ namespace XLua.CSObjectWrap
 			    FlowObjectHud __cl_gen_to_be_invoked = (FlowObjectHud)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked.viewCamera);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -129,7 +131,7 @@ namespace XLua.CSObjectWrap
 			    FlowObjectHud __cl_gen_to_be_invoked = (FlowObjectHud)translator.FastGetCSObj(L, 1);
                 translator.Push(L, __cl_gen_to_be_invoked._flowObject);
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 1;
         }
@@ -146,7 +148,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.Transform __cl_gen_value = (UnityEngine.Transform)translator.GetObject(L, 2, typeof(UnityEngine.Transform));
 				__cl_gen_to_be_invoked.FlowObject = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -160,7 +162,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.Vector3 __cl_gen_value;translator.Get(L, 2, out __cl_gen_value);
 				__cl_gen_to_be_invoked.offset = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -176,7 +178,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.Camera __cl_gen_value = (UnityEngine.Camera)translator.GetObject(L, 2, typeof(UnityEngine.Camera));
 				__cl_gen_to_be_invoked.viewCamera = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
@@ -190,7 +192,7 @@ namespace XLua.CSObjectWrap
                 UnityEngine.Transform __cl_gen_value = (UnityEngine.Transform)translator.GetObject(L, 2, typeof(UnityEngine.Transform));
 				__cl_gen_to_be_invoked._flowObject = __cl_gen_value;
             } catch(System.Exception __gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + __gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + __gen_e);
             }
             return 0;
         }
