@@ -2,8 +2,8 @@
 // GetAwaiter of AsyncOperation, WaitForSeconds and WaitForUpdate that UnityExtension.cs and SceneManager.cs
 // await on; README, "Stand-ins"). The awaited instruction is yielded by a coroutine of a hidden object, so
 // the code after the await runs on the main thread in the frame loop, also when awaited on another thread.
-// WaitForSeconds and AsyncOperation get instance methods (they come before any extension method), WaitForUpdate
-// (a class of src) an extension in WaitForUpdateAwaitExtensions.
+// WaitForSeconds and AsyncOperation get instance methods (they come before any extension method); WaitForUpdate
+// (a class of src) gets its extension from stubs/AsyncAwaitUtil/Awaiters.cs.
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
@@ -72,10 +72,4 @@ namespace UnityEngine
     {
         public AsyncOperationAwaiter GetAwaiter() => new AsyncOperationAwaiter(this);
     }
-}
-
-/// <summary>await new WaitForUpdate(): resumes in the next frame's coroutine pass.</summary>
-public static class WaitForUpdateAwaitExtensions
-{
-    public static UnityEngine.InstructionAwaiter GetAwaiter(this WaitForUpdate instruction) => new UnityEngine.InstructionAwaiter(null);
 }
