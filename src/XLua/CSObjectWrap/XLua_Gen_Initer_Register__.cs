@@ -7,12 +7,10 @@ namespace XLua.CSObjectWrap
     /// reaches its type (CS.T, or an object of type T pushed to Lua). Types without a line here are
     /// reached by reflection. One line per wrap whose type is in the build; add the others as their
     /// types come in:
-    ///   DOTweenExtension, DebugLogger, DragGroup (+ DragGroupBeganEvent, DragGroupEndEvent): Gen_XLua.cs
     ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
     ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
     ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager, FlowGameUnit, FlowObjectHud,
-    ///   FlowTileComponent, GameScene.CacheData, RedPointBehaviour, ThreeCountries.MapTileManager,
-    ///   UniGifImage, UniGifImageAspectController: their own *Wrap.cs files.
+    ///   FlowTileComponent, GameScene.CacheData, ThreeCountries.MapTileManager: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
     {
@@ -24,6 +22,14 @@ namespace XLua.CSObjectWrap
         static void Init(LuaEnv luaenv, ObjectTranslator translator)
         {
             translator.DelayWrapLoader(typeof(RecyclePool), RecyclePoolWrap.__Register);
+            translator.DelayWrapLoader(typeof(RedPointBehaviour), RedPointBehaviourWrap.__Register);
+            translator.DelayWrapLoader(typeof(UniGifImage), UniGifImageWrap.__Register);
+            translator.DelayWrapLoader(typeof(UniGifImageAspectController), UniGifImageAspectControllerWrap.__Register);
+            translator.DelayWrapLoader(typeof(DOTweenExtension), DOTweenExtensionWrap.__Register);
+            translator.DelayWrapLoader(typeof(DebugLogger), DebugLoggerWrap.__Register);
+            translator.DelayWrapLoader(typeof(DragGroup), DragGroupWrap.__Register);
+            translator.DelayWrapLoader(typeof(DragGroup.DragGroupBeganEvent), DragGroupDragGroupBeganEventWrap.__Register);
+            translator.DelayWrapLoader(typeof(DragGroup.DragGroupEndEvent), DragGroupDragGroupEndEventWrap.__Register);
         }
     }
 }
