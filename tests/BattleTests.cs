@@ -29,3 +29,19 @@ public class RC4Tests
         Assert.Equal(0xBB, first);
     }
 }
+
+[Collection("Engine")]
+public class PlatformTests
+{
+    [Fact]
+    public void TakePhotoHandsTheNativeResultToTheCallback()
+    {
+        Play.Start();
+        string result = null;
+        PlatformPlugin.Instance.TakePhoto("photo.jpg", data => result = data);
+        // The native plug-in answers with UnitySendMessage("PlatformPlugin", "OnTakePhotoFinish", data).
+        GameObject.Find("PlatformPlugin").SendMessage("OnTakePhotoFinish", "/tmp/photo.jpg");
+        Assert.Equal("/tmp/photo.jpg", result);
+        Assert.Same(PlatformPlugin.Instance, GameObject.Find("PlatformPlugin").GetComponent<PlatformPlugin>());
+    }
+}
