@@ -97,7 +97,7 @@ public class NBattleUnit : MonoBehaviour
         delta = 0;
         if (isMoving)
         {
-            attackLine.SetActive(true);
+            moveLine.SetActive(true);
             startPosition = transform.position;
             endPosition = location;
             
@@ -167,6 +167,7 @@ public class NBattleUnit : MonoBehaviour
             {
                 transform.position = endPosition;
                 isMoving = false;
+                moveLine.SetActive(false);
                 onComplete?.Invoke();
             }
             else

@@ -45,3 +45,59 @@ public class PlatformTests
         Assert.Same(PlatformPlugin.Instance, GameObject.Find("PlatformPlugin").GetComponent<PlatformPlugin>());
     }
 }
+
+[Collection("Engine")]
+public class BattleReplayTests
+{
+    /// <summary>A play session on the repository's data folder, where the battle prefabs are.</summary>
+    static void StartOnRepoAssets()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "Program.csproj"))) dir = System.IO.Path.GetDirectoryName(dir);
+        Engine.Init(System.IO.Path.Combine(dir, "Assets"), System.IO.Path.Combine(Play.Start(), "persistent"));
+    }
+
+    static NBattleUnit Deal(NBattleView view, int template, Vector3Int cell)
+    {
+        var card = view.RecyclePool.NewChildWith(template, false);
+        card.SetActive(true);
+        var unit = card.GetComponent<NBattleUnit>();
+        unit.SetOriginPosition(view.LayoutGrid.CellToWorld(cell));
+        return unit;
+    }
+
+    [Fact]
+    public void AReplayMovesAttacksAndKillsThenCallsBack()
+    {
+        StartOnRepoAssets();
+        var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Battle/NBattleView")).GetComponent<NBattleView>();
+        NBattleUnit attacker = Deal(view, 0, new Vector3Int(0, -7, 0));
+        NBattleUnit defender = Deal(view, 0, new Vector3Int(0, 10, 0));
+        defender.transform.rotation = Quaternion.Euler(0, 180, 0);
+        var steps = new System.Collections.Generic.List<string>();
+        bool lineWhileMoving = false;
+
+        // The attacker faces +z (forward); it charges 5 units, strikes, and the defender dies.
+        attacker.MoveTo(5, 0.5f, () =>
+        {
+            steps.Add("moved");
+            attacker.PlayAttack(1, () =>
+            {
+                steps.Add("attacked");
+                defender.TakeDamage();
+                defender.PlayDie(1, () => steps.Add("died"));
+            });
+        });
+        for (int frame = 0; frame < 150 && steps.Count < 3; frame++)
+        {
+            Engine.Step(0.05f);
+            if (steps.Count == 0) lineWhileMoving = attacker.moveLine.activeSelf;
+        }
+
+        Assert.Equal(new[] { "moved", "attacked", "died" }, steps);
+        Assert.Equal(5f, attacker.transform.position.z - view.LayoutGrid.CellToWorld(new Vector3Int(0, -7, 0)).z, 3);
+        Assert.True(lineWhileMoving);
+        Assert.False(attacker.moveLine.activeSelf);
+        Assert.False(attacker.attackLine.activeSelf);
+    }
+}
