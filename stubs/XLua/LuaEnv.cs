@@ -29,6 +29,13 @@ table.insert(searchers, 2, CS.__xlua_buildin_searcher)
 table.insert(searchers, 3, CS.__xlua_loader_searcher)
 rawset(CS, '__xlua_buildin_searcher', nil)
 rawset(CS, '__xlua_loader_searcher', nil)
+-- as xLua in Unity: print goes to the log
+local log, select, tostring, concat = CS.UnityEngine.Debug.Log, select, tostring, table.concat
+function print(...)
+    local t = {}
+    for i = 1, select('#', ...) do t[i] = tostring((select(i, ...))) end
+    log('LUA: ' .. concat(t, '\t'))
+end
 ";
 
         public static void AddIniter(Action<LuaEnv, ObjectTranslator> initer)
