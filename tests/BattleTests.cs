@@ -28,6 +28,16 @@ public class RC4Tests
         Assert.Equal(first, rc4.ReturnByte((byte)'P'));
         Assert.Equal(0xBB, first);
     }
+
+    [Fact]
+    public void LuaSealsAndOpensThroughCSEdRC4()
+    {
+        using var env = new XLua.LuaEnv();
+        object[] r = env.DoString("local rc4 = CS.ED.RC4('Wiki') local e = rc4:Encrypt('pedia') " +
+            "return e:gsub('.', function(c) return string.format('%02X', c:byte()) end), rc4:Decrypt(e)");
+        Assert.Equal("1021BF0420", r[0]);
+        Assert.Equal("pedia", r[1]);
+    }
 }
 
 [Collection("Engine")]
