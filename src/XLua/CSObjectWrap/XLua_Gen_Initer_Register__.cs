@@ -22,6 +22,10 @@ namespace XLua.CSObjectWrap
         static void Init(LuaEnv luaenv, ObjectTranslator translator)
         {
             translator.DelayWrapLoader(typeof(RecyclePool), RecyclePoolWrap.__Register);
+            translator.DelayWrapLoader(typeof(GameScene.CacheData), GameSceneCacheDataWrap.__Register);
+            translator.DelayWrapLoader(typeof(FlowGameUnit), FlowGameUnitWrap.__Register);
+            translator.DelayWrapLoader(typeof(FlowTileComponent), FlowTileComponentWrap.__Register);
+            translator.DelayWrapLoader(typeof(FlowObjectHud), FlowObjectHudWrap.__Register);
             translator.DelayWrapLoader(typeof(RedPointBehaviour), RedPointBehaviourWrap.__Register);
             translator.DelayWrapLoader(typeof(UniGifImage), UniGifImageWrap.__Register);
             translator.DelayWrapLoader(typeof(UniGifImageAspectController), UniGifImageAspectControllerWrap.__Register);
