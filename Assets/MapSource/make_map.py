@@ -107,7 +107,7 @@ TABLES = {
 
 ARMY_MODELS = ['mache', 'Group_zhenchabing', 'Group_qibing', 'Group_dunbing', 'Group_gongbing',
                'Group_qiangbing', 'Group_qixie', 'Group_mache', 'Group_lianhejun']
-ARMY_ANIMS = ['stand', 'run', 'attack']
+ARMY_ANIMS = ['stand', 'walk', 'run', 'attack']
 ROADS = {
     'road_east': [(x, 50) for x in range(10, 91)],
     'road_south': [(50, y) for y in range(10, 91)],

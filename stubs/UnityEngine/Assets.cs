@@ -175,7 +175,7 @@ namespace UnityEngine
     /// <summary>Renderers draw nothing here; they keep materials, sorting and visibility.</summary>
     public partial class Renderer : Component
     {
-        Material[] m_Materials = new Material[0];
+        [SerializeField] Material[] m_Materials = new Material[0];
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && gameObject.activeInHierarchy;
         public int sortingOrder { get; set; }
@@ -192,7 +192,8 @@ namespace UnityEngine
 
     public partial class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
+        [SerializeField] Sprite m_Sprite;
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
         public bool flipY { get; set; }
