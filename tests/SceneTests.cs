@@ -1,9 +1,56 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using DRAVIREX;
 using GameScene;
 using UnityEngine;
 using Xunit;
+
+/// <summary>The world scene brought up the way Main's Scene.World does it: the shipped map manager, LoadMap on
+/// SceneManager.OnStart, the main player, the HUD pools of the shipped MapHud prefab, a city model, the per-frame
+/// UnitManager.OnUpdate and the camera over tile (50, 50).</summary>
+static class ScenePlay
+{
+    public const ulong Me = 1001;
+
+    public static SceneManager Start()
+    {
+        string persistent = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+        Engine.Init(MapPlay.Assets(), persistent);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("MapData/MapLayerManager"));
+        var scene = SceneManager.Instance;
+        bool loaded = false;
+        scene.OnStart = () => scene.LoadMap();
+        scene.loadCallback = (c, m, _) => loaded |= c >= m;
+        for (int i = 0; i < 2000 && !loaded; i++) Engine.Step();
+        Assert.True(scene.isLoaded);
+
+        scene.SetMainPlayer(Me);
+        var hud = UnityEngine.Object.Instantiate((GameObject)libx.Assets.LoadAsset("Assets/SGResources/UI/MapHud/MapHud.prefab", typeof(GameObject)).asset);
+        scene.playerHUDPool = hud.transform.Find("SelfTeamHud").GetComponent<RecyclePool>();
+        scene.otherHUDPool = hud.transform.Find("OtherTeamHud").GetComponent<RecyclePool>();
+        scene.buildingHudPool = hud.transform.Find("SelfBuildHud").GetComponent<RecyclePool>();
+        scene.otherBuildingHudPool = hud.transform.Find("OtherBuildHud").GetComponent<RecyclePool>();
+        CacheData.SetPlayerModel(101, "Building", "zhucheng[1]");
+        scene.OnUpdate = UnitManager.OnUpdate;
+        UnitManager.ConfigLoaded = true;
+        MapLayerManager.UpdateNewTiles = k => UnitManager.GetTile(k)?.SetGridDirty(true);
+        scene.MoveCameraToTile(50, 50);
+        Engine.Step();
+        return scene;
+    }
+
+    /// <summary>Clears the static world model (UnitManager, PoolManager) while the session still holds its layers.</summary>
+    public static void Stop()
+    {
+        UnitManager.DestroyAll();
+        UnitManager.ConfigLoaded = false;
+        MapLayerManager.UpdateNewTiles = null;
+    }
+
+    public static long Now() => Network.GameConnection.Instance().GetServerMillSeconds();
+}
 
 [Collection("Engine")]
 public class SceneTests
@@ -58,5 +105,111 @@ public class SceneTests
         Assert.Equal(new[] { a }, hidden);
         Assert.Same(a, pool.Get());
         Assert.Equal("flag2", pool.Get());
+    }
+
+    // A city placed through ModifyGridInfo: on the next frame its model is on the Building layer, the
+    // resource points under its 11 tiles are gone, and its label shows its name over the centre tile.
+    [Fact]
+    public void ACityPlacedThroughModifyGridInfoShowsOnItsTilesWithItsLabel()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            var c = new Vector2Int(48, 47);
+            var refGrids = GridInfoMethods.CalcPlayerRefGrid(c);
+            int resourceTile = GridInfoMethods.SGetKey(47, 47);              // the shipped map's farm
+            Assert.NotEqual(0, scene.ResourceLayer.dynamicProjs[resourceTile]);
+            Assert.Contains(new Vector2Int(47, 47), refGrids);
+
+            UnitManager.ModifyGridInfo(new GridInfo
+            {
+                pos = c, type = 1, CityType = 1, mapColor = 1,
+                ownerInfo = new OwnerInfo { owner = ScenePlay.Me, ownerName = "me" },
+                buildInfo = new BuildInfo { buildingID = 101, level = 1, name = "Luoyang", refGrids = refGrids },
+            });
+            Engine.Step();
+
+            Assert.Equal(0, scene.ResourceLayer.dynamicProjs[resourceTile]);
+            foreach (var g in refGrids)
+            {
+                Assert.True(UnitManager.GetGridInfoBy(g.x, g.y, out var info));
+                Assert.Equal(c, info.pos);
+                Assert.Equal(1, UnitManager.GetGridColor(g.x, g.y));
+            }
+            var label = UnityEngine.Object.FindObjectsOfType<FlowGameUnitBuilding>().Single(l => l.gameObject.activeInHierarchy);
+            Assert.Equal("Luoyang", label.txt_name.text);
+            Vector2 screen = MapPositionHelper.WorldPosToScreenPos(MapPositionHelper.CaulculateTilePosBias(c)) + label.flowOffset * CanvasAdaptor.ScaleFactor;
+            Assert.Equal((Vector3)screen, label.transform.position);
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
+    // An army on a PathFinder path: drawn where the server time puts it along the path, then at its goal.
+    [Fact]
+    public void AnArmyMarchesAlongItsPathByServerTimeAndArrives()
+    {
+        ScenePlay.Start();
+        try
+        {
+            Vector2Int from = new Vector2Int(52, 50), to = new Vector2Int(60, 55);
+            Vector2Int[] path = PathFinder.FindPathRel(from, to);
+            Assert.Equal(from, path.First());
+            Assert.Equal(to, path.Last());
+            Assert.DoesNotContain(path.Skip(1), p => MapData.GetGrid(p.x, p.y).type == 301 || MapData.GetGrid(p.x, p.y).type == 302);
+
+            long now = ScenePlay.Now();
+            var army = new GameScene.Army
+            {
+                army_uid = 7, role_uid = ScenePlay.Me, role_name = "me", current_pos = from, state = 1,
+                start_time = now - 4000, arrive_time = now + 4000, map_color = 1, use_plots = new int[0],
+                march = new ArmyMarchInfo { start_pos = from, destination_pos = to, path = path, path_total_size = path.Length },
+            };
+            UnitManager.ModifyArmy(army);
+            Engine.Step();
+
+            // Half way in time: between path points (n-1)/2 and the next.
+            var render = UnitManager.GetArmyRender(7);
+            float f = (path.Length - 1) * 0.5f;
+            int i = (int)f;
+            Vector2 expected = Vector2.Lerp(MapPositionHelper.CaulculateTilePosBias(path[i]), MapPositionHelper.CaulculateTilePosBias(path[i + 1]), f - i);
+            Assert.True(Vector2.Distance(expected, render.worldPos) < 0.05f, $"{render.worldPos} vs {expected}");
+            Assert.Equal(path[i], army.current_pos);
+            Assert.True(UnitManager.GetTile(path[i].x, path[i].y).armies.ContainsKey(7));
+            Assert.True(render.armyHud.gameObject.activeInHierarchy);
+
+            army.start_time = now - 9000;
+            army.arrive_time = now - 1000;
+            Engine.Step();
+            Assert.Equal(MapPositionHelper.CaulculateTilePosBias(to), render.worldPos);
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
+    // TileGrid keeps a grid bit and an army bit; each is reported once (reading clears it) and neither
+    // clears the other. ModifyGridInfo marks every tile of a footprint dirty.
+    [Fact]
+    public void TileGridDirtyBitsAreReadOnceAndModifyGridInfoMarksTheFootprint()
+    {
+        MapPositionHelper.MapSize = new Vector2Int(100, 100);
+        try
+        {
+            var tile = new TileGrid(GridInfoMethods.SGetKey(10, 10));
+            tile.SetGridDirty();
+            tile.AddArmy(new GameScene.Army { army_uid = 3 });
+            Assert.True(tile.isGridDirty());
+            Assert.False(tile.isGridDirty());
+            Assert.True(tile.isArmyDirty());
+            Assert.False(tile.isArmyDirty());
+            tile.SetArmyDirty(true);
+            tile.SetGridDirty(false);
+            Assert.True(tile.isArmyDirty());
+
+            var c = new Vector2Int(21, 30);
+            var refGrids = GridInfoMethods.CalcPlayerRefGrid(c);
+            foreach (var g in refGrids) UnitManager.GetTile(g.x, g.y).isGridDirty();
+            UnitManager.ModifyGridInfo(new GridInfo { pos = c, type = 1, buildInfo = new BuildInfo { refGrids = refGrids } });
+            Assert.All(refGrids, g => Assert.True(UnitManager.GetTile(g.x, g.y).isGridDirty()));
+        }
+        finally { UnitManager.ClearGridInfos(); }
     }
 }
