@@ -126,7 +126,7 @@ namespace UnityEngine.Networking
                 Uri u = ToUri(url);
                 if (u is null || u.IsFile)
                 {
-                    string path = u is null ? url : u.LocalPath;
+                    string path = u is null ? url : FilePath(u);
                     if (!File.Exists(path)) throw new HttpRequestException("Cannot connect to destination host");
                     using (var fs = File.OpenRead(path)) await Copy(fs, sink, fs.Length, token);
                 }
@@ -201,6 +201,10 @@ namespace UnityEngine.Networking
             if (Engine.Context is null) done();
             else Engine.Context.Post(_ => done(), null);
         }
+
+        /// <summary>"file:////abs/path" (a path put after "file:///") is read as /abs/path, as Unity does; .NET takes "abs" for a host.</summary>
+        static string FilePath(Uri u) =>
+            u.IsUnc && !OperatingSystem.IsWindows() ? "/" + u.Host + Uri.UnescapeDataString(u.AbsolutePath) : u.LocalPath;
 
         static Uri ToUri(string text)
         {
