@@ -51,10 +51,8 @@ namespace ThreeCountries
             if (startV3i.y == targetV3i.y)
             {
                 int absDifference = startV3i.x - targetV3i.x;
-                // The sign is taken from bit 7 of the difference, so it is -1 only when that bit
-                // is set. For example a difference of 3 gives 1, and a difference of -3 gives -1
-                // because the negative int has its high bits set.
-                int sign = (absDifference >> 7) == 0 ? 1 : -1;
+                // The sign is taken from the sign bit of the difference: 3 gives 1, -3 gives -1.
+                int sign = (absDifference >> 31) == 0 ? 1 : -1;
                 // The loop is inclusive, so a distance of 3 adds 4 points: the start tile, the two
                 // tiles between, and the target tile.
                 for (int i = 0; i <= Mathf.Abs(absDifference); i++)

@@ -68,10 +68,9 @@ namespace ThreeCountries
             // Masked cells get the mask tile, cleared cells the other one.
             Tile t = isShowMask ? Singleton<MapTileManager>.Instance.testMaskTile : Singleton<MapTileManager>.Instance.testMaskTile1;
             Vector3Int v3i = new Vector3Int(-tileMapY, -tileMapX, 0);
-            Tile origin = _maskGrid.GetTile<Tile>(v3i);
-            // Copies the placed tile's offset so the swap keeps the row stagger; throws if no tile
-            // is placed at the cell.
-            t.transform = origin.transform;
+            // Copies the cell's offset so the swap keeps the row stagger (identity for an empty
+            // cell).
+            t.transform = _maskGrid.GetTransformMatrix(v3i);
             _maskGrid.SetTile(v3i, t);
         }
 
@@ -397,15 +396,15 @@ namespace ThreeCountries
         public static void DoIndex2Tile(int idx, out int tx, out int ty)
         {
 
-            // Correct only while width and height are equal.
+            // Rows are tileMapWidth long.
             tx = idx % tileMapWidth ;
-            ty = idx / tileMapHeight ;
+            ty = idx / tileMapWidth ;
         }
 
         public static int DoTile2Index(int tx, int ty)
         {
-           // Row-major: index = ty × 1500 + tx.
-           return (ty * tileMapHeight) + tx;
+           // Row-major: index = ty × tileMapWidth + tx.
+           return (ty * tileMapWidth) + tx;
         }
 
         //世界坐标到图层 
