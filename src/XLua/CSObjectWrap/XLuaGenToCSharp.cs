@@ -19,10 +19,10 @@ namespace XLua.CSObjectWrap
 			// calls when one is added or removed.
 			Utils.BeginObjectRegister(type, L, translator, 0, 4, 0, 0);
 			
-			Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "ReturnByte", _m_ReturnByte);
-			Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "Reset", _m_Reset);
-			Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "Encrypt", _m_Encrypt);
-			Utils.RegisterFunc(L, Utils.OBJ_META_IDX, "Decrypt", _m_Decrypt);
+			Utils.RegisterFunc(L, Utils.METHOD_IDX, "ReturnByte", _m_ReturnByte);
+			Utils.RegisterFunc(L, Utils.METHOD_IDX, "Reset", _m_Reset);
+			Utils.RegisterFunc(L, Utils.METHOD_IDX, "Encrypt", _m_Encrypt);
+			Utils.RegisterFunc(L, Utils.METHOD_IDX, "Decrypt", _m_Decrypt);
 			
 			Utils.EndObjectRegister(type, L, translator, null, null,
 			    null, null, null);
