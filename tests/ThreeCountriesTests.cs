@@ -89,6 +89,26 @@ public class ThreeCountriesTests
     }
 
     [Fact]
+    public void LuaLiftsAndLaysTheFogByTileThroughTheWrap()
+    {
+        MapTileManager m = ThreeCountriesScene.Start();
+        var env = new XLua.LuaEnv();
+        object[] r = env.DoString(@"
+            local M = CS.ThreeCountries.MapTileManager
+            local tiles = M.Instance
+            tiles:GetCamaraView()
+            tiles:DoResetMaskState()
+            tiles:DoUpdateMask(CS.UnityEngine.GameObject.Find('qibing0').transform:Find('body').gameObject)
+            tiles:DoShowOrHideMask()
+            return M.DoIndex2Tile(M.DoTile2Index(20, 18))");
+        Assert.Equal(new[] { 20, 18 }, r.Select(Convert.ToInt32));
+        Assert.Same(m.testMaskTile1, ThreeCountriesScene.TileAt(m, 20, 18));
+
+        env.DoString("local tiles = CS.ThreeCountries.MapTileManager.Instance tiles:DoResetMaskState() tiles:DoShowOrHideMask()");
+        Assert.Same(m.testMaskTile, ThreeCountriesScene.TileAt(m, 20, 18));
+    }
+
+    [Fact]
     public void SwappingAMaskTileKeepsTheCellsRowOffset()
     {
         MapTileManager m = ThreeCountriesScene.Start();

@@ -11,7 +11,7 @@ namespace XLua.CSObjectWrap
     ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
     ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
     ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager, FlowGameUnit, FlowObjectHud,
-    ///   FlowTileComponent, GameScene.CacheData, RedPointBehaviour, ThreeCountries.MapTileManager,
+    ///   FlowTileComponent, GameScene.CacheData, RedPointBehaviour,
     ///   UniGifImage, UniGifImageAspectController: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
@@ -24,6 +24,7 @@ namespace XLua.CSObjectWrap
         static void Init(LuaEnv luaenv, ObjectTranslator translator)
         {
             translator.DelayWrapLoader(typeof(RecyclePool), RecyclePoolWrap.__Register);
+            translator.DelayWrapLoader(typeof(ThreeCountries.MapTileManager), ThreeCountriesMapTileManagerWrap.__Register);
         }
     }
 }
