@@ -153,7 +153,6 @@ public class ThreeCountriesTests
 
         mache carriage = UnityEngine.Object.FindObjectOfType<mache>();
         Assert.True(carriage.macheOjb.activeSelf);
-        string[] road = File.ReadAllLines(Path.Combine(ThreeCountriesScene.Assets, "Resources/road/-20,-20.txt"));
         Assert.Equal(carriage.posList[0], carriage.transform.position);
         Assert.Contains(carriage.posList.Last(), new[] { new Vector3(6.4f, -28f), new Vector3(-8f, -35.2f) });
         Assert.NotEqual(0, carriage.anim.GetInteger("dir"));
