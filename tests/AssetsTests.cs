@@ -330,6 +330,7 @@ public class AssetsTests
     public void BootRunsTheUpdateFromLuaAndLoadsTheViewThroughLibx()
     {
         string dir = StartWithShipped("Resources", "LuaBytes", "SGResources");
+        File.WriteAllText(Path.Combine(dir, "LuaBytes", "Main.bytes"), "require('HotUpdate').Run()");
         BundleBuilder.Build(dir);
         using var server = new LoopbackServer();
         string config = "{\"standlone\":{\"ver\":\"1.0.0\",\"resUrl\":\"" + server.Url + "\",\"review\":false}}";
