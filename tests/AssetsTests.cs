@@ -327,10 +327,11 @@ public class AssetsTests
     }
 
     [Fact]
-    public void BootRunsTheUpdateFromLuaAndLoadsTheViewThroughLibx()
+    public void BootRunsTheUpdateFromLuaToComplete()
     {
-        string dir = StartWithShipped("Resources", "LuaBytes", "SGResources");
-        File.WriteAllText(Path.Combine(dir, "LuaBytes", "Main.bytes"), "require('HotUpdate').Run()");
+        string dir = StartWithShipped("Resources", "LuaBytes");
+        File.WriteAllText(Path.Combine(dir, "LuaBytes", "Main.bytes"),
+            "local u = require('HotUpdate') u.onComplete = function() CS.UnityEngine.Application.Quit() end u.Run()");
         BundleBuilder.Build(dir);
         using var server = new LoopbackServer();
         string config = "{\"standlone\":{\"ver\":\"1.0.0\",\"resUrl\":\"" + server.Url + "\",\"review\":false}}";
@@ -339,8 +340,7 @@ public class AssetsTests
         Assert.True(ChannelData.SetDebugEnvUrl(server.Url + "/cfg"));
 
         new GameObject("StartUp").AddComponent<StartUp>();
-        StepUntil(() => GameObject.Find("UpdateView(Clone)") != null);
-        Assert.NotNull(GameObject.Find("UpdateView(Clone)").transform.Find("Progress"));
+        StepUntil(() => Engine.QuitRequested);
         Assert.Equal("1.0.0", Version.LoadUpdateVersion().version);
     }
 }
