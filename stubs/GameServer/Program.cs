@@ -1,22 +1,29 @@
-// The stand-in game server's start (see GameServer.cs): dotnet run --project stubs/GameServer -- [port]
-// Without a port on the command line it takes the GAME_SERVER_PORT environment variable, else 7001.
+// The stand-in game server's start (see GameServer.cs):
+//   dotnet run --project stubs/GameServer -- [port | data folder]
+// Without a port it listens on the port of the client's setting <data folder>/Resources/server.json
+// (data folder: Assets), the address the game connects to.
 using System;
+using System.IO;
+using System.Text.Json;
 using System.Threading;
 
 namespace GameServer
 {
     static class Program
     {
-        public const int DefaultPort = 7001;
-
         static int Main(string[] args)
         {
-            int port = DefaultPort;
-            string text = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-            if (!string.IsNullOrEmpty(text) && !int.TryParse(text, out port))
+            string arg = args.Length > 0 ? args[0] : "Assets";
+            if (!int.TryParse(arg, out int port))
             {
-                Console.Error.WriteLine("usage: GameServer [port]");
-                return 2;
+                string setting = Path.Combine(arg, "Resources", "server.json");
+                if (!File.Exists(setting))
+                {
+                    Console.Error.WriteLine($"usage: GameServer [port | data folder]; no setting at {Path.GetFullPath(setting)}");
+                    return 2;
+                }
+                using (var json = JsonDocument.Parse(File.ReadAllText(setting)))
+                    port = json.RootElement.GetProperty("port").GetInt32();
             }
             var server = new StandInGameServer(port);
             server.Start();
