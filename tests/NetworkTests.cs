@@ -31,6 +31,24 @@ static class LoopbackServer
         }
     }
 
+    /// <summary>A plain listener on a free loopback port that fits a short.</summary>
+    public static TcpListener Listen()
+    {
+        var random = new System.Random();
+        for (int attempt = 0; ; attempt++)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, random.Next(20000, 32000));
+            try
+            {
+                listener.Start();
+                return listener;
+            }
+            catch (SocketException) when (attempt < 20)
+            {
+            }
+        }
+    }
+
     /// <summary>Runs frames (letting the socket threads work between them) until done() or a frame limit.</summary>
     public static bool Frames(Func<bool> done, int max = 300)
     {
@@ -102,23 +120,13 @@ public class NetworkTests
     public void FramesSplitAndCoalescedAcrossReadsAreReassembled()
     {
         Play.Start();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
+        var listener = LoopbackServer.Listen();
         var chat = ChatConnection.Instance();
         try
         {
             var packets = new List<byte[]>();
             chat.Regist(Echo, p => packets.Add(p.Packet));
-            // The listener's own port may not fit Connection's short port: go through a short one when needed.
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            if (port > short.MaxValue)
-            {
-                listener.Stop();
-                listener = new TcpListener(IPAddress.Loopback, 31000 + new System.Random().Next(500));
-                listener.Start();
-                port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            }
-            chat.Initialize("127.0.0.1", (short)port, 1);
+            chat.Initialize("127.0.0.1", (short)((IPEndPoint)listener.LocalEndpoint).Port, 1);
             chat.Connect();
             var accepted = listener.AcceptTcpClientAsync();
             Assert.True(LoopbackServer.Frames(() => accepted.IsCompleted && chat.isConnected()));
