@@ -275,5 +275,39 @@ public class MapTests
         Assert.Equal(0f, animator.Param1.w, 3);
     }
 
+    [Fact]
+    public void LuaReachesTheMapManagerAndThePositionHelperThroughTheirWraps()
+    {
+        MapPlay.Start(out var manager);
+        MapPlay.CameraOver(manager, new Vector2Int(30, 30));
+        using var env = new XLua.LuaEnv();
+        env.Global.Set("manager", manager);
+        try
+        {
+            env.DoString(@"
+                local H = CS.DRAVIREX.MapPositionHelper
+                newTiles = 0
+                CS.DRAVIREX.MapLayerManager.UpdateNewTiles = function(key) newTiles = newTiles + 1 end
+                manager.ViewPortChanged = function(gone, tiles) shown = tiles.Count end
+                manager:UpdateCamera(true)
+                layers = manager:GetLayerNum()
+                width = H.MapSize.x
+                local t = H.ConvertWorldPosToTilePos(H.CaulculateTilePos(CS.UnityEngine.Vector2Int(7, 9)), false)
+                tile = t.x * 1000 + t.y
+                ids = H.GetScreenTileIDs(CS.UnityEngine.Vector2Int(0, 0), 1).Count");
+            Assert.Equal(13L, env.Global.Get<long>("layers"));
+            Assert.Equal(100L, env.Global.Get<long>("width"));
+            Assert.Equal(7009L, env.Global.Get<long>("tile"));
+            Assert.Equal(4L, env.Global.Get<long>("ids"));
+            Assert.Equal((long)manager.VisibleTiles.Count, env.Global.Get<long>("shown"));
+            Assert.Equal((long)manager.VisibleTiles.Count, env.Global.Get<long>("newTiles"));
+        }
+        finally
+        {
+            MapLayerManager.UpdateNewTiles = null;
+            manager.ViewPortChanged = null;
+        }
+    }
+
     static Vector4 Round(Vector4 v) => new Vector4(Mathf.Round(v.x * 1000) / 1000, Mathf.Round(v.y * 1000) / 1000, Mathf.Round(v.z * 1000) / 1000, Mathf.Round(v.w * 1000) / 1000);
 }

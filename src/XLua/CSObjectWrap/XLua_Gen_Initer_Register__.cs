@@ -9,8 +9,8 @@ namespace XLua.CSObjectWrap
     /// types come in:
     ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
     ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
-    ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager, FlowGameUnit, FlowObjectHud,
-    ///   FlowTileComponent, GameScene.CacheData, ThreeCountries.MapTileManager: their own *Wrap.cs files.
+    ///   FlowGameUnit, FlowObjectHud, FlowTileComponent, GameScene.CacheData,
+    ///   ThreeCountries.MapTileManager: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
     {
@@ -34,6 +34,8 @@ namespace XLua.CSObjectWrap
             translator.DelayWrapLoader(typeof(DragGroup), DragGroupWrap.__Register);
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupBeganEvent), DragGroupDragGroupBeganEventWrap.__Register);
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupEndEvent), DragGroupDragGroupEndEventWrap.__Register);
+            translator.DelayWrapLoader(typeof(DRAVIREX.MapLayerManager), DRAVIREXMapLayerManagerWrap.__Register);
+            translator.DelayWrapLoader(typeof(DRAVIREX.MapPositionHelper), DRAVIREXMapPositionHelperWrap.__Register);
         }
     }
 }
