@@ -159,7 +159,11 @@ public class MapTests
             foreach (var k in first)
                 Assert.Equal(resource.dynamicProjs[k] != 0, resource.Renderer.isRender(k));
 
-            // Static elements come up only in the quadtree leaves the screen area overlaps.
+            // The quadtree's current leaves are those the screen area overlaps, and static elements come up
+            // only in them.
+            var leaves = DRAVIREX.QuadtreeMap.Instance.CurrentNodes;
+            Assert.All(leaves, n => Assert.True(n.RectArea.Overlaps(manager.ScreenArea)));
+            Assert.Equal(DRAVIREX.QuadtreeMap.Instance.BottomNodes.Count(n => n.RectArea.Overlaps(manager.ScreenArea)), leaves.Length);
             var trees = manager.GetLayer("Deco").Renderer.RegElements;
             Assert.Contains(trees, e => e.Visible);
             Assert.Contains(trees, e => !e.Visible);
