@@ -60,9 +60,10 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerExitH
 	{
 		if(bPressed != value){
 			bPressed = value;
-			// Pressing or releasing resets the timing, so each hold starts again from zero.
+			// Pressing or releasing resets the timing, so each hold starts again from zero. The
+			// repeat count is reset only on press, so the click after a long press sees it.
 			PressTime = 0;
-			_counter = 0;
+			if(bPressed) _counter = 0;
 			if(pressShowObject != null){
 				pressShowObject.SetActive(bPressed);
 			}
@@ -74,8 +75,8 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerExitH
 	
 	void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
 	{
-		// SetPressed on pointer up has already reset the counter, so this single click may also
-		// fire after a long press.
+		// A press released before the first repeat is a single click; a long press has already
+		// counted its repeats.
 		if(_counter == 0){
 			if(onClick != null){
 				onClick(1);

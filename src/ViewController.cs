@@ -238,8 +238,9 @@ public class ViewController : MonoBehaviour {
 		ViewController parent = Parent;
 		if (!_isLoading && parent != null) {
 			// The flag is set from the parent's result so this controller also refuses further
-			// async replaces until the parent call returns.
+			// async replaces until the parent's load completes, when the callback clears it.
 			_isLoading = parent.PresentAsync(viewName, data, (sub) => {
+				_isLoading = false;
 				onComplete?.Invoke(sub);
 				if (sub) {
 					Dismiss(bDestroy);

@@ -218,8 +218,9 @@ public class ViewManager {
 
 	public static ViewController FindView(string name) {
 		foreach(ViewController ctr in controllers) {
-			// Matches the GameObject name, not CtrlName, and only parented or root controllers.
-			if(ctr.name == name) {
+			// Matches CtrlName (the registered view name; a loaded view's GameObject is "X(Clone)"),
+			// and only parented or root controllers.
+			if(ctr.CtrlName == name) {
 				if(ctr.Parent != null || ctr.isRoot()) {
 					return ctr;
 				}

@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Net;
+using System.Threading;
+using DG.Tweening;
+using UnityEditor;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class UiTests
+{
+    /// <summary>A fresh session whose data folder holds the given files (packed as the build packs Assets/)
+    /// and the shipped Resources (GreyScale, MessageBox, language).</summary>
+    static string Start(Dictionary<string, string> files = null)
+    {
+        string dir = Play.Start();
+        string repo = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(repo, "Program.csproj"))) repo = Path.GetDirectoryName(repo);
+        Directory.CreateDirectory(Path.Combine(dir, "Resources"));
+        foreach (string f in Directory.GetFiles(Path.Combine(repo, "Assets", "Resources")))
+            if (!f.EndsWith(".bytes")) File.Copy(f, Path.Combine(dir, "Resources", Path.GetFileName(f)));
+        foreach (var f in files ?? new Dictionary<string, string>())
+        {
+            string path = Path.Combine(dir, f.Key);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, f.Value);
+        }
+        BundleBuilder.Build(dir);
+        return dir;
+    }
+
+    /// <summary>A scene copy of a prefab description (Resources/name.prefab).</summary>
+    static GameObject Spawn(string name, string json)
+    {
+        File.WriteAllText(Path.Combine(Engine.DataPath, "Resources", name + ".prefab"), json);
+        return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
+    }
+
+    static void StepUntil(Func<bool> done, int maxFrames = 300)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+        {
+            Engine.Step();
+            Thread.Sleep(1);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    static PointerEventData Pointer(Vector2 position = default) =>
+        new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = position, pressPosition = position };
+
+    static void Click(GameObject go) => ExecuteEvents.Execute(go, Pointer(), ExecuteEvents.pointerClickHandler);
+
+    const string ViewPrefab = "{\"name\":\"Bag\",\"components\":[{\"type\":\"RectTransform\"},{\"type\":\"ViewController\"}]}";
+
+    static RootViewController StartViews()
+    {
+        Start(new Dictionary<string, string>
+        {
+            ["UI/Views/Bag.prefab"] = ViewPrefab,
+            // no controller: the manager adds one
+            ["UI/Views/Shop.prefab"] = "{\"name\":\"Shop\",\"components\":[{\"type\":\"RectTransform\"}]}",
+        });
+        ViewManager.Reset();
+        ViewManager.Regist("bag", "Assets/UI/Views/Bag.prefab");
+        ViewManager.Regist("shop", "Assets/UI/Views/Shop.prefab");
+        return new GameObject("UIRoot", typeof(RectTransform)).AddComponent<RootViewController>();
+    }
+
+    [Fact]
+    public void ViewsArePresentedReplacedAndDismissedThroughTheManager()
+    {
+        var root = StartViews();
+        var changes = new List<string>();
+        root.ViewActions = (parent, child, added) => changes.Add(child.CtrlName + (added ? "+" : "-"));
+
+        ViewController bag = root.Present("bag", 7);
+        Assert.Same(root.transform, bag.transform.parent);
+        Assert.True(bag.gameObject.activeInHierarchy);
+        Assert.Equal(7, bag.tmpData);
+        Assert.Same(bag, ViewManager.FindView("bag"));
+
+        ViewController shop = bag.Replace("shop", null, true);
+        Engine.Step();
+        Assert.True(bag == null);
+        Assert.Same(root, shop.Parent);
+        Assert.Equal(1, root.ChildCot);
+
+        shop.Dismiss(false);
+        Assert.False(shop.gameObject.activeSelf);
+        Assert.Same(shop, root.Present("shop", null));
+        Assert.Equal(new[] { "bag+", "shop+", "bag-", "shop-", "shop+" }, changes);
+        Assert.Null(root.Present("missing", null));
+    }
+
+    [Fact]
+    public void AnAsyncReplaceLoadsOnALaterFrameAndLeavesTheReplacedViewReusable()
+    {
+        var root = StartViews();
+        ViewController bag = root.Present("bag", null);
+        ViewController shop = null;
+        Assert.True(bag.ReplaceAsync("shop", 1, false, v => shop = v));
+        Assert.False(bag.ReplaceAsync("shop", 1, false));
+        StepUntil(() => shop != null);
+        Assert.Equal(1, shop.tmpData);
+        Assert.False(bag.gameObject.activeSelf);
+
+        // The hidden bag is taken up again and can load views of its own.
+        Assert.Same(bag, root.Present("bag", null));
+        ViewController sub = null;
+        bag.PresentAsync("shop", null, v => sub = v);
+        StepUntil(() => sub != null);
+        Assert.Same(bag, sub.Parent);
+    }
+
+    const string BadgePrefab = @"{""name"":""Badge"",""components"":[{""type"":""RedPointBehaviour"",""fields"":{
+        ""uiRoot"":{""ref"":""Dot""},""_text"":{""ref"":""Dot/Num"",""type"":""Text""},""_maxNum"":99}}],
+      ""children"":[{""name"":""Dot"",""active"":false,""children"":[{""name"":""Num"",""components"":[{""type"":""Text""}]}]}]}";
+
+    [Fact]
+    public void RedPointsAddUpTheTreeAndShowCappedCounts()
+    {
+        Start();
+        RedPointTree.ResetAll();
+        RedPointTree.SetSystemEnable(true);
+        GameObject mail = Spawn("Badge", BadgePrefab), news = UnityEngine.Object.Instantiate(mail);
+        RedPointTree.GoWatch(mail, "mail");
+        RedPointTree.GoWatchAndSet(news, "mail.new", 3);
+        RedPointTree.SetRedNum("mail.system", 2);
+
+        Transform dot = mail.transform.Find("Dot");
+        Assert.True(dot.gameObject.activeSelf);
+        Assert.Equal("5", dot.Find("Num").GetComponent<Text>().text);
+        Assert.Equal(5, mail.GetComponent<RedPointBehaviour>().RedPointCount);
+
+        RedPointTree.Increment("mail.new", 147);
+        Assert.Equal("99", dot.Find("Num").GetComponent<Text>().text);
+        RedPointTree.SetRedNum("mail.new", 0);
+        RedPointTree.SetRedNum("mail.system", 0);
+        Assert.False(dot.gameObject.activeSelf);
+
+        RedPointTree.SetRedNum("mail.new", 1);
+        RedPointTree.SetSystemEnable(false);
+        Assert.False(dot.gameObject.activeSelf);
+        RedPointTree.SetSystemEnable(true);
+        Assert.True(dot.gameObject.activeSelf);
+    }
+
+    const string ListPrefab = @"{""name"":""List"",""components"":[{""type"":""RecyclePool"",""fields"":{
+        ""prefabs"":[{""name"":""row"",""prefab"":{""ref"":""Row""}}]}}],
+      ""children"":[{""name"":""Row""}]}";
+
+    [Fact]
+    public void ARecyclePoolHandsOutRecyclesAndReusesItems()
+    {
+        Start();
+        var pool = Spawn("List", ListPrefab).GetComponent<RecyclePool>();
+        Transform template = pool.transform.Find("Row");
+        Assert.False(template.gameObject.activeSelf);
+
+        RecyclePoolItem a = pool.NewChild("row");
+        a.SetActive(true);
+        Assert.Same(template.gameObject, a.gameObject);
+        RecyclePoolItem b = pool.NewChild();
+        b.SetActive(true);
+        Assert.NotSame(a, b);
+        Assert.Equal("row", b.itemName);
+        Assert.Same(pool.Parent, b.transform.parent);
+
+        b.Recycle();
+        Assert.False(b.gameObject.activeSelf);
+        Assert.Same(b, pool.NewChild("row"));
+
+        b.SetActive(true);
+        b.RecycleTemp();
+        Assert.True(b.gameObject.activeSelf);
+        Assert.Same(b, pool.NewChildWith(0));
+        Assert.Equal(4, pool.RecycleItemCount);
+        Assert.Null(pool.NewChild("none"));
+
+        pool.ResetAll();
+        Assert.False(a.gameObject.activeSelf);
+        Assert.False(b.gameObject.activeSelf);
+    }
+
+    const string TabsPrefab = @"{""name"":""Tabs"",""components"":[{""type"":""IToggleGroup"",""fields"":{""_MaxSelCot"":2,""allowAllOff"":true}}],
+      ""children"":[
+        {""name"":""A"",""components"":[{""type"":""IToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""},""checkMark"":{""ref"":""A/Mark""}}},
+          {""type"":""ToggleVisible"",""fields"":{""_type"":1,""objects"":[{""ref"":""A/Page""}]}}],
+         ""children"":[{""name"":""Mark""},{""name"":""Page""}]},
+        {""name"":""B"",""components"":[{""type"":""IToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""},""checkMark"":{""ref"":""B/Mark""}}},
+          {""type"":""Image""},{""type"":""ToggleColor"",""fields"":{""_type"":1,""colorSelected"":{""r"":1,""g"":0,""b"":0,""a"":1},""graphics"":[{""ref"":""B"",""type"":""Image""}]}}],
+         ""children"":[{""name"":""Mark""}]},
+        {""name"":""C"",""components"":[{""type"":""IToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""}}}]}]}";
+
+    [Fact]
+    public void ClickedTogglesKeepTheirGroupsLimitAndDriveTheirEffects()
+    {
+        Start();
+        GameObject tabs = Spawn("Tabs", TabsPrefab);
+        var group = tabs.GetComponent<IToggleGroup>();
+        GameObject a = tabs.transform.Find("A").gameObject, b = tabs.transform.Find("B").gameObject, c = tabs.transform.Find("C").gameObject;
+        int maxHit = 0, changes = 0;
+        group.triggerMax.AddListener(() => maxHit++);
+        group.onValueChanged.AddListener(t => changes++);
+        Assert.False(a.transform.Find("Page").gameObject.activeSelf);
+
+        Click(a);
+        Click(b);
+        Click(c);
+        Assert.Equal(new[] { true, true, false }, new[] { a, b, c }.Select(g => g.GetComponent<IToggle>().isOn));
+        Assert.Equal(1, maxHit);
+        Assert.Equal(2, changes);
+        Assert.True(a.transform.Find("Mark").gameObject.activeSelf);
+        Assert.True(a.transform.Find("Page").gameObject.activeSelf);
+        Assert.Equal(Color.red, b.GetComponent<Image>().color);
+
+        Click(a);
+        Assert.False(a.transform.Find("Page").gameObject.activeSelf);
+        Assert.Equal(1, group.SelectCot);
+
+        // With a limit of one, turning another on switches the old one off; the last one stays on.
+        group.allowAllOff = false;
+        group.MaxSelCot = 1;
+        Click(c);
+        Assert.Same(c.GetComponent<IToggle>(), group.GetOnToggle());
+        Assert.Equal(Color.white, b.GetComponent<Image>().color);
+        Click(c);
+        Assert.True(c.GetComponent<IToggle>().isOn);
+    }
+
+    [Fact]
+    public void ALongPressRepeatsClicksAndATapClicksOnce()
+    {
+        Start();
+        var go = new GameObject("press");
+        var button = go.AddComponent<LongPressButton>();
+        var clicks = new List<int>();
+        button.onClick = n => clicks.Add(n);
+
+        void Press(int frames)
+        {
+            var e = Pointer();
+            ExecuteEvents.Execute(go, e, ExecuteEvents.pointerDownHandler);
+            for (int i = 0; i < frames; i++) Engine.Step(1f / 32f);
+            ExecuteEvents.Execute(go, e, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(go, e, ExecuteEvents.pointerClickHandler);
+        }
+
+        Press(2);
+        Assert.Equal(new[] { 1 }, clicks);
+        clicks.Clear();
+        Press(32);
+        Assert.Equal(new[] { 2, 3, 4 }, clicks);
+    }
+
+    [Fact]
+    public void SliceProgressAndTheFanImageFill()
+    {
+        Start();
+        var bar = new GameObject("bar", typeof(RectTransform));
+        ((RectTransform)bar.transform).sizeDelta = new Vector2(200, 20);
+        var fill = new GameObject("fill", typeof(RectTransform)).AddComponent<Image>();
+        fill.transform.SetParent(bar.transform, false);
+        var slice = bar.AddComponent<SliceProgress>();
+        slice.FillImage = fill;
+        slice.FillOrigin = -1;
+        slice.Percentage = 0.25f;
+        Assert.Equal(50f, fill.rectTransform.sizeDelta.x);
+        Assert.Equal(0f, fill.rectTransform.pivot.x);
+        Assert.Equal(-100f, fill.rectTransform.anchoredPosition.x);
+        slice.Percentage = 2f;
+        Assert.Equal(200f, fill.rectTransform.sizeDelta.x);
+
+        var fan = new GameObject("fan", typeof(RectTransform));
+        fan.AddComponent<Image>();
+        var chart = fan.AddComponent<UIFanImage>();
+        chart.value = new[] { 0.5f, 0f };
+        chart.shader = Shader.Find("UI/Fan");
+        Engine.Step();
+        Material m = fan.GetComponent<Image>().material;
+        Assert.Equal(0.5f, m.GetFloat("_v0"));
+        Assert.Equal(0.01f, m.GetFloat("_v1"));
+        chart.value[1] = 0.75f;
+        Engine.Step();
+        Assert.Equal(0.75f, m.GetFloat("_v1"));
+    }
+
+    [Fact]
+    public void GreyScaleGreysWhileEnabledAndRestoresAfter()
+    {
+        Start();
+        var icon = new GameObject("icon", typeof(RectTransform)).AddComponent<Image>();
+        var own = new Material(Shader.Find("UI/Default"));
+        icon.material = own;
+        var grey = icon.gameObject.AddComponent<GreyScale>();
+        Assert.Equal("GreyScale", icon.material.name);
+        grey.enabled = false;
+        Assert.Same(own, icon.material);
+
+        var label = new GameObject("label", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
+        label.color = new Color(1f, 0f, 0f);
+        var greyText = label.gameObject.AddComponent<GreyScale>();
+        Assert.Equal(0.3f, label.color.r, 3);
+        Assert.Equal(label.color.r, label.color.g);
+        greyText.enabled = false;
+        Assert.Equal(Color.red, label.color);
+    }
+
+    [Fact]
+    public void TweensReachTheirEndOverFramesAndDieWithTheirTarget()
+    {
+        Start();
+        var panel = new GameObject("panel", typeof(RectTransform));
+        panel.SetActive(false);
+        var group = panel.AddComponent<CanvasGroup>();
+        panel.AddComponent<UIFadeIn>();
+        panel.SetActive(true);
+        Assert.Equal(0f, group.alpha);
+        Engine.Step(0.05f);
+        Assert.InRange(group.alpha, 0.1f, 0.99f);
+        Engine.Step(0.05f);
+        Engine.Step(0.05f);
+        Assert.Equal(1f, group.alpha);
+        Assert.False(DOTween.IsTweening(group));
+
+        var popup = new GameObject("popup");
+        popup.DOInActive(0.1f);
+        popup.DODestroy(0.2f);
+        Engine.Step(0.05f);
+        Assert.True(popup.activeSelf);
+        Engine.Step(0.06f);
+        Assert.False(popup.activeSelf);
+        Assert.Equal(1, popup.DOKill());
+        for (int i = 0; i < 5; i++) Engine.Step(0.05f);
+        Assert.True(popup != null);
+
+        var t = panel.transform;
+        t.DOScale(new Vector3(2f, 2f, 2f), 1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+        for (int i = 0; i < 6; i++) Engine.Step(0.25f);
+        Assert.Equal(1.5f, t.localScale.x, 3);
+        UnityEngine.Object.Destroy(panel);
+        Engine.Step(0.25f);
+        Engine.Step(0.25f);
+        Assert.False(DOTween.IsTweening(t));
+    }
+
+    [Fact]
+    public void UnityExtensionReadsHexColoursAndGetsOverHttp()
+    {
+        Assert.Equal(new Color32(255, 128, 0, 255), (Color32)UnityExtension.ColorFromHex("#FF8000"));
+        Assert.Equal(new Color32(0x11, 0x22, 0x33, 0x44), (Color32)UnityExtension.ColorFromHex("11223344"));
+        Assert.Equal(Color.black, UnityExtension.ColorFromHex("not hex"));
+
+        Start();
+        int port = 20000 + Environment.ProcessId % 20000;
+        using var server = new HttpListener();
+        server.Prefixes.Add($"http://127.0.0.1:{port}/");
+        server.Start();
+        server.BeginGetContext(r =>
+        {
+            var ctx = server.EndGetContext(r);
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("pong " + ctx.Request.Url.AbsolutePath);
+            ctx.Response.OutputStream.Write(body, 0, body.Length);
+            ctx.Response.Close();
+        }, null);
+        string got = null;
+        UnityExtension.Get($"http://127.0.0.1:{port}/ping", req => got = req.downloadHandler.text, 5);
+        StepUntil(() => got != null);
+        Assert.Equal("pong /ping", got);
+    }
+}
