@@ -1,0 +1,113 @@
+using System;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class RC4Tests
+{
+    static string Hex(byte[] b) => Convert.ToHexString(b);
+
+    [Theory]
+    [InlineData("Key", "Plaintext", "BBF316E8D940AF0AD3")]
+    [InlineData("Secret", "Attack at dawn", "45A01F645FC35B383552544B9BF5")]
+    public void EncryptsThePublishedTestVectorsAndDecryptsThemBack(string key, string plain, string cipher)
+    {
+        var rc4 = new ED.RC4(key);
+        byte[] encrypted = rc4.Encrypt(Encoding.ASCII.GetBytes(plain));
+        Assert.Equal(cipher, Hex(encrypted));
+        Assert.Equal(plain, Encoding.ASCII.GetString(rc4.Decrypt(encrypted)));
+    }
+
+    [Fact]
+    public void ReturnByteRunsTheKeystreamAndResetRestartsIt()
+    {
+        var rc4 = new ED.RC4("Key");
+        byte first = rc4.ReturnByte((byte)'P');
+        Assert.Equal(0xF3, rc4.ReturnByte((byte)'l'));
+        rc4.Reset();
+        Assert.Equal(first, rc4.ReturnByte((byte)'P'));
+        Assert.Equal(0xBB, first);
+    }
+
+    [Fact]
+    public void LuaSealsAndOpensThroughCSEdRC4()
+    {
+        using var env = new XLua.LuaEnv();
+        object[] r = env.DoString("local rc4 = CS.ED.RC4('Wiki') local e = rc4:Encrypt('pedia') " +
+            "return e:gsub('.', function(c) return string.format('%02X', c:byte()) end), rc4:Decrypt(e)");
+        Assert.Equal("1021BF0420", r[0]);
+        Assert.Equal("pedia", r[1]);
+    }
+}
+
+[Collection("Engine")]
+public class PlatformTests
+{
+    [Fact]
+    public void TakePhotoHandsTheNativeResultToTheCallback()
+    {
+        Play.Start();
+        string result = null;
+        PlatformPlugin.Instance.TakePhoto("photo.jpg", data => result = data);
+        // The native plug-in answers with UnitySendMessage("PlatformPlugin", "OnTakePhotoFinish", data).
+        GameObject.Find("PlatformPlugin").SendMessage("OnTakePhotoFinish", "/tmp/photo.jpg");
+        Assert.Equal("/tmp/photo.jpg", result);
+        Assert.Same(PlatformPlugin.Instance, GameObject.Find("PlatformPlugin").GetComponent<PlatformPlugin>());
+    }
+}
+
+[Collection("Engine")]
+public class BattleReplayTests
+{
+    /// <summary>A play session on the repository's data folder, where the battle prefabs are.</summary>
+    static void StartOnRepoAssets()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "Program.csproj"))) dir = System.IO.Path.GetDirectoryName(dir);
+        Engine.Init(System.IO.Path.Combine(dir, "Assets"), System.IO.Path.Combine(Play.Start(), "persistent"));
+    }
+
+    static NBattleUnit Deal(NBattleView view, int template, Vector3Int cell)
+    {
+        var card = view.RecyclePool.NewChildWith(template, false);
+        card.SetActive(true);
+        var unit = card.GetComponent<NBattleUnit>();
+        unit.SetOriginPosition(view.LayoutGrid.CellToWorld(cell));
+        return unit;
+    }
+
+    [Fact]
+    public void AReplayMovesAttacksAndKillsThenCallsBack()
+    {
+        StartOnRepoAssets();
+        var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Battle/NBattleView")).GetComponent<NBattleView>();
+        NBattleUnit attacker = Deal(view, 0, new Vector3Int(0, -7, 0));
+        NBattleUnit defender = Deal(view, 0, new Vector3Int(0, 10, 0));
+        defender.transform.rotation = Quaternion.Euler(0, 180, 0);
+        var steps = new System.Collections.Generic.List<string>();
+        bool lineWhileMoving = false;
+
+        // The attacker faces +z (forward); it charges 5 units, strikes, and the defender dies.
+        attacker.MoveTo(5, 0.5f, () =>
+        {
+            steps.Add("moved");
+            attacker.PlayAttack(1, () =>
+            {
+                steps.Add("attacked");
+                defender.TakeDamage();
+                defender.PlayDie(1, () => steps.Add("died"));
+            });
+        });
+        for (int frame = 0; frame < 150 && steps.Count < 3; frame++)
+        {
+            Engine.Step(0.05f);
+            if (steps.Count == 0) lineWhileMoving = attacker.moveLine.activeSelf;
+        }
+
+        Assert.Equal(new[] { "moved", "attacked", "died" }, steps);
+        Assert.Equal(5f, attacker.transform.position.z - view.LayoutGrid.CellToWorld(new Vector3Int(0, -7, 0)).z, 3);
+        Assert.True(lineWhileMoving);
+        Assert.False(attacker.moveLine.activeSelf);
+        Assert.False(attacker.attackLine.activeSelf);
+    }
+}
