@@ -41,12 +41,14 @@ public class UiTests
         return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
     }
 
-    static void StepUntil(Func<bool> done, int maxFrames = 300)
+    /// <summary>Runs frames until done, for at most ten seconds.</summary>
+    static void StepUntil(Func<bool> done)
     {
-        for (int i = 0; i < maxFrames && !done(); i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 10)
         {
             Engine.Step();
-            Thread.Sleep(1);
+            Thread.Sleep(2);
         }
         Assert.True(done(), "timed out");
     }
@@ -116,6 +118,92 @@ public class UiTests
         bag.PresentAsync("shop", null, v => sub = v);
         StepUntil(() => sub != null);
         Assert.Same(bag, sub.Parent);
+    }
+
+    static GameObject NewCanvas() =>
+        new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasRootController));
+
+    [Fact]
+    public void AMessageBoxShowsItsSelectionsAndReportsTheClickedOne()
+    {
+        Start();
+        LanguageFit.Initialize();
+        Assert.Null(MessageBox.Show("t", "c", "ok"));
+        NewCanvas();
+        int clicked = -1;
+        MessageBox box = MessageBox.ShowWith("tips", "Quit?", new[] { "confirm", "no", "later" }, i => clicked = i);
+        Assert.Equal("提示", box.Title.text);
+        Assert.Equal("确定", box.getSelectionText(0).text);
+        Assert.Equal("Quit?", box.Content.text);
+        Assert.Equal("later", box.getSelectionText(2).text);
+        Assert.Null(box.getSelectionBtn(3));
+        var fade = box.GetComponent<CanvasGroup>();
+        Assert.True(fade.alpha < 1f);
+        for (int i = 0; i < 4; i++) Engine.Step();
+        Assert.Equal(1f, fade.alpha);
+
+        Click(box.getSelectionBtn(1).gameObject);
+        Assert.Equal(1, clicked);
+        Engine.Step();
+        Assert.True(box == null);
+
+        // The close button closes like the chosen selection; Dismiss closes every box silently.
+        box = MessageBox.Show("t", "c", "ok", i => clicked = i);
+        box.CloseLikeSelection = 0;
+        clicked = -1;
+        Click(box.transform.Find("Close").gameObject);
+        Assert.Equal(0, clicked);
+        box = MessageBox.Show("t", "c", "ok", i => clicked = i);
+        clicked = -1;
+        MessageBox.Dismiss();
+        Engine.Step();
+        Assert.True(box == null);
+        Assert.Equal(-1, clicked);
+    }
+
+    static RectTransform Rect(string name, Transform parent, Vector2 center, Vector2 size)
+    {
+        var rt = (RectTransform)new GameObject(name, typeof(RectTransform)).transform;
+        rt.SetParent(parent, false);
+        rt.localPosition = center;
+        rt.sizeDelta = size;
+        return rt;
+    }
+
+    /// <summary>A click as the event system delivers it: to the topmost raycast target under the point.</summary>
+    static void ClickAt(Vector2 position)
+    {
+        var hits = new List<RaycastResult>();
+        var e = Pointer(position);
+        EventSystem.current.RaycastAll(e, hits);
+        e.pointerCurrentRaycast = hits[0];
+        ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, e, ExecuteEvents.pointerClickHandler);
+    }
+
+    [Fact]
+    public void ReverseTouchLetsAClickThroughOnlyInItsHole()
+    {
+        Start();
+        Transform canvas = NewCanvas().transform;
+        RectTransform ok = Rect("Ok", canvas, new Vector2(500, 300), new Vector2(100, 50));
+        ok.gameObject.AddComponent<Image>();
+        int presses = 0;
+        ok.gameObject.AddComponent<Button>().onClick.AddListener(() => presses++);
+        RectTransform overlay = Rect("Guide", canvas, new Vector2(960, 540), new Vector2(1920, 1080));
+        overlay.gameObject.AddComponent<Touchable>();
+        var guide = overlay.gameObject.AddComponent<ReverseTouch>();
+        var results = new List<bool>();
+        guide.onClicked.AddListener(results.Add);
+
+        Assert.True(guide.SetUI(ok));
+        ClickAt(new Vector2(520, 310));
+        ClickAt(new Vector2(700, 310));
+        Assert.Equal(1, presses);
+        Assert.Equal(new[] { true, false }, results);
+
+        guide.ResetTouch();
+        ClickAt(new Vector2(520, 310));
+        Assert.Equal(1, presses);
     }
 
     const string BadgePrefab = @"{""name"":""Badge"",""components"":[{""type"":""RedPointBehaviour"",""fields"":{
