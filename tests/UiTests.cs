@@ -16,11 +16,17 @@ public class UiTests
 {
     /// <summary>A fresh session whose data folder holds the given files (packed as the build packs Assets/)
     /// and the shipped Resources (GreyScale, MessageBox, language).</summary>
+    static string Repo()
+    {
+        string repo = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(repo, "Program.csproj"))) repo = Path.GetDirectoryName(repo);
+        return repo;
+    }
+
     static string Start(Dictionary<string, string> files = null)
     {
         string dir = Play.Start();
-        string repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Program.csproj"))) repo = Path.GetDirectoryName(repo);
+        string repo = Repo();
         Directory.CreateDirectory(Path.Combine(dir, "Resources"));
         foreach (string f in Directory.GetFiles(Path.Combine(repo, "Assets", "Resources")))
             if (!f.EndsWith(".bytes")) File.Copy(f, Path.Combine(dir, "Resources", Path.GetFileName(f)));
@@ -461,5 +467,40 @@ public class UiTests
         UnityExtension.Get($"http://127.0.0.1:{port}/ping", req => got = req.downloadHandler.text, 5);
         StepUntil(() => got != null);
         Assert.Equal("pong /ping", got);
+    }
+
+    [Fact]
+    public void LuaOpensAViewDrivesARedPointAndAPoolClicksAMessageBoxAndTweens()
+    {
+        string assets = Path.Combine(Repo(), "Assets");
+        Start(new Dictionary<string, string>
+        {
+            ["LuaBytes/Main.bytes"] = "require('UI.Demo').Run() " +
+                "fade = CS.UnityEngine.GameObject('fade'):AddComponent(typeof(CS.UnityEngine.CanvasGroup)) fade.alpha = 0 fade:DOAlpha(1, 0.1)",
+            ["LuaBytes/UI/Demo.bytes"] = File.ReadAllText(Path.Combine(assets, "LuaBytes", "UI", "Demo.bytes")),
+            ["SGResources/UI/DemoPanel.prefab"] = File.ReadAllText(Path.Combine(assets, "SGResources", "UI", "DemoPanel.prefab")),
+        });
+        var lines = new List<string>();
+        Application.LogCallback log = (text, stack, type) => lines.Add(text);
+        Application.logMessageReceived += log;
+        try
+        {
+            new GameObject("StartUp").AddComponent<StartUp>();
+            for (int i = 0; i < 5; i++) Engine.Step(0.05f);
+        }
+        finally
+        {
+            Application.logMessageReceived -= log;
+        }
+        foreach (string expected in new[]
+        {
+            "UI: view demo open: true, data: hello",
+            "UI: red point mail = 5, badge shown: true, text: 5",
+            "UI: pool handed out 3 items, the recycled one again: true",
+            "UI: message box clicked, selection 0",
+            "UI: view open: false",
+        })
+            Assert.Contains(lines, l => l.EndsWith(expected));
+        Assert.Equal(1f, GameObject.Find("fade").GetComponent<CanvasGroup>().alpha);
     }
 }

@@ -423,6 +423,7 @@ namespace XLua
             var prop = type.GetProperties(InstanceFlags).FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0);
             if (prop != null && prop.CanRead) { Push(L, prop.GetValue(obj)); return 1; }
             if (PushMethod(L, type, name, false)) return 1;
+            if (PushExtensionMethod(L, type, name)) return 1;
             var ev = type.GetEvent(name, InstanceFlags);
             if (ev != null) { PushEventAccessor(L, ev, obj); return 1; }
             Lua.lua_pushnil(L);

@@ -17,6 +17,8 @@ namespace XLua.CSObjectWrap
         static XLua_Gen_Initer_Register__()
         {
             XLua.LuaEnv.AddIniter(Init);
+            // The extension methods of the wrapped classes, reached on the extended objects.
+            XLua.InternalGlobals.extensionMethodMap = XLua.InternalGlobals.ExtensionMethodsOf(typeof(DOTweenExtension));
         }
 
         static void Init(LuaEnv luaenv, ObjectTranslator translator)
