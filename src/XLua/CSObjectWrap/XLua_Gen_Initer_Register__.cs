@@ -9,8 +9,7 @@ namespace XLua.CSObjectWrap
     /// types come in:
     ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
     ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
-    ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager, FlowGameUnit, FlowObjectHud,
-    ///   FlowTileComponent, GameScene.CacheData, ThreeCountries.MapTileManager: their own *Wrap.cs files.
+    ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
     {
@@ -36,6 +35,7 @@ namespace XLua.CSObjectWrap
             translator.DelayWrapLoader(typeof(DragGroup), DragGroupWrap.__Register);
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupBeganEvent), DragGroupDragGroupBeganEventWrap.__Register);
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupEndEvent), DragGroupDragGroupEndEventWrap.__Register);
+            translator.DelayWrapLoader(typeof(ThreeCountries.MapTileManager), ThreeCountriesMapTileManagerWrap.__Register);
         }
     }
 }
