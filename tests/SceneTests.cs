@@ -41,9 +41,11 @@ static class ScenePlay
         return scene;
     }
 
-    /// <summary>Clears the static world model (UnitManager, PoolManager) while the session still holds its layers.</summary>
+    /// <summary>Unloads the map the game's way (SceneManager.DestroyMap: quadtree, requests, world model) and
+    /// drops the HUD pools, while the session still holds its layers.</summary>
     public static void Stop()
     {
+        SceneManager.Instance.DestroyMap();
         UnitManager.DestroyAll();
         UnitManager.ConfigLoaded = false;
         MapLayerManager.UpdateNewTiles = null;
