@@ -131,6 +131,9 @@ public class SceneTests
             });
             Engine.Step();
 
+            Vector2 world = MapPositionHelper.CaulculateTilePosBias(c);
+            var model = MapLayerManager.Instance.GetLayer("Building").Renderer.SelectElements(world);
+            Assert.Contains(model, e => e.Resource.Name == "zhucheng[1]");
             Assert.Equal(0, scene.ResourceLayer.dynamicProjs[resourceTile]);
             foreach (var g in refGrids)
             {
@@ -140,17 +143,18 @@ public class SceneTests
             }
             var label = UnityEngine.Object.FindObjectsOfType<FlowGameUnitBuilding>().Single(l => l.gameObject.activeInHierarchy);
             Assert.Equal("Luoyang", label.txt_name.text);
-            Vector2 screen = MapPositionHelper.WorldPosToScreenPos(MapPositionHelper.CaulculateTilePosBias(c)) + label.flowOffset * CanvasAdaptor.ScaleFactor;
+            Vector2 screen = MapPositionHelper.WorldPosToScreenPos(world) + label.flowOffset * CanvasAdaptor.ScaleFactor;
             Assert.Equal((Vector3)screen, label.transform.position);
         }
         finally { ScenePlay.Stop(); }
     }
 
-    // An army on a PathFinder path: drawn where the server time puts it along the path, then at its goal.
+    // An army on a PathFinder path: drawn where the server time puts it along the path with its HUD and march
+    // line, then at its goal; then removed.
     [Fact]
-    public void AnArmyMarchesAlongItsPathByServerTimeAndArrives()
+    public void AnArmyMarchesAlongItsPathByServerTimeArrivesAndIsRemoved()
     {
-        ScenePlay.Start();
+        var scene = ScenePlay.Start();
         try
         {
             Vector2Int from = new Vector2Int(52, 50), to = new Vector2Int(60, 55);
@@ -178,11 +182,28 @@ public class SceneTests
             Assert.Equal(path[i], army.current_pos);
             Assert.True(UnitManager.GetTile(path[i].x, path[i].y).armies.ContainsKey(7));
             Assert.True(render.armyHud.gameObject.activeInHierarchy);
+            Engine.Step();
+            Assert.Null(render.lineObject);         // the camera is over (50, 50): the line would be off screen
+
+            // With the camera over the army, its march line to the goal is drawn.
+            scene.MoveCameraToTile(path[i].x, path[i].y);
+            Engine.Step();
+            Assert.NotNull(render.lineObject);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<MeshFilter>(), f => f.name == "SolidLine" && f.gameObject.activeInHierarchy);
 
             army.start_time = now - 9000;
             army.arrive_time = now - 1000;
             Engine.Step();
             Assert.Equal(MapPositionHelper.CaulculateTilePosBias(to), render.worldPos);
+
+            // RemoveArmy: gone from the model at once; its render, HUD and tile entry go on the next frame.
+            var hud = render.armyHud;
+            UnitManager.RemoveArmy(7);
+            Assert.False(UnitManager.GetArmyInfo(7, out _));
+            Engine.Step();
+            Assert.Null(UnitManager.GetArmyRender(7));
+            Assert.False(hud.gameObject.activeSelf);
+            Assert.False(UnitManager.GetArmyGrid(7, out _));
         }
         finally { ScenePlay.Stop(); }
     }
