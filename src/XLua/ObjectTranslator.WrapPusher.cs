@@ -42,10 +42,8 @@ namespace XLua
         {
             /// <summary>
             /// Lua tables become these [GCOptimize] classes through their readers in
-            /// ObjectTranslator.cs. The readers of ObjectTranslator.Gen.cs (ArmyMarchInfo,
-            /// ArmyGeneralInfo, ArmyPlayerInfo, ArmyGroupInfo and the UI enums) are registered here,
-            /// one line each, when that file is in the build; until then the core fills those
-            /// classes field by field, which gives the same result.
+            /// ObjectTranslator.cs and ObjectTranslator.Gen.cs, and the enums of ObjectTranslator.Gen.cs
+            /// are pushed, read and updated by its methods.
             /// </summary>
             static void Init(LuaEnv luaenv, ObjectTranslator translator)
             {
@@ -54,6 +52,15 @@ namespace XLua
                 translator.RegisterCaster<GameScene.OwnerInfo>(translator.Get);
                 translator.RegisterCaster<GameScene.GridInfo>(translator.Get);
                 translator.RegisterCaster<GameScene.ResAddrInfo>(translator.Get);
+                translator.RegisterCaster<GameScene.ArmyMarchInfo>(translator.Get);
+                translator.RegisterCaster<GameScene.ArmyGeneralInfo>(translator.Get);
+                translator.RegisterCaster<GameScene.ArmyPlayerInfo>(translator.Get);
+                translator.RegisterCaster<GameScene.ArmyGroupInfo>(translator.Get);
+                translator.RegisterPushAndGetAndUpdate<UnityEngine.UI.ScrollRect.MovementType>(translator.PushUnityEngineUIScrollRectMovementType, translator.Get, translator.UpdateUnityEngineUIScrollRectMovementType);
+                translator.RegisterPushAndGetAndUpdate<UnityEngine.TextAlignment>(translator.PushUnityEngineTextAlignment, translator.Get, translator.UpdateUnityEngineTextAlignment);
+                translator.RegisterPushAndGetAndUpdate<UnityEngine.HorizontalWrapMode>(translator.PushUnityEngineHorizontalWrapMode, translator.Get, translator.UpdateUnityEngineHorizontalWrapMode);
+                translator.RegisterPushAndGetAndUpdate<UnityEngine.VerticalWrapMode>(translator.PushUnityEngineVerticalWrapMode, translator.Get, translator.UpdateUnityEngineVerticalWrapMode);
+                translator.RegisterPushAndGetAndUpdate<UnityEngine.LocationServiceStatus>(translator.PushUnityEngineLocationServiceStatus, translator.Get, translator.UpdateUnityEngineLocationServiceStatus);
             }
         }
     }
