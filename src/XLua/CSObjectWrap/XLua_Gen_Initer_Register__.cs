@@ -9,7 +9,6 @@ namespace XLua.CSObjectWrap
     /// types come in:
     ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
     ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
-    ///   FlowGameUnit, FlowObjectHud, FlowTileComponent, GameScene.CacheData: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
     {
