@@ -54,6 +54,39 @@ public class PlatformTests
         Assert.Equal("/tmp/photo.jpg", result);
         Assert.Same(PlatformPlugin.Instance, GameObject.Find("PlatformPlugin").GetComponent<PlatformPlugin>());
     }
+
+    [Fact]
+    public void QrCameraWaitsForPermissionAndReportsRefusalWithNoCamera()
+    {
+        Play.Start();
+        var qr = new GameObject("qr").AddComponent<QRBehaviour>();
+        bool refused = false;
+        qr.OnRefused = r => refused = r;
+        qr.StartQr();
+        for (int i = 0; i < 5; i++) Engine.Step(1f);
+        // No permission is granted here, so no camera texture is made and there are no pixels.
+        Assert.Equal(Vector2.zero, qr.GetSize());
+        Assert.Null(qr.GetPixels());
+        // Back from the permission dialog with no camera listed: refused.
+        qr.OnApplicationPause(false);
+        Assert.True(refused);
+    }
+
+    [Fact]
+    public void QrPixelsAreTheCentredBlockOfTheCameraImage()
+    {
+        Play.Start();
+        var qr = new GameObject("qr").AddComponent<QRBehaviour>();
+        // What OpenCamera makes once the camera is granted (it is not on this machine).
+        var camera = new WebCamTexture("Camera 0", Screen.width, Screen.height);
+        camera.Play();
+        typeof(QRBehaviour).GetField("webCamTexture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(qr, camera);
+        Assert.Equal(new Vector2(512, 512), qr.GetSize());
+        Assert.Equal(512 * 512, qr.GetPixels().Length);
+        qr.StopQr();
+        Assert.False(camera.isPlaying);
+    }
 }
 
 [Collection("Engine")]
