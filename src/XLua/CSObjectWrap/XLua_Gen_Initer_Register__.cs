@@ -23,6 +23,10 @@ namespace XLua.CSObjectWrap
         {
             translator.DelayWrapLoader(typeof(RecyclePool), RecyclePoolWrap.__Register);
             translator.DelayWrapLoader(typeof(ThreeCountries.MapTileManager), ThreeCountriesMapTileManagerWrap.__Register);
+            translator.DelayWrapLoader(typeof(GameScene.CacheData), GameSceneCacheDataWrap.__Register);
+            translator.DelayWrapLoader(typeof(FlowGameUnit), FlowGameUnitWrap.__Register);
+            translator.DelayWrapLoader(typeof(FlowTileComponent), FlowTileComponentWrap.__Register);
+            translator.DelayWrapLoader(typeof(FlowObjectHud), FlowObjectHudWrap.__Register);
             translator.DelayWrapLoader(typeof(RedPointBehaviour), RedPointBehaviourWrap.__Register);
             translator.DelayWrapLoader(typeof(UniGifImage), UniGifImageWrap.__Register);
             translator.DelayWrapLoader(typeof(UniGifImageAspectController), UniGifImageAspectControllerWrap.__Register);
