@@ -144,3 +144,75 @@ public class BattleReplayTests
         Assert.False(attacker.attackLine.activeSelf);
     }
 }
+
+[Collection("Engine")]
+public class BattleSceneTests
+{
+    static GPUAnimationClip Clip(string name, bool loop) =>
+        new GPUAnimationClip(null, 0, 10, new[] { Vector3.zero }, new[] { Quaternion.identity }) { name = name, loop = loop };
+
+    /// <summary>A soldier template as its prefab holds it: the baked clips and the mesh they play on.</summary>
+    static GPUAnimator Soldier()
+    {
+        var go = new GameObject("soldier");
+        go.SetActive(false);
+        go.AddComponent<MeshRenderer>();
+        var animator = go.AddComponent<GPUAnimator>();
+        animator.defaultClip = "stand";
+        animator.clips = new[] { Clip("stand", true), Clip("walk", true), Clip("run", true), Clip("attack", false), Clip("die", false), Clip("fall", true) };
+        go.SetActive(true);
+        return animator;
+    }
+
+    static BattleScene Scene()
+    {
+        Play.Start();
+        var go = new GameObject("BattleScene");
+        go.SetActive(false);
+        var scene = go.AddComponent<BattleScene>();
+        scene.Dunbing = scene.Gongbing = scene.Qiangbing = scene.Qibing = Soldier();
+        scene.center = new GameObject("center").transform;
+        scene.Arrow = new GameObject("arrow");
+        scene.Smoke = new GameObject("smoke");
+        new GameObject("puff").AddComponent<ParticleSystem>().transform.SetParent(scene.Smoke.transform);
+        go.SetActive(true);
+        Engine.Step(0.1f);
+        scene.go = true;
+        return scene;
+    }
+
+    [Fact]
+    public void UnitsMarchOntoTheirTargetsAndHitThem()
+    {
+        BattleScene scene = Scene();
+        BtUnit[] units = scene.center.GetComponentsInChildren<BtUnit>();
+        Assert.Equal(2 * (64 + 53 + 53 + 29), units.Length);
+        BtUnit rider = Array.Find(units, u => u.playerID == 1 && u.AP == 5);
+        Vector3 start = rider.transform.position;
+
+        for (int frame = 0; frame < 300; frame++)
+        {
+            Engine.Step(0.1f);
+            if (rider.target && Vector3.Distance(rider.target.transform.position, rider.transform.position) < rider.range) break;
+        }
+        Assert.True(rider.target && Vector3.Distance(rider.target.transform.position, rider.transform.position) < rider.range);
+        Assert.True(rider.transform.position.z > start.z + 5);
+        for (int frame = 0; frame < 30; frame++) Engine.Step(0.1f);
+        Assert.Contains(units, u => u.playerID == 0 && u.HP < 10);
+        Assert.True(scene.Smoke.GetComponentInChildren<ParticleSystem>().isPlaying);
+    }
+
+    [Fact]
+    public void ASideWhoseHPReachesZeroRoutsAndFlees()
+    {
+        BattleScene scene = Scene();
+        BtUnit[] side1 = Array.FindAll(scene.center.GetComponentsInChildren<BtUnit>(), u => u.playerID == 1);
+        float[] z = Array.ConvertAll(side1, u => u.transform.position.z);
+        scene.HP1 = 0;
+        for (int frame = 0; frame < 10; frame++) Engine.Step(0.1f);
+        Assert.True(scene.complate);
+        Assert.All(side1, u => Assert.True(u.fall));
+        // Side 1 stands at negative z and flees further that way, at three times its speed.
+        for (int i = 0; i < side1.Length; i++) Assert.True(side1[i].transform.position.z < z[i] - 2);
+    }
+}

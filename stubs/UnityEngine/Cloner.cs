@@ -103,7 +103,10 @@ namespace UnityEngine
                 return l;
             }
             if (t.IsValueType || !v.GetType().IsSerializable) return v;
-            var copy = Activator.CreateInstance(v.GetType(), true);
+            // Unity's serializer also copies classes that have no parameterless constructor (GPUAnimationClip).
+            var copy = v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) is null
+                ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType())
+                : Activator.CreateInstance(v.GetType(), true);
             foreach (var f in JsonUtility.SerializedFields(v.GetType())) f.SetValue(copy, CopyValue(f.GetValue(v), f.FieldType, map, false));
             return copy;
         }
