@@ -100,6 +100,21 @@ public class BattleReplayTests
         Engine.Init(System.IO.Path.Combine(dir, "Assets"), System.IO.Path.Combine(Play.Start(), "persistent"));
     }
 
+    [Fact]
+    public void TheShippedLuaReplayPlaysToItsEnd()
+    {
+        StartOnRepoAssets();
+        using var env = new XLua.LuaEnv();
+        env.AddLoader((ref string module) =>
+        {
+            string file = System.IO.Path.Combine(Application.dataPath, "LuaBytes", module.Replace('.', '/') + ".bytes");
+            return System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : null;
+        });
+        env.DoString("finished = false require('Battle.Replay').Run(function() finished = true end)");
+        for (int frame = 0; frame < 100 && !env.Global.Get<bool>("finished"); frame++) Engine.Step(0.05f);
+        Assert.True(env.Global.Get<bool>("finished"));
+    }
+
     static NBattleUnit Deal(NBattleView view, int template, Vector3Int cell)
     {
         var card = view.RecyclePool.NewChildWith(template, false);
