@@ -159,7 +159,11 @@ public class MapTests
             foreach (var k in first)
                 Assert.Equal(resource.dynamicProjs[k] != 0, resource.Renderer.isRender(k));
 
-            // Static elements come up only in the quadtree leaves the screen area overlaps.
+            // The quadtree's current leaves are those the screen area overlaps, and static elements come up
+            // only in them.
+            var leaves = DRAVIREX.QuadtreeMap.Instance.CurrentNodes;
+            Assert.All(leaves, n => Assert.True(n.RectArea.Overlaps(manager.ScreenArea)));
+            Assert.Equal(DRAVIREX.QuadtreeMap.Instance.BottomNodes.Count(n => n.RectArea.Overlaps(manager.ScreenArea)), leaves.Length);
             var trees = manager.GetLayer("Deco").Renderer.RegElements;
             Assert.Contains(trees, e => e.Visible);
             Assert.Contains(trees, e => !e.Visible);
@@ -273,6 +277,40 @@ public class MapTests
         for (int i = 0; i < 6; i++) Engine.Step(0.1f);
         Assert.Equal(10f, animator.Param1.y);         // blend over: the previous clip is "run" too
         Assert.Equal(0f, animator.Param1.w, 3);
+    }
+
+    [Fact]
+    public void LuaReachesTheMapManagerAndThePositionHelperThroughTheirWraps()
+    {
+        MapPlay.Start(out var manager);
+        MapPlay.CameraOver(manager, new Vector2Int(30, 30));
+        using var env = new XLua.LuaEnv();
+        env.Global.Set("manager", manager);
+        try
+        {
+            env.DoString(@"
+                local H = CS.DRAVIREX.MapPositionHelper
+                newTiles = 0
+                CS.DRAVIREX.MapLayerManager.UpdateNewTiles = function(key) newTiles = newTiles + 1 end
+                manager.ViewPortChanged = function(gone, tiles) shown = tiles.Count end
+                manager:UpdateCamera(true)
+                layers = manager:GetLayerNum()
+                width = H.MapSize.x
+                local t = H.ConvertWorldPosToTilePos(H.CaulculateTilePos(CS.UnityEngine.Vector2Int(7, 9)), false)
+                tile = t.x * 1000 + t.y
+                ids = H.GetScreenTileIDs(CS.UnityEngine.Vector2Int(0, 0), 1).Count");
+            Assert.Equal(13L, env.Global.Get<long>("layers"));
+            Assert.Equal(100L, env.Global.Get<long>("width"));
+            Assert.Equal(7009L, env.Global.Get<long>("tile"));
+            Assert.Equal(4L, env.Global.Get<long>("ids"));
+            Assert.Equal((long)manager.VisibleTiles.Count, env.Global.Get<long>("shown"));
+            Assert.Equal((long)manager.VisibleTiles.Count, env.Global.Get<long>("newTiles"));
+        }
+        finally
+        {
+            MapLayerManager.UpdateNewTiles = null;
+            manager.ViewPortChanged = null;
+        }
     }
 
     static Vector4 Round(Vector4 v) => new Vector4(Mathf.Round(v.x * 1000) / 1000, Mathf.Round(v.y * 1000) / 1000, Mathf.Round(v.z * 1000) / 1000, Mathf.Round(v.w * 1000) / 1000);

@@ -9,14 +9,15 @@ namespace XLua.CSObjectWrap
     /// types come in:
     ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
     ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
-    ///   DRAVIREX.MapPositionHelper, DRAVIREX.MapLayerManager, FlowGameUnit, FlowObjectHud,
-    ///   FlowTileComponent, GameScene.CacheData: their own *Wrap.cs files.
+    ///   FlowGameUnit, FlowObjectHud, FlowTileComponent, GameScene.CacheData: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
     {
         static XLua_Gen_Initer_Register__()
         {
             XLua.LuaEnv.AddIniter(Init);
+            // The extension methods of the wrapped classes, reached on the extended objects.
+            XLua.InternalGlobals.extensionMethodMap = XLua.InternalGlobals.ExtensionMethodsOf(typeof(DOTweenExtension));
         }
 
         static void Init(LuaEnv luaenv, ObjectTranslator translator)
@@ -35,6 +36,8 @@ namespace XLua.CSObjectWrap
             translator.DelayWrapLoader(typeof(DragGroup), DragGroupWrap.__Register);
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupBeganEvent), DragGroupDragGroupBeganEventWrap.__Register);
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupEndEvent), DragGroupDragGroupEndEventWrap.__Register);
+            translator.DelayWrapLoader(typeof(DRAVIREX.MapLayerManager), DRAVIREXMapLayerManagerWrap.__Register);
+            translator.DelayWrapLoader(typeof(DRAVIREX.MapPositionHelper), DRAVIREXMapPositionHelperWrap.__Register);
         }
     }
 }
