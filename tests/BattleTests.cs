@@ -37,6 +37,23 @@ public class RC4Tests
             "return e:gsub('.', function(c) return string.format('%02X', c:byte()) end), rc4:Decrypt(e)");
         Assert.Equal("1021BF0420", r[0]);
         Assert.Equal("pedia", r[1]);
+        // The generated constructor takes only a string key.
+        var e = Assert.Throws<XLua.LuaException>(() => env.DoString("CS.ED.RC4(5)"));
+        Assert.Contains("invalid arguments to ED.RC4 constructor", e.Message);
+    }
+
+    [Fact]
+    public void TheEnumWrapsCastNamesAndNumbersToTheirValues()
+    {
+        using var env = new XLua.LuaEnv();
+        object[] r = env.DoString(@"
+            return CS.Network.NetWorkState.__CastFrom('TIMEOUT') == CS.Network.NetWorkState.TIMEOUT,
+                CS.TimeSchedulerType.__CastFrom(1), CS.TMPro.FontWeight.Bold, CS.TimeCounter.TimerType.Auto");
+        Assert.Equal(true, r[0]);
+        Assert.Equal(TimeSchedulerType.Update, r[1]);
+        Assert.Equal(TMPro.FontWeight.Bold, r[2]);
+        Assert.Equal(TimeCounter.TimerType.Auto, r[3]);
+        Assert.Throws<XLua.LuaException>(() => env.DoString("CS.TMPro.HorizontalAlignmentOptions.__CastFrom('Middle')"));
     }
 }
 

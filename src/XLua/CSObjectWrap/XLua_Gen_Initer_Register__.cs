@@ -7,8 +7,6 @@ namespace XLua.CSObjectWrap
     /// reaches its type (CS.T, or an object of type T pushed to Lua). Types without a line here are
     /// reached by reflection. One line per wrap whose type is in the build; add the others as their
     /// types come in:
-    ///   ED.RC4, TimeSchedulerType, Network.NetWorkState, TimeCounter.TimerType,
-    ///   TMPro.HorizontalAlignmentOptions, TMPro.FontWeight: XLuaGenToCSharp.cs
     ///   FlowGameUnit, FlowObjectHud, FlowTileComponent, GameScene.CacheData: their own *Wrap.cs files.
     /// </summary>
     public class XLua_Gen_Initer_Register__
@@ -38,6 +36,12 @@ namespace XLua.CSObjectWrap
             translator.DelayWrapLoader(typeof(DragGroup.DragGroupEndEvent), DragGroupDragGroupEndEventWrap.__Register);
             translator.DelayWrapLoader(typeof(DRAVIREX.MapLayerManager), DRAVIREXMapLayerManagerWrap.__Register);
             translator.DelayWrapLoader(typeof(DRAVIREX.MapPositionHelper), DRAVIREXMapPositionHelperWrap.__Register);
+            translator.DelayWrapLoader(typeof(ED.RC4), EDRC4Wrap.__Register);
+            translator.DelayWrapLoader(typeof(TimeSchedulerType), TimeSchedulerTypeWrap.__Register);
+            translator.DelayWrapLoader(typeof(Network.NetWorkState), NetworkNetWorkStateWrap.__Register);
+            translator.DelayWrapLoader(typeof(TimeCounter.TimerType), TimeCounterTimerTypeWrap.__Register);
+            translator.DelayWrapLoader(typeof(TMPro.HorizontalAlignmentOptions), TMProHorizontalAlignmentOptionsWrap.__Register);
+            translator.DelayWrapLoader(typeof(TMPro.FontWeight), TMProFontWeightWrap.__Register);
         }
     }
 }
