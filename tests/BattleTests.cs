@@ -3,6 +3,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class RC4Tests
 {
     static string Hex(byte[] b) => Convert.ToHexString(b);
