@@ -3,6 +3,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class RC4Tests
 {
     static string Hex(byte[] b) => Convert.ToHexString(b);
@@ -37,6 +38,23 @@ public class RC4Tests
             "return e:gsub('.', function(c) return string.format('%02X', c:byte()) end), rc4:Decrypt(e)");
         Assert.Equal("1021BF0420", r[0]);
         Assert.Equal("pedia", r[1]);
+        // The generated constructor takes only a string key.
+        var e = Assert.Throws<XLua.LuaException>(() => env.DoString("CS.ED.RC4(5)"));
+        Assert.Contains("invalid arguments to ED.RC4 constructor", e.Message);
+    }
+
+    [Fact]
+    public void TheEnumWrapsCastNamesAndNumbersToTheirValues()
+    {
+        using var env = new XLua.LuaEnv();
+        object[] r = env.DoString(@"
+            return CS.Network.NetWorkState.__CastFrom('TIMEOUT') == CS.Network.NetWorkState.TIMEOUT,
+                CS.TimeSchedulerType.__CastFrom(1), CS.TMPro.FontWeight.Bold, CS.TimeCounter.TimerType.Auto");
+        Assert.Equal(true, r[0]);
+        Assert.Equal(TimeSchedulerType.Update, r[1]);
+        Assert.Equal(TMPro.FontWeight.Bold, r[2]);
+        Assert.Equal(TimeCounter.TimerType.Auto, r[3]);
+        Assert.Throws<XLua.LuaException>(() => env.DoString("CS.TMPro.HorizontalAlignmentOptions.__CastFrom('Middle')"));
     }
 }
 
@@ -54,6 +72,39 @@ public class PlatformTests
         Assert.Equal("/tmp/photo.jpg", result);
         Assert.Same(PlatformPlugin.Instance, GameObject.Find("PlatformPlugin").GetComponent<PlatformPlugin>());
     }
+
+    [Fact]
+    public void QrCameraWaitsForPermissionAndReportsRefusalWithNoCamera()
+    {
+        Play.Start();
+        var qr = new GameObject("qr").AddComponent<QRBehaviour>();
+        bool refused = false;
+        qr.OnRefused = r => refused = r;
+        qr.StartQr();
+        for (int i = 0; i < 5; i++) Engine.Step(1f);
+        // No permission is granted here, so no camera texture is made and there are no pixels.
+        Assert.Equal(Vector2.zero, qr.GetSize());
+        Assert.Null(qr.GetPixels());
+        // Back from the permission dialog with no camera listed: refused.
+        qr.OnApplicationPause(false);
+        Assert.True(refused);
+    }
+
+    [Fact]
+    public void QrPixelsAreTheCentredBlockOfTheCameraImage()
+    {
+        Play.Start();
+        var qr = new GameObject("qr").AddComponent<QRBehaviour>();
+        // What OpenCamera makes once the camera is granted (it is not on this machine).
+        var camera = new WebCamTexture("Camera 0", Screen.width, Screen.height);
+        camera.Play();
+        typeof(QRBehaviour).GetField("webCamTexture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(qr, camera);
+        Assert.Equal(new Vector2(512, 512), qr.GetSize());
+        Assert.Equal(512 * 512, qr.GetPixels().Length);
+        qr.StopQr();
+        Assert.False(camera.isPlaying);
+    }
 }
 
 [Collection("Engine")]
@@ -65,6 +116,21 @@ public class BattleReplayTests
         string dir = AppContext.BaseDirectory;
         while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "Program.csproj"))) dir = System.IO.Path.GetDirectoryName(dir);
         Engine.Init(System.IO.Path.Combine(dir, "Assets"), System.IO.Path.Combine(Play.Start(), "persistent"));
+    }
+
+    [Fact]
+    public void TheShippedLuaReplayPlaysToItsEnd()
+    {
+        StartOnRepoAssets();
+        using var env = new XLua.LuaEnv();
+        env.AddLoader((ref string module) =>
+        {
+            string file = System.IO.Path.Combine(Application.dataPath, "LuaBytes", module.Replace('.', '/') + ".bytes");
+            return System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : null;
+        });
+        env.DoString("finished = false require('Battle.Replay').Run(function() finished = true end)");
+        for (int frame = 0; frame < 100 && !env.Global.Get<bool>("finished"); frame++) Engine.Step(0.05f);
+        Assert.True(env.Global.Get<bool>("finished"));
     }
 
     static NBattleUnit Deal(NBattleView view, int template, Vector3Int cell)
@@ -109,5 +175,77 @@ public class BattleReplayTests
         Assert.True(lineWhileMoving);
         Assert.False(attacker.moveLine.activeSelf);
         Assert.False(attacker.attackLine.activeSelf);
+    }
+}
+
+[Collection("Engine")]
+public class BattleSceneTests
+{
+    static GPUAnimationClip Clip(string name, bool loop) =>
+        new GPUAnimationClip(null, 0, 10, new[] { Vector3.zero }, new[] { Quaternion.identity }) { name = name, loop = loop };
+
+    /// <summary>A soldier template as its prefab holds it: the baked clips and the mesh they play on.</summary>
+    static GPUAnimator Soldier()
+    {
+        var go = new GameObject("soldier");
+        go.SetActive(false);
+        go.AddComponent<MeshRenderer>();
+        var animator = go.AddComponent<GPUAnimator>();
+        animator.defaultClip = "stand";
+        animator.clips = new[] { Clip("stand", true), Clip("walk", true), Clip("run", true), Clip("attack", false), Clip("die", false), Clip("fall", true) };
+        go.SetActive(true);
+        return animator;
+    }
+
+    static BattleScene Scene()
+    {
+        Play.Start();
+        var go = new GameObject("BattleScene");
+        go.SetActive(false);
+        var scene = go.AddComponent<BattleScene>();
+        scene.Dunbing = scene.Gongbing = scene.Qiangbing = scene.Qibing = Soldier();
+        scene.center = new GameObject("center").transform;
+        scene.Arrow = new GameObject("arrow");
+        scene.Smoke = new GameObject("smoke");
+        new GameObject("puff").AddComponent<ParticleSystem>().transform.SetParent(scene.Smoke.transform);
+        go.SetActive(true);
+        Engine.Step(0.1f);
+        scene.go = true;
+        return scene;
+    }
+
+    [Fact]
+    public void UnitsMarchOntoTheirTargetsAndHitThem()
+    {
+        BattleScene scene = Scene();
+        BtUnit[] units = scene.center.GetComponentsInChildren<BtUnit>();
+        Assert.Equal(2 * (64 + 53 + 53 + 29), units.Length);
+        BtUnit rider = Array.Find(units, u => u.playerID == 1 && u.AP == 5);
+        Vector3 start = rider.transform.position;
+
+        for (int frame = 0; frame < 300; frame++)
+        {
+            Engine.Step(0.1f);
+            if (rider.target && Vector3.Distance(rider.target.transform.position, rider.transform.position) < rider.range) break;
+        }
+        Assert.True(rider.target && Vector3.Distance(rider.target.transform.position, rider.transform.position) < rider.range);
+        Assert.True(rider.transform.position.z > start.z + 5);
+        for (int frame = 0; frame < 30; frame++) Engine.Step(0.1f);
+        Assert.Contains(units, u => u.playerID == 0 && u.HP < 10);
+        Assert.True(scene.Smoke.GetComponentInChildren<ParticleSystem>().isPlaying);
+    }
+
+    [Fact]
+    public void ASideWhoseHPReachesZeroRoutsAndFlees()
+    {
+        BattleScene scene = Scene();
+        BtUnit[] side1 = Array.FindAll(scene.center.GetComponentsInChildren<BtUnit>(), u => u.playerID == 1);
+        float[] z = Array.ConvertAll(side1, u => u.transform.position.z);
+        scene.HP1 = 0;
+        for (int frame = 0; frame < 10; frame++) Engine.Step(0.1f);
+        Assert.True(scene.complate);
+        Assert.All(side1, u => Assert.True(u.fall));
+        // Side 1 stands at negative z and flees further that way, at three times its speed.
+        for (int i = 0; i < side1.Length; i++) Assert.True(side1[i].transform.position.z < z[i] - 2);
     }
 }
