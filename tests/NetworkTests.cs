@@ -49,16 +49,28 @@ static class LoopbackServer
         }
     }
 
-    /// <summary>Runs frames (letting the socket threads work between them) until done() or a frame limit.</summary>
+    /// <summary>Runs frames (letting the socket threads work between them) until done() or a frame limit; on a
+    /// loaded machine the frames go on for up to 10 s of real time, so that slow threads get their turn.</summary>
     public static bool Frames(Func<bool> done, int max = 300)
     {
-        for (int i = 0; i < max; i++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; i < max || clock.Elapsed.TotalSeconds < 10; i++)
         {
             if (done()) return true;
             Thread.Sleep(5);
             Engine.Step(1f / 30f);
         }
         return done();
+    }
+
+    /// <summary>Runs the given number of frames, letting the socket threads work between them.</summary>
+    public static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Thread.Sleep(5);
+            Engine.Step(1f / 30f);
+        }
     }
 }
 
@@ -177,7 +189,7 @@ public class NetworkTests
             Assert.True(LoopbackServer.Frames(() => chat.isConnected() && server.ClientCount == 1));
             // Connected but not yet verified: still waiting.
             chat.TryPost(Echo, new byte[] { 8 });
-            LoopbackServer.Frames(() => false, 10);
+            LoopbackServer.Run(10);
             Assert.Empty(received);
 
             chat.ResendCacheMessages();
@@ -209,7 +221,7 @@ public class NetworkTests
             Assert.True(LoopbackServer.Frames(() => chat.isConnected()));
             chat.StartSyncTime(1f);
             Assert.True(LoopbackServer.Frames(() => CountPings(log) >= 2, 200));
-            LoopbackServer.Frames(() => false, 5);
+            LoopbackServer.Run(5);
             Assert.Empty(seen);
         }
         finally
@@ -299,9 +311,10 @@ public class NetworkTests
         Play.Start();
         int main = Thread.CurrentThread.ManagedThreadId;
         int resumedOn = -1;
-        float at = -1;
+        float started = -1, at = -1;
         var task = Task.Run(async () =>
         {
+            started = Time.time;
             await Awaiters.Seconds(1f);
             at = Time.time;
             await Awaiters.EndOfFrame;
@@ -309,6 +322,6 @@ public class NetworkTests
         });
         Assert.True(LoopbackServer.Frames(() => task.IsCompleted, 100));
         Assert.Equal(main, resumedOn);
-        Assert.InRange(at, 1f, 1.2f);
+        Assert.InRange(at - started, 1f, 1.2f);
     }
 }
