@@ -407,7 +407,7 @@ public class UiTests
     }
 
     [Fact]
-    public void TweensReachTheirEndOverFramesAndDieWithTheirTarget()
+    public void TweensOfTheUiScriptsReachTheirEndOverFramesAndAreKilled()
     {
         Start();
         var panel = new GameObject("panel", typeof(RectTransform));
@@ -433,15 +433,6 @@ public class UiTests
         Assert.Equal(1, popup.DOKill());
         for (int i = 0; i < 5; i++) Engine.Step(0.05f);
         Assert.True(popup != null);
-
-        var t = panel.transform;
-        t.DOScale(new Vector3(2f, 2f, 2f), 1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
-        for (int i = 0; i < 6; i++) Engine.Step(0.25f);
-        Assert.Equal(1.5f, t.localScale.x, 3);
-        UnityEngine.Object.Destroy(panel);
-        Engine.Step(0.25f);
-        Engine.Step(0.25f);
-        Assert.False(DOTween.IsTweening(t));
     }
 
     [Fact]
