@@ -14,20 +14,6 @@ using Version = libx.Version;
 [Collection("Engine")]
 public class AssetsTests
 {
-    /// <summary>A fresh session whose data folder holds the given files, packed as the build packs Assets/.</summary>
-    static string StartPacked(Dictionary<string, string> files)
-    {
-        string dir = Play.Start();
-        foreach (var f in files)
-        {
-            string path = Path.Combine(dir, f.Key);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, f.Value);
-        }
-        BundleBuilder.Build(dir);
-        return dir;
-    }
-
     static void StepUntil(Func<bool> done, int maxFrames = 600)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
@@ -41,7 +27,7 @@ public class AssetsTests
     [Fact]
     public void LuaScriptLoadsFromThePackedBundleAndTheBundleUnloadsWhenReleased()
     {
-        StartPacked(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "require('game.start')",
             ["LuaBytes/game/start.bytes"] = "return 42",
@@ -64,7 +50,7 @@ public class AssetsTests
     [Fact]
     public void AssetsLoadSharedAndCompleteOnTheNextFrameAndUnloadWhenNoLongerUsed()
     {
-        StartPacked(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["SGResources/Config/bounds.txt"] = "{\"name\":\"a\"}",
             ["SGResources/Prefabs/Box.prefab"] = "{\"name\":\"Box\",\"children\":[{\"name\":\"Lid\"}]}",
@@ -180,7 +166,7 @@ public class AssetsTests
     [Fact]
     public void AudioManagerPlaysMusicAndEffectsByAssetPath()
     {
-        StartPacked(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["SGResources/Audios/BGM01.mp3"] = "",
             ["SGResources/Audios/click.wav"] = "",
@@ -269,7 +255,7 @@ public class AssetsTests
     [Fact]
     public void HotUpdateDownloadsTheChangedBundleThenFindsEverythingCurrent()
     {
-        StartPacked(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "print('old')",
             ["SGResources/a.txt"] = "same",
@@ -298,7 +284,7 @@ public class AssetsTests
     [Fact]
     public void HotUpdateFailsOnAMissingOrCorruptDownloadAndOnAMissingVersion()
     {
-        string dir = StartPacked(new Dictionary<string, string>
+        string dir = Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "print('old')",
             ["SGResources/a.txt"] = "old",

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -12,6 +13,20 @@ static class Play
         string dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Engine.Init(dir);
+        return dir;
+    }
+
+    /// <summary>A fresh session whose data folder holds the given files, packed as the build packs Assets/.</summary>
+    public static string StartPacked(Dictionary<string, string> files)
+    {
+        string dir = Start();
+        foreach (var f in files)
+        {
+            string path = Path.Combine(dir, f.Key);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, f.Value);
+        }
+        UnityEditor.BundleBuilder.Build(dir);
         return dir;
     }
 }

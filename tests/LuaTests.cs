@@ -10,19 +10,6 @@ using Xunit;
 [Collection("Engine")]
 public class LuaTests
 {
-    /// <summary>A fresh session whose data folder holds these files, packed as the build packs Assets/.</summary>
-    static void StartWith(Dictionary<string, string> files)
-    {
-        string dir = Play.Start();
-        foreach (var f in files)
-        {
-            string path = Path.Combine(dir, f.Key);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, f.Value);
-        }
-        BundleBuilder.Build(dir);
-    }
-
     static LuaEnv Env => LuaEnvironment.Instance().LuaEnv;
 
     static T Global<T>(string name) => Env.Global.Get<T>(name);
@@ -30,7 +17,7 @@ public class LuaTests
     [Fact]
     public void StartUpBootsLuaAndMainRunsAndCallsCSharp()
     {
-        StartWith(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "booted = require('game.version') CS.UnityEngine.GameObject('made by Main')",
             ["LuaBytes/game/version.bytes"] = "return 'v1'",
@@ -46,7 +33,7 @@ public class LuaTests
     [Fact]
     public void RequireTriesTheBundleThenResourcesAndFailsWithTheLoadersNamed()
     {
-        StartWith(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "",
             ["LuaBytes/a/b.bytes"] = "return 'bundle'",
@@ -81,7 +68,7 @@ return M";
     [Fact]
     public void LuaBehaviourScriptGetsItsComponentAndRunsItsCallbacks()
     {
-        StartWith(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "",
             ["LuaBytes/ui/panel.bytes"] = BehaviourScript,
@@ -112,7 +99,7 @@ return M";
     [Fact]
     public void BehaviourDataPutsItsValuesIntoTheScriptTableByPath()
     {
-        StartWith(new Dictionary<string, string>
+        Play.StartPacked(new Dictionary<string, string>
         {
             ["LuaBytes/Main.bytes"] = "",
             ["LuaBytes/ui/panel.bytes"] = BehaviourScript,
@@ -156,7 +143,7 @@ return M";
     [Fact]
     public void LuaUsesWrappedAndReflectedTypesAndTablesBecomeGameRecords()
     {
-        StartWith(new Dictionary<string, string> { ["LuaBytes/Main.bytes"] = "" });
+        Play.StartPacked(new Dictionary<string, string> { ["LuaBytes/Main.bytes"] = "" });
 
         // RecyclePool through its generated wrap, GameObject/Vector3 by reflection
         var r = Env.DoString(@"
@@ -186,7 +173,7 @@ return pool.PrefabCot, pool.RecycleItemCount, go.transform.position.z, pool.game
     [Fact]
     public void CSharpCallsLuaAndLuaErrorsBecomeExceptions()
     {
-        StartWith(new Dictionary<string, string> { ["LuaBytes/Main.bytes"] = "" });
+        Play.StartPacked(new Dictionary<string, string> { ["LuaBytes/Main.bytes"] = "" });
         Env.DoString("function mul(a, b) return a * b end function fail() error('bad thing') end");
 
         Assert.Equal(42, Global<LuaFunction>("mul").Call(6, 7)[0]);
