@@ -152,7 +152,7 @@ public class GPUAnimator : MonoBehaviour
 
     public void Play(string name, float norTime = 0.0f)
     {
-        if(playClipName == name)
+        if(playClipName == name && lastClipName == name)
         {
             return;
         }

@@ -277,6 +277,10 @@ public class MapTests
         for (int i = 0; i < 6; i++) Engine.Step(0.1f);
         Assert.Equal(10f, animator.Param1.y);         // blend over: the previous clip is "run" too
         Assert.Equal(0f, animator.Param1.w, 3);
+
+        animator.playClipName = "stand";              // named from outside (inspector or Lua)
+        Engine.Step(0.1f);
+        Assert.Equal("stand", animator.CurrentClip.name);
     }
 
     [Fact]
