@@ -208,6 +208,26 @@ public class SceneTests
         finally { ScenePlay.Stop(); }
     }
 
+    // ShowZhengCha: once the scout has run its time its label shows the time left over the goal; past the end
+    // time the scout and its label go.
+    [Fact]
+    public void AScoutShowsItsTimerAtItsGoalAndGoesAtItsEndTime()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            scene.ShowZhengCha(new Vector2Int(50, 50), new Vector2Int(53, 51), 0.2f, ScenePlay.Now() + 500);
+            Engine.Step(0.5f);
+            var label = UnityEngine.Object.FindObjectsOfType<FlowGameZhengCha>().Single(l => l.gameObject.activeInHierarchy);
+            Assert.Equal("00:01", label.txt_buidRemain.text);
+            System.Threading.Thread.Sleep(600);
+            Engine.Step();
+            Assert.False(label.gameObject.activeSelf);
+            Assert.DoesNotContain(scene.GetComponentsInChildren<SpriteRenderer>(true), r => r.name.StartsWith("zhencha") && r.gameObject.activeSelf);
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
     // TileGrid keeps a grid bit and an army bit; each is reported once (reading clears it) and neither
     // clears the other. ModifyGridInfo marks every tile of a footprint dirty.
     [Fact]

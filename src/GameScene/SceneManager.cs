@@ -1067,6 +1067,7 @@ namespace GameScene
         public  void Update()
         {
             OnUpdate?.Invoke();
+            zhenChaAnime?.Update(Time.deltaTime, Network.GameConnection.Instance().GetServerMillSeconds());
         }
 
 
