@@ -228,6 +228,17 @@ public class SceneTests
         finally { ScenePlay.Stop(); }
     }
 
+    // An army from the server (army_info, as GameConnection's army handlers convert it) is drawn with the
+    // model of its type.
+    [Fact]
+    public void AServerArmyIsDrawnWithTheModelOfItsType()
+    {
+        var info = new ArmyInfo.army_info { ArmyUid = 5, State = 1, Type = 3, CurrentPos = new MapInfo.pos { X = 4, Y = 6 } };
+        GameScene.Army army = ArmyMethods.ConvertTo(info);
+        Assert.Equal(new Vector2Int(4, 6), army.current_pos);
+        Assert.Equal("Group_gongbing", ArmyMethods.GetArmyModel(army, 1));
+    }
+
     // TileGrid keeps a grid bit and an army bit; each is reported once (reading clears it) and neither
     // clears the other. ModifyGridInfo marks every tile of a footprint dirty.
     [Fact]

@@ -55,6 +55,7 @@ namespace GameScene
             army.is_new_player_product = info.IsNewPlayerProduct;
             army.gen_quality = info.Quality;
             army.gen_type = info.Type;
+            army.army_type = (byte)info.Type;
             army.gen_name = info.Gename;
             // PlotTime stays unset when the message carries no plot times. Duplicate plot ids
             // throw on Add.
