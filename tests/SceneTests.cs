@@ -239,6 +239,21 @@ public class SceneTests
         Assert.Equal("Group_gongbing", ArmyMethods.GetArmyModel(army, 1));
     }
 
+    // PlayEffect's birds and clouds: each of the three sky effects is loaded once and played by its index.
+    [Fact]
+    public void SkyEffectsAreLoadedOnceEachByTheirIndex()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            UnityEngine.Random.InitState(1);
+            for (int i = 0; i < 30; i++) scene.PlayEffect();
+            var names = scene.GetComponentsInChildren<Transform>(true).Select(t => t.name).Where(n => n.StartsWith("TX_")).OrderBy(n => n, StringComparer.Ordinal);
+            Assert.Equal(new[] { "TX_feiniao_02(Clone)", "TX_yun01(Clone)", "TX_yun01_3(Clone)" }, names);
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
     // TileGrid keeps a grid bit and an army bit; each is reported once (reading clears it) and neither
     // clears the other. ModifyGridInfo marks every tile of a footprint dirty.
     [Fact]

@@ -60,7 +60,7 @@ namespace GameScene
         public MapLayer ShadowLayer { get; protected set; }
         public MapLayer ArmyLayer { get; protected set; }
 
-        private List<GameObject> skyEffects = new List<GameObject>();
+        private GameObject[] skyEffects = new GameObject[3];
 
         public static SpriteRenderer GetSolidLine(int idx)
         {
@@ -487,14 +487,11 @@ namespace GameScene
                 "Assets/SGResources/MapGraphics/Effect/TX_yun01.prefab",
                 "Assets/SGResources/MapGraphics/Effect/TX_yun01_3.prefab"
             };
-            // This only works if indices are first requested in order. A first request for index 2
-            // while the list is empty loads paths[2] but stores it at slot 0, so later lookups by
-            // index return the wrong effect.
-            if (index < skyEffects.Count)
+            if (skyEffects[index] != null)
                 return skyEffects[index];
 
             var go = LoadEffect(paths[index]);
-            skyEffects.Add(go);
+            skyEffects[index] = go;
             return go;
         }
 
