@@ -149,6 +149,31 @@ public class SceneTests
         finally { ScenePlay.Stop(); }
     }
 
+    // A tile that never had a building claims none: placing a building on it leaves the one at tile (0, 0) shown.
+    [Fact]
+    public void ABuildingPlacedOnAFreshTileLeavesTheOneAtTheMapCornerShown()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            scene.MoveCameraToTile(0, 0);
+            Engine.Step();
+            var building = MapLayerManager.Instance.GetLayer("Building").Renderer;
+            foreach (var c in new[] { new Vector2Int(0, 0), new Vector2Int(2, 2) })
+            {
+                UnitManager.ModifyGridInfo(new GridInfo
+                {
+                    pos = c, type = 1, CityType = 1, ownerInfo = new OwnerInfo { owner = ScenePlay.Me },
+                    buildInfo = new BuildInfo { buildingID = 101, refGrids = new[] { c } },
+                });
+                Engine.Step();
+                Assert.Contains(building.SelectElements(MapPositionHelper.CaulculateTilePosBias(c)), e => e.Resource.Name == "zhucheng[1]");
+            }
+            Assert.Contains(building.SelectElements(MapPositionHelper.CaulculateTilePosBias(Vector2Int.zero)), e => e.Resource.Name == "zhucheng[1]");
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
     // An army on a PathFinder path: drawn where the server time puts it along the path with its HUD and march
     // line, then at its goal; then removed.
     [Fact]

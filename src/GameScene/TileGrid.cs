@@ -114,7 +114,7 @@ namespace GameScene
             flagMarkFrame = frame;
         }
 
-        public int buildingKey = 0;
+        public int buildingKey = -1;
 
         /// <summary>
         /// Bit 1 of signFlag is the personal mark and bit 2 the alliance mark; each is set or
