@@ -91,6 +91,37 @@ public class NetworkGameTests
         }
     }
 
+    // A request whose reply did not come within its timeout is sent again with a new handler: the late reply
+    // goes to the new handler.
+    [Fact]
+    public void ARequestSentAgainAfterItsTimeoutGetsTheReply()
+    {
+        Play.Start();
+        var listener = LoopbackServer.Listen();
+        var game = GameConnection.Instance();
+        try
+        {
+            game.Initialize("127.0.0.1", (short)((System.Net.IPEndPoint)listener.LocalEndpoint).Port, 1);
+            game.Connect();
+            var accepted = listener.AcceptTcpClientAsync();
+            Assert.True(LoopbackServer.Frames(() => accepted.IsCompleted && game.isConnected()));
+            string got = null;
+            Assert.True(game.Request(77, new byte[] { 1 }, p => got = "first", null, 50));
+            Thread.Sleep(100);
+            Assert.True(game.Request(77, new byte[] { 1 }, p => got = "second", null, 50));
+            byte[] reply = GameServer.StandInGameServer.Frame(77, 0, new byte[] { 1 });
+            accepted.Result.GetStream().Write(reply, 0, reply.Length);
+            Assert.True(LoopbackServer.Frames(() => got != null));
+            Assert.Equal("second", got);
+            accepted.Result.Close();
+        }
+        finally
+        {
+            GameConnection.ResetInstance();
+            listener.Stop();
+        }
+    }
+
     [Fact]
     public void CalendarTriggersFireAtTheNextServerTimeOffset()
     {

@@ -72,14 +72,15 @@ namespace Network
     }
 
     /// <summary>
-    /// Reports an entry as pending only while it is younger than timeout ms. A stale entry stays in
-    /// the map but no longer blocks a new request.
+    /// Reports an entry as pending only while it is younger than timeout ms. A stale entry is
+    /// dropped, so the handler of a new request takes its place.
     /// </summary>
     public bool RequestContain(ushort cmdID, int timeout)
     {
       if (_tempReciver.TryGetValue(cmdID, out TempReciver val))
       {
-        return !val.isTimeout(timeout);
+        if (!val.isTimeout(timeout)) return true;
+        _tempReciver.Remove(cmdID);
       }
 
       return false;
