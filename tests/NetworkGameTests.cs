@@ -122,6 +122,23 @@ public class NetworkGameTests
         }
     }
 
+    // Without an address there is nothing to connect to: ConnectAsync ends at once.
+    [Fact]
+    public void ConnectAsyncEndsWithoutAnAddress()
+    {
+        Play.Start();
+        var game = GameConnection.Instance();
+        try
+        {
+            game.Initialize("", 0, 1);
+            Assert.False(game.ConnectAsync().MoveNext());
+        }
+        finally
+        {
+            GameConnection.ResetInstance();
+        }
+    }
+
     [Fact]
     public void CalendarTriggersFireAtTheNextServerTimeOffset()
     {

@@ -463,9 +463,9 @@ namespace Network
     [XLua.BlackList]
     public bool MoveNext()
     {
-      // Finishes once the state reaches CONNECTED or any later failure state, so a coroutine
-      // waiting on it also ends on error.
-      if (socket != null && socket.NetState >= NetWorkState.CONNECTED)
+      // Finishes once the state reaches CONNECTED or any later failure state, or when Connect
+      // made no socket, so a coroutine waiting on it also ends on error.
+      if (socket == null || socket.NetState >= NetWorkState.CONNECTED)
       {
         return false;
       }
