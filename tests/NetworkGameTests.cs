@@ -122,19 +122,34 @@ public class NetworkGameTests
         }
     }
 
-    // Without an address there is nothing to connect to: ConnectAsync ends at once.
+    // Without an address there is nothing to connect to: ConnectAsync ends at once. The retry callback is told
+    // of each retry of a connect that fails.
     [Fact]
-    public void ConnectAsyncEndsWithoutAnAddress()
+    public void ConnectAsyncEndsWithoutAnAddressAndRetriesAreAnnounced()
     {
         Play.Start();
         var game = GameConnection.Instance();
+        var listener = LoopbackServer.Listen();
+        short port = (short)((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
         try
         {
             game.Initialize("", 0, 1);
             Assert.False(game.ConnectAsync().MoveNext());
+
+            var retries = new List<int>();
+            var states = new List<NetWorkState>();
+            game.SetWillRetry(n => retries.Add(n));
+            game.onStateChanged = s => states.Add(s);
+            game.Initialize("127.0.0.1", port, 3);
+            game.Connect();
+            Assert.True(LoopbackServer.Frames(() => states.Contains(NetWorkState.ERROR) || states.Contains(NetWorkState.TIMEOUT)));
+            Assert.Equal(new[] { 1, 2 }, retries);
         }
         finally
         {
+            game.SetWillRetry(null);
+            game.onStateChanged = null;
             GameConnection.ResetInstance();
         }
     }

@@ -378,6 +378,7 @@ namespace Network
         this.RetryCounter++;
         if (RetryCounter < RetryCot && Application.isPlaying)
         {
+          _willRetry?.Invoke(RetryCounter);
           Connect();
           return true;
         }
