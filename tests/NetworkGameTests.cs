@@ -122,6 +122,32 @@ public class NetworkGameTests
         }
     }
 
+    // A message posted before the login is replayed after it even when a request of the same command waits
+    // with it.
+    [Fact]
+    public void APostQueuedBeforeTheLoginIsSentBesideARequestOfTheSameCommand()
+    {
+        Play.Start();
+        var log = new ConcurrentQueue<string>();
+        var server = LoopbackServer.Start(log);
+        var game = GameConnection.Instance();
+        try
+        {
+            game.Initialize("127.0.0.1", (short)server.Port, 1);
+            Pack reply = null;
+            game.TryRequest(77, new byte[] { 1 }, p => reply = p);
+            game.TryPost(77, new byte[] { 2 });
+            Assert.True(LoopbackServer.Frames(() => game.isConnected()));
+            game.ResendCacheMessages();
+            Assert.True(LoopbackServer.Frames(() => reply != null && Count(log, "cmd 77") == 2));
+        }
+        finally
+        {
+            GameConnection.ResetInstance();
+            server.Stop();
+        }
+    }
+
     // Without an address there is nothing to connect to: ConnectAsync ends at once. The retry callback is told
     // of each retry of a connect that fails.
     [Fact]

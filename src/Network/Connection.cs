@@ -310,7 +310,7 @@ namespace Network
       if (!bunique || resendPacks.Find(pack => pack.CmdCode == cmd) == null)
       {
         SendPack pack = new SendPack(cmd, buffer);
-        pack.reciver = new TempReciver(reciver, obj);
+        pack.reciver = reciver != null ? new TempReciver(reciver, obj) : null;
         resendPacks.Add(pack);
       }
     }
