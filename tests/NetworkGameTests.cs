@@ -91,6 +91,95 @@ public class NetworkGameTests
         }
     }
 
+    // A request whose reply did not come within its timeout is sent again with a new handler: the late reply
+    // goes to the new handler.
+    [Fact]
+    public void ARequestSentAgainAfterItsTimeoutGetsTheReply()
+    {
+        Play.Start();
+        var listener = LoopbackServer.Listen();
+        var game = GameConnection.Instance();
+        try
+        {
+            game.Initialize("127.0.0.1", (short)((System.Net.IPEndPoint)listener.LocalEndpoint).Port, 1);
+            game.Connect();
+            var accepted = listener.AcceptTcpClientAsync();
+            Assert.True(LoopbackServer.Frames(() => accepted.IsCompleted && game.isConnected()));
+            string got = null;
+            Assert.True(game.Request(77, new byte[] { 1 }, p => got = "first", null, 50));
+            Thread.Sleep(100);
+            Assert.True(game.Request(77, new byte[] { 1 }, p => got = "second", null, 50));
+            byte[] reply = GameServer.StandInGameServer.Frame(77, 0, new byte[] { 1 });
+            accepted.Result.GetStream().Write(reply, 0, reply.Length);
+            Assert.True(LoopbackServer.Frames(() => got != null));
+            Assert.Equal("second", got);
+            accepted.Result.Close();
+        }
+        finally
+        {
+            GameConnection.ResetInstance();
+            listener.Stop();
+        }
+    }
+
+    // A message posted before the login is replayed after it even when a request of the same command waits
+    // with it.
+    [Fact]
+    public void APostQueuedBeforeTheLoginIsSentBesideARequestOfTheSameCommand()
+    {
+        Play.Start();
+        var log = new ConcurrentQueue<string>();
+        var server = LoopbackServer.Start(log);
+        var game = GameConnection.Instance();
+        try
+        {
+            game.Initialize("127.0.0.1", (short)server.Port, 1);
+            Pack reply = null;
+            game.TryRequest(77, new byte[] { 1 }, p => reply = p);
+            game.TryPost(77, new byte[] { 2 });
+            Assert.True(LoopbackServer.Frames(() => game.isConnected()));
+            game.ResendCacheMessages();
+            Assert.True(LoopbackServer.Frames(() => reply != null && Count(log, "cmd 77") == 2));
+        }
+        finally
+        {
+            GameConnection.ResetInstance();
+            server.Stop();
+        }
+    }
+
+    // Without an address there is nothing to connect to: ConnectAsync ends at once. The retry callback is told
+    // of each retry of a connect that fails.
+    [Fact]
+    public void ConnectAsyncEndsWithoutAnAddressAndRetriesAreAnnounced()
+    {
+        Play.Start();
+        var game = GameConnection.Instance();
+        var listener = LoopbackServer.Listen();
+        short port = (short)((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        try
+        {
+            game.Initialize("", 0, 1);
+            Assert.False(game.ConnectAsync().MoveNext());
+
+            var retries = new List<int>();
+            var states = new List<NetWorkState>();
+            game.SetWillRetry(n => retries.Add(n));
+            game.onStateChanged = s => states.Add(s);
+            game.Initialize("127.0.0.1", port, 3);
+            game.Connect();
+            Assert.True(LoopbackServer.Frames(() => states.Contains(NetWorkState.ERROR) || states.Contains(NetWorkState.TIMEOUT)));
+            Assert.Equal(new[] { 1, 2 }, retries);
+        }
+        finally
+        {
+            game.SetWillRetry(null);
+            game.onStateChanged = null;
+            GameConnection.ResetInstance();
+        }
+    }
+
     [Fact]
     public void CalendarTriggersFireAtTheNextServerTimeOffset()
     {

@@ -149,6 +149,31 @@ public class SceneTests
         finally { ScenePlay.Stop(); }
     }
 
+    // A tile that never had a building claims none: placing a building on it leaves the one at tile (0, 0) shown.
+    [Fact]
+    public void ABuildingPlacedOnAFreshTileLeavesTheOneAtTheMapCornerShown()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            scene.MoveCameraToTile(0, 0);
+            Engine.Step();
+            var building = MapLayerManager.Instance.GetLayer("Building").Renderer;
+            foreach (var c in new[] { new Vector2Int(0, 0), new Vector2Int(2, 2) })
+            {
+                UnitManager.ModifyGridInfo(new GridInfo
+                {
+                    pos = c, type = 1, CityType = 1, ownerInfo = new OwnerInfo { owner = ScenePlay.Me },
+                    buildInfo = new BuildInfo { buildingID = 101, refGrids = new[] { c } },
+                });
+                Engine.Step();
+                Assert.Contains(building.SelectElements(MapPositionHelper.CaulculateTilePosBias(c)), e => e.Resource.Name == "zhucheng[1]");
+            }
+            Assert.Contains(building.SelectElements(MapPositionHelper.CaulculateTilePosBias(Vector2Int.zero)), e => e.Resource.Name == "zhucheng[1]");
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
     // An army on a PathFinder path: drawn where the server time puts it along the path with its HUD and march
     // line, then at its goal; then removed.
     [Fact]
@@ -204,6 +229,52 @@ public class SceneTests
             Assert.Null(UnitManager.GetArmyRender(7));
             Assert.False(hud.gameObject.activeSelf);
             Assert.False(UnitManager.GetArmyGrid(7, out _));
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
+    // ShowZhengCha: once the scout has run its time its label shows the time left over the goal; past the end
+    // time the scout and its label go.
+    [Fact]
+    public void AScoutShowsItsTimerAtItsGoalAndGoesAtItsEndTime()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            scene.ShowZhengCha(new Vector2Int(50, 50), new Vector2Int(53, 51), 0.2f, ScenePlay.Now() + 500);
+            Engine.Step(0.5f);
+            var label = UnityEngine.Object.FindObjectsOfType<FlowGameZhengCha>().Single(l => l.gameObject.activeInHierarchy);
+            Assert.Equal("00:01", label.txt_buidRemain.text);
+            System.Threading.Thread.Sleep(600);
+            Engine.Step();
+            Assert.False(label.gameObject.activeSelf);
+            Assert.DoesNotContain(scene.GetComponentsInChildren<SpriteRenderer>(true), r => r.name.StartsWith("zhencha") && r.gameObject.activeSelf);
+        }
+        finally { ScenePlay.Stop(); }
+    }
+
+    // An army from the server (army_info, as GameConnection's army handlers convert it) is drawn with the
+    // model of its type.
+    [Fact]
+    public void AServerArmyIsDrawnWithTheModelOfItsType()
+    {
+        var info = new ArmyInfo.army_info { ArmyUid = 5, State = 1, Type = 3, CurrentPos = new MapInfo.pos { X = 4, Y = 6 } };
+        GameScene.Army army = ArmyMethods.ConvertTo(info);
+        Assert.Equal(new Vector2Int(4, 6), army.current_pos);
+        Assert.Equal("Group_gongbing", ArmyMethods.GetArmyModel(army, 1));
+    }
+
+    // PlayEffect's birds and clouds: each of the three sky effects is loaded once and played by its index.
+    [Fact]
+    public void SkyEffectsAreLoadedOnceEachByTheirIndex()
+    {
+        var scene = ScenePlay.Start();
+        try
+        {
+            UnityEngine.Random.InitState(1);
+            for (int i = 0; i < 30; i++) scene.PlayEffect();
+            var names = scene.GetComponentsInChildren<Transform>(true).Select(t => t.name).Where(n => n.StartsWith("TX_")).OrderBy(n => n, StringComparer.Ordinal);
+            Assert.Equal(new[] { "TX_feiniao_02(Clone)", "TX_yun01(Clone)", "TX_yun01_3(Clone)" }, names);
         }
         finally { ScenePlay.Stop(); }
     }

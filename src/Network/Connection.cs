@@ -72,14 +72,15 @@ namespace Network
     }
 
     /// <summary>
-    /// Reports an entry as pending only while it is younger than timeout ms. A stale entry stays in
-    /// the map but no longer blocks a new request.
+    /// Reports an entry as pending only while it is younger than timeout ms. A stale entry is
+    /// dropped, so the handler of a new request takes its place.
     /// </summary>
     public bool RequestContain(ushort cmdID, int timeout)
     {
       if (_tempReciver.TryGetValue(cmdID, out TempReciver val))
       {
-        return !val.isTimeout(timeout);
+        if (!val.isTimeout(timeout)) return true;
+        _tempReciver.Remove(cmdID);
       }
 
       return false;
@@ -309,7 +310,7 @@ namespace Network
       if (!bunique || resendPacks.Find(pack => pack.CmdCode == cmd) == null)
       {
         SendPack pack = new SendPack(cmd, buffer);
-        pack.reciver = new TempReciver(reciver, obj);
+        pack.reciver = reciver != null ? new TempReciver(reciver, obj) : null;
         resendPacks.Add(pack);
       }
     }
@@ -377,6 +378,7 @@ namespace Network
         this.RetryCounter++;
         if (RetryCounter < RetryCot && Application.isPlaying)
         {
+          _willRetry?.Invoke(RetryCounter);
           Connect();
           return true;
         }
@@ -462,9 +464,9 @@ namespace Network
     [XLua.BlackList]
     public bool MoveNext()
     {
-      // Finishes once the state reaches CONNECTED or any later failure state, so a coroutine
-      // waiting on it also ends on error.
-      if (socket != null && socket.NetState >= NetWorkState.CONNECTED)
+      // Finishes once the state reaches CONNECTED or any later failure state, or when Connect
+      // made no socket, so a coroutine waiting on it also ends on error.
+      if (socket == null || socket.NetState >= NetWorkState.CONNECTED)
       {
         return false;
       }
