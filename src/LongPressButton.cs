@@ -54,6 +54,9 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerExitH
 					}
 				}
 			}
+		}else{
+			// The release's click comes in the same frame, before this, so it still sees the count.
+			_counter = 0;
 		}
 	}
 	private void SetPressed(bool value)
@@ -61,9 +64,8 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerExitH
 		if(bPressed != value){
 			bPressed = value;
 			// Pressing or releasing resets the timing, so each hold starts again from zero. The
-			// repeat count is reset only on press, so the click after a long press sees it.
+			// repeat count is cleared by the next Update after release.
 			PressTime = 0;
-			if(bPressed) _counter = 0;
 			if(pressShowObject != null){
 				pressShowObject.SetActive(bPressed);
 			}
@@ -75,9 +77,9 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerExitH
 	
 	void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
 	{
-		// A press released before the first repeat is a single click; a long press has already
-		// counted its repeats.
-		if(_counter == 0){
+		// A press released before the first repeat (the count is 0, or 1 after clickDelay) is a
+		// single click; a press that fired repeats has already counted them.
+		if(_counter <= 1){
 			if(onClick != null){
 				onClick(1);
 			}

@@ -351,6 +351,14 @@ public class UiTests
         clicks.Clear();
         Press(32);
         Assert.Equal(new[] { 2, 3, 4 }, clicks);
+        clicks.Clear();
+        // A tap forwarded without down or up (as ReverseTouch does) after the long press.
+        Engine.Step(1f / 32f);
+        ExecuteEvents.Execute(go, Pointer(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(new[] { 1 }, clicks);
+        clicks.Clear();
+        Press(12); // past clickDelay, before the first repeat
+        Assert.Equal(new[] { 1 }, clicks);
     }
 
     [Fact]
