@@ -145,7 +145,7 @@ public class TimeCounter : MonoBehaviour
         // 先将上次的计数清空
         this._counter = -1;
         // Rounds up, so 1500 ms left counts as 2 seconds. Past end times give a total of 0.
-        int secondDiff = Mathf.CeilToInt((_timeStamp - DateTimeOffset.Now.ToUnixTimeMilliseconds()) * 0.001f);//秒
+        int secondDiff = (int)Math.Ceiling((_timeStamp - DateTimeOffset.Now.ToUnixTimeMilliseconds()) / 1000.0);//秒
         this.TotalSeconds = secondDiff < 0 ? 0 : secondDiff;
 
         this._bCountDown = true;
@@ -202,7 +202,7 @@ public class TimeCounter : MonoBehaviour
         if (this._bCountDown)
         {
             // Rounds up, so the text reads 1 until the end time itself, then 0.
-            var tick = (long)Math.Ceiling((_timeStamp - DateTimeOffset.Now.ToUnixTimeMilliseconds()) * 0.001f);//秒
+            var tick = (long)Math.Ceiling((_timeStamp - DateTimeOffset.Now.ToUnixTimeMilliseconds()) / 1000.0);//秒
 
             if (tick != _counter || _counter < 0)
             {
@@ -231,7 +231,7 @@ public class TimeCounter : MonoBehaviour
         else
         {
             // Rounds down, so a count-up shows 0 until a full second has passed.
-            var tick = (long)Math.Floor((GameConnection.Instance().GetServerMillSeconds() - _timeStamp) * 0.001f);//秒
+            var tick = (long)Math.Floor((GameConnection.Instance().GetServerMillSeconds() - _timeStamp) / 1000.0);//秒
 
             if (tick != _counter)
             {

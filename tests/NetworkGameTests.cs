@@ -1,7 +1,5 @@
 // The jobs that go through GameConnection: login and heartbeat with the server clock, TestNetwork,
-// CalendarSch, TimeCounter and the disconnect on quit. GameConnection.cs names GameScene's UnitManager,
-// ArmyMethods, GridInfoMethods and GridInfo, so this file is compiled only once those are in the build
-// (tests/Tests.csproj leaves it out until then).
+// CalendarSch, TimeCounter and the disconnect on quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -214,6 +212,9 @@ public class NetworkGameTests
         var counter = go.AddComponent<TimeCounter>();
         bool done = false;
         counter.doneAction = () => done = true;
+        counter.SetRemainSeconds(3);    // whole seconds stay whole
+        Assert.Equal("03s", text.text);
+        Assert.Equal(3, counter.TotalSeconds);
         counter.SetRemainMilSeconds(400);
         Assert.Equal("01s", text.text);
         Assert.True(LoopbackServer.Frames(() => done, 100));

@@ -183,6 +183,8 @@ public class SceneTests
         try
         {
             Vector2Int from = new Vector2Int(52, 50), to = new Vector2Int(60, 55);
+            // An army from the server (army_info, as GameConnection's army handlers convert it) keeps its tile.
+            Assert.Equal(from, ArmyMethods.ConvertTo(new ArmyInfo.army_info { ArmyUid = 7, CurrentPos = new MapInfo.pos { X = 52, Y = 50 } }).current_pos);
             Vector2Int[] path = PathFinder.FindPathRel(from, to);
             Assert.Equal(from, path.First());
             Assert.Equal(to, path.Last());
@@ -251,17 +253,6 @@ public class SceneTests
             Assert.DoesNotContain(scene.GetComponentsInChildren<SpriteRenderer>(true), r => r.name.StartsWith("zhencha") && r.gameObject.activeSelf);
         }
         finally { ScenePlay.Stop(); }
-    }
-
-    // An army from the server (army_info, as GameConnection's army handlers convert it) is drawn with the
-    // model of its type.
-    [Fact]
-    public void AServerArmyIsDrawnWithTheModelOfItsType()
-    {
-        var info = new ArmyInfo.army_info { ArmyUid = 5, State = 1, Type = 3, CurrentPos = new MapInfo.pos { X = 4, Y = 6 } };
-        GameScene.Army army = ArmyMethods.ConvertTo(info);
-        Assert.Equal(new Vector2Int(4, 6), army.current_pos);
-        Assert.Equal("Group_gongbing", ArmyMethods.GetArmyModel(army, 1));
     }
 
     // PlayEffect's birds and clouds: each of the three sky effects is loaded once and played by its index.

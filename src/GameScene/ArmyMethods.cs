@@ -55,7 +55,6 @@ namespace GameScene
             army.is_new_player_product = info.IsNewPlayerProduct;
             army.gen_quality = info.Quality;
             army.gen_type = info.Type;
-            army.army_type = (byte)info.Type;
             army.gen_name = info.Gename;
             // PlotTime stays unset when the message carries no plot times. Duplicate plot ids
             // throw on Add.

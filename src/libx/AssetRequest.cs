@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -283,14 +282,10 @@ namespace libx {
     /// </summary>
     public class LocalAssetRequest : AssetRequest {
         internal override void Load() {
-            var file = Assets.GetLocalFile(url);
-            if (File.Exists(file)) {
-                asset = StandInAssets.Create(url, File.ReadAllBytes(file), Path.GetExtension(file), assetType);
-            }
-
+            asset = UnityEditor.AssetDatabase.LoadAssetAtPath(url, assetType);
             loadState = LoadState.Loaded;
             if (asset == null) {
-                error = "asset not found: " + file;
+                error = "asset not found: " + url;
                 loadState = LoadState.Error;
             }
         }
