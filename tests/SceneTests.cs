@@ -156,8 +156,13 @@ public class SceneTests
         var scene = ScenePlay.Start();
         try
         {
+            // A far jump plays the cloud effect; its end (CloudEffectEnd) ends the camera change.
+            var changes = new List<string>();
+            scene.startChangeCamera = b => changes.Add("start " + b);
+            scene.endChangeCamera = b => changes.Add("end " + b);
             scene.MoveCameraToTile(0, 0);
-            Engine.Step();
+            for (int i = 0; i < 300 && changes.Count < 2; i++) Engine.Step();
+            Assert.Equal(new[] { "start True", "end True" }, changes);
             var building = MapLayerManager.Instance.GetLayer("Building").Renderer;
             foreach (var c in new[] { new Vector2Int(0, 0), new Vector2Int(2, 2) })
             {
