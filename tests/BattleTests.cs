@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -181,20 +183,15 @@ public class BattleReplayTests
 [Collection("Engine")]
 public class BattleSceneTests
 {
-    static GPUAnimationClip Clip(string name, bool loop) =>
-        new GPUAnimationClip(null, 0, 10, new[] { Vector3.zero }, new[] { Quaternion.identity }) { name = name, loop = loop };
-
-    /// <summary>A soldier template as its prefab holds it: the baked clips and the mesh they play on.</summary>
+    /// <summary>A soldier template from its prefab: the baked clips and the mesh they play on.</summary>
     static GPUAnimator Soldier()
     {
-        var go = new GameObject("soldier");
-        go.SetActive(false);
-        go.AddComponent<MeshRenderer>();
-        var animator = go.AddComponent<GPUAnimator>();
-        animator.defaultClip = "stand";
-        animator.clips = new[] { Clip("stand", true), Clip("walk", true), Clip("run", true), Clip("attack", false), Clip("die", false), Clip("fall", true) };
-        go.SetActive(true);
-        return animator;
+        string clips = string.Join(",", new[] { "stand", "walk", "run", "attack", "die", "fall" }.Select(n =>
+            $@"{{""name"":""{n}"",""loop"":{(n == "attack" || n == "die" ? "false" : "true")},""endFrame"":10,""frameTransList"":[{{}}],""frameRotList"":[{{""w"":1}}]}}"));
+        Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources"));
+        File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "soldier.prefab"),
+            $@"{{""name"":""soldier"",""components"":[{{""type"":""MeshRenderer""}},{{""type"":""GPUAnimator"",""fields"":{{""defaultClip"":""stand"",""clips"":[{clips}]}}}}]}}");
+        return Resources.Load<GameObject>("soldier").GetComponent<GPUAnimator>();
     }
 
     static BattleScene Scene()

@@ -138,6 +138,12 @@ return M";
         // a dotted key needs its parent table: a fresh table has none
         var e = Assert.Throws<LuaException>(() => go.GetComponent<BehaviourData>().GetProperties());
         Assert.Contains("can not set value to cfg.ids", e.Message);
+
+        // a prefab whose BehaviourData holds no values still wakes its script
+        File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "panel.prefab"),
+            @"{""name"":""panel"",""components"":[{""type"":""BehaviourData""},{""type"":""LuaBehaviour"",""fields"":{""luaPath"":""ui.panel""}}]}");
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("panel"));
+        Assert.Equal("Awake panel(Clone) panel(Clone)", Global<string[]>("log")[0]);
     }
 
     [Fact]

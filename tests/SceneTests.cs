@@ -227,6 +227,10 @@ public class SceneTests
             army.arrive_time = now - 1000;
             Engine.Step();
             Assert.Equal(MapPositionHelper.CaulculateTilePosBias(to), render.worldPos);
+            // Standing guard at its goal (state 7) it is still drawn, with that state's animation.
+            army.state = 7;
+            Engine.Step();
+            Assert.NotNull(render.animeRender.GraphicsEntity());
 
             // RemoveArmy: gone from the model at once; its render, HUD and tile entry go on the next frame.
             var hud = render.armyHud;

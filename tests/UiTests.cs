@@ -292,6 +292,13 @@ public class UiTests
          ""children"":[{""name"":""Mark""}]},
         {""name"":""C"",""components"":[{""type"":""IToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""}}}]}]}";
 
+    // TestToggle: a list whose items are toggles of the list's group, made from a template inside the prefab.
+    const string ToggleListPrefab = @"{""name"":""ToggleList"",""components"":[{""type"":""RectTransform"",""fields"":{""sizeDelta"":{""x"":100,""y"":100}}},
+      {""type"":""IToggleGroup""},{""type"":""SuperScrollView.LoopListView2"",""fields"":{""mItemPrefabDataList"":[{""mItemPrefab"":{""ref"":""item""}}]}},{""type"":""LongPressButton""},
+      {""type"":""TestToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""},""loopList"":{""ref"":"""",""type"":""SuperScrollView.LoopListView2""},""button"":{""ref"":"""",""type"":""LongPressButton""}}}],
+      ""children"":[{""name"":""item"",""active"":false,""components"":[{""type"":""RectTransform"",""fields"":{""sizeDelta"":{""x"":100,""y"":30}}},
+        {""type"":""IToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""}}}]}]}";
+
     [Fact]
     public void ClickedTogglesKeepTheirGroupsLimitAndDriveTheirEffects()
     {
@@ -326,6 +333,13 @@ public class UiTests
         Assert.Equal(Color.white, b.GetComponent<Image>().color);
         Click(c);
         Assert.True(c.GetComponent<IToggle>().isOn);
+
+        GameObject list = Spawn("ToggleList", ToggleListPrefab);
+        Engine.Step();
+        var items = list.GetComponentsInChildren<IToggle>().Where(t => t.gameObject.activeInHierarchy).ToArray();
+        Assert.Equal(5, items.Length);
+        Assert.All(items, t => Assert.Same(list.GetComponent<IToggleGroup>(), t.GetGroup()));
+        Assert.Same(items.Single(t => t.UserInt == 0), list.GetComponent<IToggleGroup>().GetOnToggle());
     }
 
     [Fact]

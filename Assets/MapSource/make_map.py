@@ -107,7 +107,9 @@ TABLES = {
 
 ARMY_MODELS = ['mache', 'Group_zhenchabing', 'Group_qibing', 'Group_dunbing', 'Group_gongbing',
                'Group_qiangbing', 'Group_qixie', 'Group_mache', 'Group_lianhejun']
-ARMY_ANIMS = ['stand', 'walk', 'run', 'attack']
+# Every animation name ArmyRender asks for, by army state, command and the building it fights or guards at.
+ARMY_ANIMS = ['stand', 'walk', 'run', 'attack', 'dadiping', 'zhushou_ziyuandi', 'attackEleven', 'tuntian', 'fall01',
+              'zhushou11', 'zhushou23', 'zhushou7', 'gongzhan', 'attack23', 'zizhong']
 ROADS = {
     'road_east': [(x, 50) for x in range(10, 91)],
     'road_south': [(50, y) for y in range(10, 91)],
@@ -171,7 +173,7 @@ def build():
         for x, y in pts:
             w.f32(*tile_pos(x, y))
     # Trailing bytes the loader never reads: its progress reports compare the kB read with the kB of the
-    # whole stream, and this keeps every report before the last one below "all read" (gaps/E_map.md 5.17).
+    # whole stream, and this keeps every report before the last one below "all read".
     w.b += bytes(2048)
     return bytes(w.b)
 

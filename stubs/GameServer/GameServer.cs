@@ -1,5 +1,5 @@
-// Stands in for the game server, which is not part of this repository (DESIGN.md "Servers").
-// It speaks the frame format of src/Network (Transporter.cs; gaps/C_network.md section 7) on the
+// Stands in for the game server, which is not part of this repository; README, "Stand-ins".
+// It speaks the frame format of src/Network (Transporter.cs) on the
 // loopback address and answers what the client needs to go on: the token check (command 1001),
 // the ping (GameCmd.CMDCODE.CMD_CODE_PING) and, for any other command, the request's own payload
 // on the same command code. It keeps every connection open until the client or Stop() closes it.

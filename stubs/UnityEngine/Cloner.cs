@@ -1,7 +1,8 @@
 // Part of the engine stand-in (README, "Stand-ins"): Instantiate's copy of a GameObject tree. As in Unity,
 // a game script's serialized fields (public or [SerializeField]) are copied, lists and serializable objects
 // deeply, and references to objects inside the copied tree point at their copies. The stand-in's own
-// components (UnityEngine and the other stand-in libraries) copy all their state.
+// components (UnityEngine and the other stand-in libraries) copy all their state, their serialized fields
+// the same way.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -76,12 +77,13 @@ namespace UnityEngine
         static void CopyAll(object src, object dst, Type t, Dictionary<Object, Object> map)
         {
             bool standIn = IsStandIn(t);
+            var serialized = JsonUtility.SerializedFields(src.GetType()).ToList();
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (f.IsNotSerialized) continue;
-                if (!standIn && !JsonUtility.SerializedFields(src.GetType()).Contains(f)) continue;
+                if (!standIn && !serialized.Contains(f)) continue;
                 if (standIn && f.IsInitOnly) continue;
-                f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, standIn));
+                f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, standIn && !serialized.Contains(f)));
             }
         }
 

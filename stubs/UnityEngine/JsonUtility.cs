@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.JsonUtility over System.Text.Json (Unity is not on this machine; README,
 // "Stand-ins"). Unity's field rules: public fields and [SerializeField] private ones, not static, readonly or
-// [NonSerialized]; arrays and List<T>; nested [Serializable] classes and structs; enums as numbers.
+// [NonSerialized]; arrays and List<T> (empty when left out); nested [Serializable] classes and structs;
+// enums as numbers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +9,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json;
 
@@ -95,8 +97,12 @@ namespace UnityEngine
                 if (v is IList list) foreach (var e in list) WriteValue(w, e, et);
                 w.WriteEndArray();
             }
-            else WriteObject(w, v ?? Activator.CreateInstance(t, true), t);
+            else WriteObject(w, v ?? Create(t), t);
         }
+
+        /// <summary>As Unity's serializer: a class without a parameterless constructor is made uninitialized.</summary>
+        static object Create(Type t) => t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) is not null
+            ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 
         /// <summary>Reads a value of the given type; resolve turns a reference object into a UnityEngine.Object.</summary>
         internal static object ReadValue(JsonElement e, Type t, Func<JsonElement, Type, Object> resolve)
@@ -125,7 +131,7 @@ namespace UnityEngine
                 foreach (var x in items) l.Add(x);
                 return l;
             }
-            object obj = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : Activator.CreateInstance(t, true);
+            object obj = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : Create(t);
             if (e.ValueKind == JsonValueKind.Object) obj = Populate(e, obj, resolve);
             return obj;
         }
@@ -136,6 +142,10 @@ namespace UnityEngine
             foreach (var p in e.EnumerateObject())
                 if (fields.TryGetValue(p.Name, out var f))
                     f.SetValue(obj, ReadValue(p.Value, f.FieldType, resolve));
+            // An array or list that the JSON leaves out comes out empty, not null.
+            foreach (var f in fields.Values)
+                if ((f.FieldType.IsArray || typeof(IList).IsAssignableFrom(f.FieldType)) && f.GetValue(obj) is null)
+                    f.SetValue(obj, ReadValue(default, f.FieldType, resolve));
             return obj;
         }
     }

@@ -93,6 +93,8 @@ namespace UnityEngine
             return root;
         }
 
+        static readonly JsonElement s_NoFields = JsonDocument.Parse("{}").RootElement;
+
         static GameObject Build(JsonElement e, Transform parent, List<Action> pending, GameObject root)
         {
             string n = e.TryGetProperty("name", out var nv) ? nv.GetString() : "GameObject";
@@ -111,9 +113,8 @@ namespace UnityEngine
             {
                 Type t = FindType(c.GetProperty("type").GetString());
                 Component comp = t == typeof(RectTransform) || t == typeof(Transform) ? go.transform : go.AddComponent(t);
-                if (!c.TryGetProperty("fields", out var fv)) continue;
                 var r = root;
-                JsonElement fields = fv.Clone();
+                JsonElement fields = c.TryGetProperty("fields", out var fv) ? fv.Clone() : s_NoFields;
                 pending.Add(() => JsonUtility.Populate(fields, comp, (x, ft) => Resolve(x, ft, r)));
                 if (comp is Transform tr && fields.TryGetProperty("sizeDelta", out var sd) && tr is RectTransform rt)
                     rt.sizeDelta = (Vector2)JsonUtility.ReadValue(sd, typeof(Vector2), null);
