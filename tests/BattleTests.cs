@@ -117,7 +117,7 @@ public class BattleReplayTests
     {
         string dir = AppContext.BaseDirectory;
         while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "Program.csproj"))) dir = System.IO.Path.GetDirectoryName(dir);
-        Engine.Init(System.IO.Path.Combine(dir, "Assets"), System.IO.Path.Combine(Play.Start(), "persistent"));
+        Play.Init(System.IO.Path.Combine(dir, "Assets"), System.IO.Path.Combine(Play.Start(), "persistent"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -12,8 +13,19 @@ static class Play
     {
         string dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
-        Engine.Init(dir);
+        Init(dir);
         return dir;
+    }
+
+    /// <summary>A fresh session. libx.Assets keeps its requests for the whole process, as in the game; each
+    /// session starts it afresh.</summary>
+    public static void Init(string dataPath, string persistentPath = null)
+    {
+        Engine.Init(dataPath, persistentPath);
+        foreach (var f in typeof(libx.Assets).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            if (f.GetValue(null) is System.Collections.IDictionary d) d.Clear();
+            else if (f.GetValue(null) is System.Collections.IList l) l.Clear();
+        typeof(libx.Assets).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     /// <summary>A fresh session whose data folder holds the given files, packed as the build packs Assets/.</summary>

@@ -22,7 +22,7 @@ static class MapPlay
     public static List<(int c, int m)> Start(out MapLayerManager manager, bool load = true)
     {
         string persistent = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        Engine.Init(Assets(), persistent);
+        Play.Init(Assets(), persistent);
         MapPositionHelper.MapSize = new Vector2Int(100, 100);
         var prefab = Resources.Load<GameObject>("MapData/MapLayerManager");
         var go = UnityEngine.Object.Instantiate(prefab);

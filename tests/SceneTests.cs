@@ -17,7 +17,7 @@ static class ScenePlay
     public static SceneManager Start()
     {
         string persistent = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        Engine.Init(MapPlay.Assets(), persistent);
+        Play.Init(MapPlay.Assets(), persistent);
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("MapData/MapLayerManager"));
         var scene = SceneManager.Instance;
         bool loaded = false;

@@ -22,7 +22,7 @@ static class ThreeCountriesScene
     /// <summary>Loads the scene, sizes the map and lays the fog over it, as the game's Lua does.</summary>
     public static MapTileManager Start()
     {
-        Engine.Init(Assets, Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")));
+        Play.Init(Assets, Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")));
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ThreeCountries/Scene"));
         MapTileManager.tileMapWidth = MapTileManager.tileMapHeight = 64;
         MapTileManager m = MapTileManager.Instance;

@@ -47,13 +47,6 @@ namespace libx {
             activeVersion = null;
             if (!development) {
                 activeVersion = libx.Version.LoadUpdateVersion();
-                // A downloaded version whose files are gone (a package built anew) cannot be loaded from.
-                if (activeVersion != null && activeVersion.bundles.Exists(b =>
-                        !File.Exists(updatePath + b.hash) && !File.Exists(basePath + b.hash))) {
-                    Debug.LogWarning("[Assets] files of the downloaded version " + activeVersion.version + " are missing; using the package version");
-                    activeVersion = null;
-                }
-
                 if (activeVersion == null) {
                     try {
                         activeVersion = libx.Version.LoadPackageVersion();
@@ -249,26 +242,7 @@ namespace libx {
             }
         }
 
-        /// <summary>
-        /// A new play session (the engine was started again, which destroyed the driver) starts from nothing.
-        /// </summary>
-        private static void EnsureSession() {
-            if (!ReferenceEquals(updater, null) && !updater) {
-                foreach (var request in bundles.Values) {
-                    request.Unload();
-                }
-
-                assets.Clear();
-                bundles.Clear();
-                loading.Clear();
-                dispatching.Clear();
-                initialized = false;
-                updater = null;
-            }
-        }
-
         private static void EnsureUpdater() {
-            EnsureSession();
             if (updater == null) {
                 var go = new GameObject("Assets");
                 Object.DontDestroyOnLoad(go);
