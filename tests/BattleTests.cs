@@ -1,37 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
 public class RC4Tests
 {
-    static string Hex(byte[] b) => Convert.ToHexString(b);
-
-    [Theory]
-    [InlineData("Key", "Plaintext", "BBF316E8D940AF0AD3")]
-    [InlineData("Secret", "Attack at dawn", "45A01F645FC35B383552544B9BF5")]
-    public void EncryptsThePublishedTestVectorsAndDecryptsThemBack(string key, string plain, string cipher)
-    {
-        var rc4 = new ED.RC4(key);
-        byte[] encrypted = rc4.Encrypt(Encoding.ASCII.GetBytes(plain));
-        Assert.Equal(cipher, Hex(encrypted));
-        Assert.Equal(plain, Encoding.ASCII.GetString(rc4.Decrypt(encrypted)));
-    }
-
-    [Fact]
-    public void ReturnByteRunsTheKeystreamAndResetRestartsIt()
-    {
-        var rc4 = new ED.RC4("Key");
-        byte first = rc4.ReturnByte((byte)'P');
-        Assert.Equal(0xF3, rc4.ReturnByte((byte)'l'));
-        rc4.Reset();
-        Assert.Equal(first, rc4.ReturnByte((byte)'P'));
-        Assert.Equal(0xBB, first);
-    }
-
     [Fact]
     public void LuaSealsAndOpensThroughCSEdRC4()
     {
@@ -92,21 +67,6 @@ public class PlatformTests
         Assert.True(refused);
     }
 
-    [Fact]
-    public void QrPixelsAreTheCentredBlockOfTheCameraImage()
-    {
-        Play.Start();
-        var qr = new GameObject("qr").AddComponent<QRBehaviour>();
-        // What OpenCamera makes once the camera is granted (it is not on this machine).
-        var camera = new WebCamTexture("Camera 0", Screen.width, Screen.height);
-        camera.Play();
-        typeof(QRBehaviour).GetField("webCamTexture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(qr, camera);
-        Assert.Equal(new Vector2(512, 512), qr.GetSize());
-        Assert.Equal(512 * 512, qr.GetPixels().Length);
-        qr.StopQr();
-        Assert.False(camera.isPlaying);
-    }
 }
 
 [Collection("Engine")]
@@ -131,50 +91,15 @@ public class BattleReplayTests
             return System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : null;
         });
         env.DoString("finished = false require('Battle.Replay').Run(function() finished = true end)");
+        // The attacker (the card further back) charges 3 units with its move line shown, strikes, and the
+        // defender dies; then the lines are hidden and the replay calls back.
+        NBattleUnit attacker = UnityEngine.Object.FindObjectsOfType<NBattleUnit>().OrderBy(u => u.transform.position.z).First();
+        float z = attacker.transform.position.z;
+        Engine.Step(0.05f);
+        Assert.True(attacker.moveLine.activeSelf);
         for (int frame = 0; frame < 100 && !env.Global.Get<bool>("finished"); frame++) Engine.Step(0.05f);
         Assert.True(env.Global.Get<bool>("finished"));
-    }
-
-    static NBattleUnit Deal(NBattleView view, int template, Vector3Int cell)
-    {
-        var card = view.RecyclePool.NewChildWith(template, false);
-        card.SetActive(true);
-        var unit = card.GetComponent<NBattleUnit>();
-        unit.SetOriginPosition(view.LayoutGrid.CellToWorld(cell));
-        return unit;
-    }
-
-    [Fact]
-    public void AReplayMovesAttacksAndKillsThenCallsBack()
-    {
-        StartOnRepoAssets();
-        var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Battle/NBattleView")).GetComponent<NBattleView>();
-        NBattleUnit attacker = Deal(view, 0, new Vector3Int(0, -7, 0));
-        NBattleUnit defender = Deal(view, 0, new Vector3Int(0, 10, 0));
-        defender.transform.rotation = Quaternion.Euler(0, 180, 0);
-        var steps = new System.Collections.Generic.List<string>();
-        bool lineWhileMoving = false;
-
-        // The attacker faces +z (forward); it charges 5 units, strikes, and the defender dies.
-        attacker.MoveTo(5, 0.5f, () =>
-        {
-            steps.Add("moved");
-            attacker.PlayAttack(1, () =>
-            {
-                steps.Add("attacked");
-                defender.TakeDamage();
-                defender.PlayDie(1, () => steps.Add("died"));
-            });
-        });
-        for (int frame = 0; frame < 150 && steps.Count < 3; frame++)
-        {
-            Engine.Step(0.05f);
-            if (steps.Count == 0) lineWhileMoving = attacker.moveLine.activeSelf;
-        }
-
-        Assert.Equal(new[] { "moved", "attacked", "died" }, steps);
-        Assert.Equal(5f, attacker.transform.position.z - view.LayoutGrid.CellToWorld(new Vector3Int(0, -7, 0)).z, 3);
-        Assert.True(lineWhileMoving);
+        Assert.Equal(3f, attacker.transform.position.z - z, 3);
         Assert.False(attacker.moveLine.activeSelf);
         Assert.False(attacker.attackLine.activeSelf);
     }

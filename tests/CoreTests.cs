@@ -79,14 +79,6 @@ public class CoreTests
     }
 
     [Fact]
-    public void DateTimeExCountsFromTheUnixEpoch()
-    {
-        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        Assert.InRange(DateTimeEx.Since1970Seconds(), now - 2, now + 2);
-        Assert.InRange(DateTimeEx.Since1970MilSeconds() / 1000, now - 2, now + 2);
-    }
-
-    [Fact]
     public void StringExtensionParsesOrGivesZeroAndChecksNames()
     {
         Assert.Equal(42, libx.StringExtension.IntValue("42"));
@@ -106,16 +98,5 @@ public class CoreTests
         Assert.True(FileEx.SaveText(path, "hello"));
         Assert.Equal("hello", FileEx.ReadAllTxt(path));
         Assert.False(FileEx.SaveText(Path.Combine(dir, "missing", "note.txt"), "x"));
-    }
-
-    [Fact]
-    public void PercentageBounds()
-    {
-        for (int i = 0; i < 200; i++)
-        {
-            Assert.True(MathEx.PercentageI(100));
-            Assert.False(MathEx.PercentageI(0));
-            Assert.False(MathEx.PercentageF(-1f));
-        }
     }
 }

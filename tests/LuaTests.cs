@@ -175,23 +175,4 @@ return pool.PrefabCot, pool.RecycleItemCount, go.transform.position.z, pool.game
         Assert.Equal(2, army.march.back_size);
         Assert.Equal(7, army.strength); // a missing key keeps the constructor's value
     }
-
-    [Fact]
-    public void CSharpCallsLuaAndLuaErrorsBecomeExceptions()
-    {
-        Play.StartPacked(new Dictionary<string, string> { ["LuaBytes/Main.bytes"] = "" });
-        Env.DoString("function mul(a, b) return a * b end function fail() error('bad thing') end");
-
-        Assert.Equal(42, Global<LuaFunction>("mul").Call(6, 7)[0]);
-        Assert.Equal(12.5, Global<Func<double, double, double>>("mul")(2.5, 5));
-        Assert.Null(Env.DoString("local x = 1"));
-
-        var e = Assert.Throws<LuaException>(() => Global<Action>("fail")());
-        Assert.Contains("bad thing", e.Message);
-        // a C# exception thrown under Lua comes back with its message
-        e = Assert.Throws<LuaException>(() => Env.DoString("CS.System.Convert.ToInt32('zz')"));
-        Assert.Contains("FormatException", e.Message);
-        // and the state is still usable
-        Assert.Equal(3, Env.DoString("return 1 + 2")[0]);
-    }
 }

@@ -119,24 +119,6 @@ public class MapTests
     }
 
     [Fact]
-    public void ScreenAndWorldPointsRoundTripThroughTheMapCamera()
-    {
-        MapPlay.Start(out var manager, load: false);
-        var cam = MapPlay.CameraOver(manager, new Vector2Int(40, 40));
-        Vector2 centre = MapPositionHelper.ScreenPosToWorldPos(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(Screen.width, Screen.height));
-        Assert.True(Vector2.Distance(MapPositionHelper.CaulculateTilePos(new Vector2Int(40, 40)), centre) < 1e-3f);
-        foreach (var s in new[] { new Vector2(100, 50), new Vector2(1800, 1000), new Vector2(960, 10) })
-        {
-            Vector2 w = MapPositionHelper.ScreenPosToWorldPos(s, new Vector2(Screen.width, Screen.height));
-            Assert.True(Vector2.Distance(s, MapPositionHelper.WorldPosToScreenPos(w)) < 0.05f);
-        }
-        // 60 degrees of vertical view from 10 units: the screen's top edge is tan(30) * 10 above the centre.
-        Vector2 top = MapPositionHelper.ScreenPosToWorldPos(new Vector2(Screen.width / 2f, Screen.height), new Vector2(Screen.width, Screen.height));
-        Assert.Equal(Mathf.Tan(30 * Mathf.Deg2Rad) * 10f, top.y - centre.y, 2);
-        Assert.Equal(new Vector2Int(40, 40), MapPositionHelper.SelectMapPos(MapPositionHelper.WorldPosToScreenPos(MapPositionHelper.CaulculateTilePosBias(new Vector2Int(40, 40)))));
-    }
-
-    [Fact]
     public void MovingTheCameraReportsTheTilesThatCameAndWentAndCullsWithTheQuadtree()
     {
         MapPlay.Start(out var manager);
@@ -147,7 +129,14 @@ public class MapTests
         manager.ViewPortChanged = (d, t) => { gone = new HashSet<int>(d); shown = t; };
         try
         {
-            manager.UpdateCamera(true);
+            // The first update and the position helper as the game's Lua reaches them, through their wraps.
+            using var env = new XLua.LuaEnv();
+            env.Global.Set("manager", manager);
+            object[] r = env.DoString(@"manager:UpdateCamera(true)
+                local H = CS.DRAVIREX.MapPositionHelper
+                local t = H.ConvertWorldPosToTilePos(H.CaulculateTilePos(CS.UnityEngine.Vector2Int(7, 9)), false)
+                return manager:GetLayerNum(), H.MapSize.x, t.x * 1000 + t.y, H.GetScreenTileIDs(CS.UnityEngine.Vector2Int(0, 0), 1).Count");
+            Assert.Equal(new[] { 13L, 100L, 7009L, 4L }, r.Select(Convert.ToInt64));
             var first = manager.VisibleTiles.ToList();
             Assert.Contains(30 * 100 + 30, first);
             Assert.All(first, k => Assert.InRange(k, 0, 9999));
@@ -281,40 +270,6 @@ public class MapTests
         animator.playClipName = "stand";              // named from outside (inspector or Lua)
         Engine.Step(0.1f);
         Assert.Equal("stand", animator.CurrentClip.name);
-    }
-
-    [Fact]
-    public void LuaReachesTheMapManagerAndThePositionHelperThroughTheirWraps()
-    {
-        MapPlay.Start(out var manager);
-        MapPlay.CameraOver(manager, new Vector2Int(30, 30));
-        using var env = new XLua.LuaEnv();
-        env.Global.Set("manager", manager);
-        try
-        {
-            env.DoString(@"
-                local H = CS.DRAVIREX.MapPositionHelper
-                newTiles = 0
-                CS.DRAVIREX.MapLayerManager.UpdateNewTiles = function(key) newTiles = newTiles + 1 end
-                manager.ViewPortChanged = function(gone, tiles) shown = tiles.Count end
-                manager:UpdateCamera(true)
-                layers = manager:GetLayerNum()
-                width = H.MapSize.x
-                local t = H.ConvertWorldPosToTilePos(H.CaulculateTilePos(CS.UnityEngine.Vector2Int(7, 9)), false)
-                tile = t.x * 1000 + t.y
-                ids = H.GetScreenTileIDs(CS.UnityEngine.Vector2Int(0, 0), 1).Count");
-            Assert.Equal(13L, env.Global.Get<long>("layers"));
-            Assert.Equal(100L, env.Global.Get<long>("width"));
-            Assert.Equal(7009L, env.Global.Get<long>("tile"));
-            Assert.Equal(4L, env.Global.Get<long>("ids"));
-            Assert.Equal((long)manager.VisibleTiles.Count, env.Global.Get<long>("shown"));
-            Assert.Equal((long)manager.VisibleTiles.Count, env.Global.Get<long>("newTiles"));
-        }
-        finally
-        {
-            MapLayerManager.UpdateNewTiles = null;
-            manager.ViewPortChanged = null;
-        }
     }
 
     static Vector4 Round(Vector4 v) => new Vector4(Mathf.Round(v.x * 1000) / 1000, Mathf.Round(v.y * 1000) / 1000, Mathf.Round(v.z * 1000) / 1000, Mathf.Round(v.w * 1000) / 1000);

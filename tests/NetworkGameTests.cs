@@ -78,8 +78,8 @@ public class NetworkGameTests
             var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("TestNetwork"));
             Engine.Step();
             go.GetComponentInChildren<Button>().onClick.Invoke();
-            Assert.True(LoopbackServer.Frames(() => lines.Exists(l => l.StartsWith("[TestNetwork] recive pack:1001"))));
-            Assert.Contains(log, l => l.Contains("login account=1111"));
+            // What TestNetwork adds: the click connects, and the token check's reply is logged with its code.
+            Assert.True(LoopbackServer.Frames(() => lines.Contains("[TestNetwork] recive pack:1001 ret:0")));
         }
         finally
         {

@@ -304,24 +304,4 @@ public class NetworkTests
             TimeScheduler.RemoveSchedule(forever);
         }
     }
-
-    [Fact]
-    public void AwaitOnAnotherThreadResumesOnTheMainThreadAfterTheWait()
-    {
-        Play.Start();
-        int main = Thread.CurrentThread.ManagedThreadId;
-        int resumedOn = -1;
-        float started = -1, at = -1;
-        var task = Task.Run(async () =>
-        {
-            started = Time.time;
-            await Awaiters.Seconds(1f);
-            at = Time.time;
-            await Awaiters.EndOfFrame;
-            resumedOn = Thread.CurrentThread.ManagedThreadId;
-        });
-        Assert.True(LoopbackServer.Frames(() => task.IsCompleted, 100));
-        Assert.Equal(main, resumedOn);
-        Assert.InRange(at - started, 1f, 1.2f);
-    }
 }

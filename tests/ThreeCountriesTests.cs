@@ -81,31 +81,16 @@ public class ThreeCountriesTests
         Assert.Same(m.testMaskTile, ThreeCountriesScene.TileAt(m, 20, 21));
         Assert.Same(m.testMaskTile, ThreeCountriesScene.TileAt(m, 30, 30));
 
-        // Moved a few tiles away, the fog closes behind it and opens around it.
+        // Moved a few tiles away, the fog closes behind it and opens around it (driven through the wrap, as
+        // the game's Lua does).
         GameObject.Find("qibing0").transform.position = m.DoTile2World(new Vector3Int(-28, -22, 0)) + new Vector3(0, 0.8f);
-        m.DoUpdateAllMask(0);
-        Assert.Same(m.testMaskTile, ThreeCountriesScene.TileAt(m, 20, 18));
-        Assert.Same(m.testMaskTile1, ThreeCountriesScene.TileAt(m, 22, 28));
-    }
-
-    [Fact]
-    public void LuaLiftsAndLaysTheFogByTileThroughTheWrap()
-    {
-        MapTileManager m = ThreeCountriesScene.Start();
-        var env = new XLua.LuaEnv();
-        object[] r = env.DoString(@"
-            local M = CS.ThreeCountries.MapTileManager
-            local tiles = M.Instance
-            tiles:GetCamaraView()
-            tiles:DoResetMaskState()
-            tiles:DoUpdateMask(CS.UnityEngine.GameObject.Find('qibing0').transform:Find('body').gameObject)
-            tiles:DoShowOrHideMask()
+        using var env = new XLua.LuaEnv();
+        object[] r = env.DoString(@"local M = CS.ThreeCountries.MapTileManager
+            M.Instance:DoUpdateAllMask(0)
             return M.DoIndex2Tile(M.DoTile2Index(20, 18))");
         Assert.Equal(new[] { 20, 18 }, r.Select(Convert.ToInt32));
-        Assert.Same(m.testMaskTile1, ThreeCountriesScene.TileAt(m, 20, 18));
-
-        env.DoString("local tiles = CS.ThreeCountries.MapTileManager.Instance tiles:DoResetMaskState() tiles:DoShowOrHideMask()");
         Assert.Same(m.testMaskTile, ThreeCountriesScene.TileAt(m, 20, 18));
+        Assert.Same(m.testMaskTile1, ThreeCountriesScene.TileAt(m, 22, 28));
     }
 
     [Fact]

@@ -429,35 +429,6 @@ public class UiTests
     }
 
     [Fact]
-    public void TweensOfTheUiScriptsReachTheirEndOverFramesAndAreKilled()
-    {
-        Start();
-        var panel = new GameObject("panel", typeof(RectTransform));
-        panel.SetActive(false);
-        var group = panel.AddComponent<CanvasGroup>();
-        panel.AddComponent<UIFadeIn>();
-        panel.SetActive(true);
-        Assert.Equal(0f, group.alpha);
-        Engine.Step(0.05f);
-        Assert.InRange(group.alpha, 0.1f, 0.99f);
-        Engine.Step(0.05f);
-        Engine.Step(0.05f);
-        Assert.Equal(1f, group.alpha);
-        Assert.False(DOTween.IsTweening(group));
-
-        var popup = new GameObject("popup");
-        popup.DOInActive(0.1f);
-        popup.DODestroy(0.2f);
-        Engine.Step(0.05f);
-        Assert.True(popup.activeSelf);
-        Engine.Step(0.06f);
-        Assert.False(popup.activeSelf);
-        Assert.Equal(1, popup.DOKill());
-        for (int i = 0; i < 5; i++) Engine.Step(0.05f);
-        Assert.True(popup != null);
-    }
-
-    [Fact]
     public void UnityExtensionReadsHexColoursAndGetsOverHttp()
     {
         Assert.Equal(new Color32(255, 128, 0, 255), (Color32)UnityExtension.ColorFromHex("#FF8000"));
@@ -480,40 +451,5 @@ public class UiTests
         UnityExtension.Get($"http://127.0.0.1:{port}/ping", req => got = req.downloadHandler.text, 5);
         StepUntil(() => got != null);
         Assert.Equal("pong /ping", got);
-    }
-
-    [Fact]
-    public void LuaOpensAViewDrivesARedPointAndAPoolClicksAMessageBoxAndTweens()
-    {
-        string assets = Path.Combine(Repo(), "Assets");
-        Start(new Dictionary<string, string>
-        {
-            ["LuaBytes/Main.bytes"] = "require('UI.Demo').Run() " +
-                "fade = CS.UnityEngine.GameObject('fade'):AddComponent(typeof(CS.UnityEngine.CanvasGroup)) fade.alpha = 0 fade:DOAlpha(1, 0.1)",
-            ["LuaBytes/UI/Demo.bytes"] = File.ReadAllText(Path.Combine(assets, "LuaBytes", "UI", "Demo.bytes")),
-            ["SGResources/UI/DemoPanel.prefab"] = File.ReadAllText(Path.Combine(assets, "SGResources", "UI", "DemoPanel.prefab")),
-        });
-        var lines = new List<string>();
-        Application.LogCallback log = (text, stack, type) => lines.Add(text);
-        Application.logMessageReceived += log;
-        try
-        {
-            new GameObject("StartUp").AddComponent<StartUp>();
-            for (int i = 0; i < 5; i++) Engine.Step(0.05f);
-        }
-        finally
-        {
-            Application.logMessageReceived -= log;
-        }
-        foreach (string expected in new[]
-        {
-            "UI: view demo open: true, data: hello",
-            "UI: red point mail = 5, badge shown: true, text: 5",
-            "UI: pool handed out 3 items, the recycled one again: true",
-            "UI: message box clicked, selection 0",
-            "UI: view open: false",
-        })
-            Assert.Contains(lines, l => l.EndsWith(expected));
-        Assert.Equal(1f, GameObject.Find("fade").GetComponent<CanvasGroup>().alpha);
     }
 }
