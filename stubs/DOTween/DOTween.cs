@@ -29,7 +29,6 @@ namespace DG.Tweening
     public delegate void TweenCallback<in T>(T value);
 
     public enum LoopType { Restart = 0, Yoyo = 1, Incremental = 2 }
-    public enum UpdateType { Normal = 0, Late = 1, Fixed = 2, Manual = 3 }
     public enum Ease
     {
         Unset = 0, Linear = 1, InSine = 2, OutSine = 3, InOutSine = 4, InQuad = 5, OutQuad = 6, InOutQuad = 7,
@@ -76,11 +75,6 @@ namespace DG.Tweening
             new TweenerCore<Vector3>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
         public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) =>
             new TweenerCore<Color>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
-        public static Tweener ToAlpha(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration)
-        {
-            Color start = getter();
-            return new TweenerCore<Color>(getter, setter, new Color(start.r, start.g, start.b, endValue), duration, (a, b, t) => a + (b - a) * t);
-        }
 
         public static Sequence Sequence() => new Sequence();
 
@@ -90,12 +84,6 @@ namespace DG.Tweening
             var found = s_Active.Where(t => t.sequenceParent == null && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId))).ToList();
             foreach (var t in found) t.Kill(complete);
             return found.Count;
-        }
-        public static int KillAll(bool complete = false)
-        {
-            var all = s_Active.Where(t => t.sequenceParent == null).ToList();
-            foreach (var t in all) t.Kill(complete);
-            return all.Count;
         }
         public static int Complete(object targetOrId, bool withCallbacks = false)
         {
@@ -113,8 +101,6 @@ namespace DG.Tweening
         }
         public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false) =>
             s_Active.Any(t => t.sequenceParent == null && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)) && (!alsoCheckIfIsPlaying || t.isPlaying));
-        public static List<Tween> TweensByTarget(object target, bool playingOnly = false) =>
-            s_Active.Where(t => Equals(t.target, target) && (!playingOnly || t.isPlaying)).ToList();
 
         internal static float Evaluate(Ease ease, float t)
         {
@@ -164,7 +150,7 @@ namespace DG.Tweening
         public object id;
         public float timeScale = 1f;
         public bool isIndependentUpdate;
-        public TweenCallback onPlay, onPause, onRewind, onUpdate, onStepComplete, onComplete, onKill;
+        public TweenCallback onPlay, onPause, onUpdate, onStepComplete, onComplete, onKill;
         internal TweenCallback onStart;
         internal Sequence sequenceParent;
         internal bool active = true, playing = true, started, autoKill = DOTween.defaultAutoKill;
@@ -180,11 +166,7 @@ namespace DG.Tweening
         }
 
         public bool IsActive() => active;
-        public bool IsPlaying() => active && playing;
-        public bool IsComplete() => active ? loops >= 0 && elapsed >= duration * loops : completedLoops >= loops && loops >= 0;
-        public float Duration(bool includeLoops = true) => includeLoops ? (loops < 0 ? float.PositiveInfinity : duration * loops) : duration;
         public float Elapsed(bool includeLoops = true) => includeLoops ? elapsed : (duration > 0f ? elapsed % duration : 0f);
-        public int CompletedLoops() => completedLoops;
         internal bool isPlaying => active && playing;
 
         /// <summary>Moves the tween on by dt seconds (a sequence moves its children itself).</summary>
@@ -276,8 +258,6 @@ namespace DG.Tweening
         }
         public void Pause() { if (active && playing) { playing = false; onPause?.Invoke(); } }
         public void Play() { if (active && !playing) { playing = true; onPlay?.Invoke(); } }
-        public void PlayForward() => Play();
-        public void TogglePause() { if (playing) Pause(); else Play(); }
         public void Restart(bool includeDelay = true, float changeDelayTo = -1f)
         {
             if (!active) return;
@@ -288,30 +268,11 @@ namespace DG.Tweening
             if (started) SafeCall(() => ApplyAt(0, 0f));
             playing = true;
         }
-        public void Rewind(bool includeDelay = true)
-        {
-            if (!active) return;
-            completedLoops = 0; elapsed = 0f;
-            delayElapsed = includeDelay ? 0f : delay;
-            if (started) SafeCall(() => ApplyAt(0, 0f));
-            playing = false;
-            onRewind?.Invoke();
-        }
-        public void Goto(float to, bool andPlay = false)
-        {
-            if (!active) return;
-            StartIfNeeded();
-            completedLoops = 0;
-            GotoTime(to);
-            playing = andPlay;
-        }
     }
 
     public abstract class Tweener : Tween
     {
         protected Tweener() : base(DOTween.defaultEaseType, true) { }
-        public abstract Tweener ChangeEndValue(object newEndValue, bool snapStartValue = false);
-        public abstract Tweener ChangeStartValue(object newStartValue, float newDuration = -1f);
     }
 
     /// <summary>A tweener of one value of type T between its start (read when it starts) and its end.</summary>
@@ -320,7 +281,7 @@ namespace DG.Tweening
         readonly DOGetter<T> m_Getter;
         readonly DOSetter<T> m_Setter;
         readonly Func<T, T, float, T> m_Lerp;
-        public T startValue, endValue, changeValue;
+        public T startValue, endValue;
         bool m_StartSet;
         internal bool isFrom, isRelative;
 
@@ -358,19 +319,6 @@ namespace DG.Tweening
             typeof(T) == typeof(float) ? (T)(object)((float)(object)a - (float)(object)b)
             : typeof(T) == typeof(Vector3) ? (T)(object)((Vector3)(object)a - (Vector3)(object)b)
             : typeof(T) == typeof(Vector2) ? (T)(object)((Vector2)(object)a - (Vector2)(object)b) : default;
-
-        public override Tweener ChangeEndValue(object newEndValue, bool snapStartValue = false)
-        {
-            endValue = (T)newEndValue;
-            if (snapStartValue) { startValue = m_Getter(); m_StartSet = true; }
-            return this;
-        }
-        public override Tweener ChangeStartValue(object newStartValue, float newDuration = -1f)
-        {
-            startValue = (T)newStartValue; m_StartSet = true;
-            if (newDuration > 0f) duration = newDuration;
-            return this;
-        }
     }
 
     /// <summary>Tweens and callbacks laid out on one timeline and played as one tween.</summary>
@@ -395,32 +343,8 @@ namespace DG.Tweening
         public Sequence Append(Tween t) { m_LastAppendAt = duration; return Place(duration, t); }
         public Sequence Join(Tween t) => Place(m_LastAppendAt, t);
         public Sequence Insert(float atPosition, Tween t) => Place(atPosition, t);
-        public Sequence Prepend(Tween t)
-        {
-            float shift = t == null ? 0f : t.delay + t.duration * Math.Max(t.loops, 1);
-            for (int i = 0; i < m_Items.Count; i++) m_Items[i] = (m_Items[i].at + shift, m_Items[i].tween, m_Items[i].callback);
-            duration += shift;
-            m_LastAppendAt = 0f;
-            DOTween.Remove(t);
-            t.sequenceParent = this;
-            m_Items.Add((0f, t, null));
-            return this;
-        }
         public Sequence AppendInterval(float interval) { m_LastAppendAt = duration; duration += interval; return this; }
-        public Sequence PrependInterval(float interval)
-        {
-            for (int i = 0; i < m_Items.Count; i++) m_Items[i] = (m_Items[i].at + interval, m_Items[i].tween, m_Items[i].callback);
-            duration += interval;
-            return this;
-        }
         public Sequence AppendCallback(TweenCallback callback) { m_Items.Add((duration, null, callback)); return this; }
-        public Sequence InsertCallback(float atPosition, TweenCallback callback)
-        {
-            m_Items.Add((atPosition, null, callback));
-            if (atPosition > duration) duration = atPosition;
-            return this;
-        }
-        public Sequence PrependCallback(TweenCallback callback) { m_Items.Add((0f, null, callback)); return this; }
 
         internal override void ApplyAt(int loop, float pos)
         {
@@ -452,27 +376,11 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? DOTween.defaultEaseType : ease; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.isIndependentUpdate = isIndependentUpdate; return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween { t.isIndependentUpdate = isIndependentUpdate; return t; }
-        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
-        {
-            var f = t.GetType().GetField("isRelative", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            f?.SetValue(t, isRelative);
-            return t;
-        }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
-        public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { t.onPause = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
         public static Tweener From(this Tweener t)
         {
             var f = t.GetType().GetField("isFrom", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
@@ -485,38 +393,21 @@ namespace DG.Tweening
     /// target is the object, so DOKill on it kills them.</summary>
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            DOTween.To(() => target.position, v => target.position = v, endValue, duration).SetTarget(target);
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration).SetTarget(target);
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration).SetTarget(target);
         public static Tweener DOScale(this Transform target, float endValue, float duration) =>
             DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration) =>
-            DOTween.To(() => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration).SetTarget(target);
         public static Tweener DOColor(this Material target, Color endValue, float duration) =>
             DOTween.To(() => target.color, v => target.color = v, endValue, duration).SetTarget(target);
         public static Tweener DOColor(this Material target, Color endValue, string property, float duration) =>
             DOTween.To(() => target.GetColor(property), v => target.SetColor(property, v), endValue, duration).SetTarget(target);
-        public static Tweener DOFade(this Material target, float endValue, float duration) =>
-            DOTween.ToAlpha(() => target.color, v => target.color = v, endValue, duration).SetTarget(target);
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
         public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
-        public static int DOComplete(this Component target, bool withCallbacks = false) => DOTween.Complete(target, withCallbacks);
 
         // DOTweenModuleUI
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) =>
             DOTween.To(() => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration).SetTarget(target);
-        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) =>
-            DOTween.To(() => target.sizeDelta, v => target.sizeDelta = v, endValue, duration).SetTarget(target);
         public static Tweener DOColor(this UnityEngine.UI.Graphic target, Color endValue, float duration) =>
             DOTween.To(() => target.color, v => target.color = v, endValue, duration).SetTarget(target);
-        public static Tweener DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration) =>
-            DOTween.ToAlpha(() => target.color, v => target.color = v, endValue, duration).SetTarget(target);
-        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
-            DOTween.To(() => target.alpha, v => target.alpha = v, endValue, duration).SetTarget(target);
-        public static Tweener DOFillAmount(this UnityEngine.UI.Image target, float endValue, float duration) =>
-            DOTween.To(() => target.fillAmount, v => target.fillAmount = v, endValue, duration).SetTarget(target);
     }
 }

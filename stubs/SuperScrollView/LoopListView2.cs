@@ -17,11 +17,6 @@ namespace SuperScrollView
         public float mDistanceForNew0 = 200;
         public float mDistanceForRecycle1 = 300;
         public float mDistanceForNew1 = 200;
-        public float mSmoothDumpRate = 0.3f;
-        public float mSnapFinishThreshold = 0.01f;
-        public float mSnapVecThreshold = 145;
-        public float mItemDefaultWithPaddingSize = 20;
-        public static LoopListViewInitParam CopyDefaultInitParam() => new LoopListViewInitParam();
     }
 
     [Serializable]
@@ -36,18 +31,10 @@ namespace SuperScrollView
     public class LoopListViewItem2 : MonoBehaviour
     {
         public int ItemIndex { get; set; } = -1;
-        public int ItemId { get; set; } = -1;
-        public object UserObjectData { get; set; }
-        public int UserIntData1 { get; set; }
-        public int UserIntData2 { get; set; }
-        public string UserStringData1 { get; set; }
-        public string UserStringData2 { get; set; }
         public string ItemPrefabName { get; set; }
         public LoopListView2 ParentListView { get; set; }
         public bool IsInitHandlerCalled { get; set; }
         public float Padding { get; set; }
-        public RectTransform CachedRectTransform => transform as RectTransform;
-        public float ItemSize => CachedRectTransform != null ? CachedRectTransform.rect.height : 0f;
     }
 
     /// <summary>What a list and a grid share: the item pools by prefab name and the shown items.</summary>
@@ -60,10 +47,8 @@ namespace SuperScrollView
         protected int mItemTotalCount;
 
         public int ItemTotalCount => mItemTotalCount;
-        public int ShownItemCount => mShown.Count;
         public ScrollRect ScrollRect => mScrollRect != null ? mScrollRect : (mScrollRect = GetComponent<ScrollRect>());
         public RectTransform ContainerTrans => ScrollRect != null && ScrollRect.content != null ? ScrollRect.content : transform as RectTransform;
-        public List<ItemPrefabConfData> ItemPrefabDataList => mItemPrefabDataList;
 
         protected LoopListViewItem2 NewItem(string itemPrefabName)
         {
@@ -131,16 +116,6 @@ namespace SuperScrollView
         }
 
         public override void RefreshAllShownItem() => Rebuild();
-        public void RefreshItemByItemIndex(int itemIndex)
-        {
-            int i = mShown.FindIndex(x => x.ItemIndex == itemIndex);
-            if (i < 0) return;
-            RecycleItem(mShown[i]);
-            mShown[i] = Build(itemIndex);
-        }
-        public LoopListViewItem2 GetShownItemByItemIndex(int itemIndex) => mShown.FirstOrDefault(x => x.ItemIndex == itemIndex);
-        public LoopListViewItem2 GetShownItemByIndex(int index) => index >= 0 && index < mShown.Count ? mShown[index] : null;
-        public void MovePanelToItemIndex(int itemIndex, float offset) { }
 
         LoopListViewItem2 Build(int index)
         {
@@ -169,11 +144,6 @@ namespace SuperScrollView
         Func<LoopGridView, int, int, int, LoopListViewItem2> mOnGetItemByRowColumn;
         [SerializeField] int mFixedRowOrColumnCount = 1;
 
-        public void InitGridView(int itemTotalCount, Func<LoopGridView, int, int, int, LoopListViewItem2> onGetItemByRowColumn)
-        {
-            mOnGetItemByRowColumn = onGetItemByRowColumn;
-            SetListItemCount(itemTotalCount, true);
-        }
         public LoopListViewItem2 NewListViewItem(string itemPrefabName) => NewItem(itemPrefabName);
         public void SetListItemCount(int itemCount, bool resetPos = true)
         {

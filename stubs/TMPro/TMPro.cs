@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro (namespace TMPro: TMP_Text, TextMeshProUGUI, TextMeshPro, TMP_Dropdown, and the
+// Stand-in for TextMeshPro (namespace TMPro: TMP_Text, TextMeshProUGUI, TMP_Dropdown, and the
 // enums with Unity's values) (Unity is not on this machine; README, "Stand-ins"). State only: the text,
 // colour and layout settings are kept; nothing is rendered.
 using System;
@@ -10,33 +10,12 @@ using UnityEngine.UI;
 namespace TMPro
 {
     public enum HorizontalAlignmentOptions { Left = 0x1, Center = 0x2, Right = 0x4, Justified = 0x8, Flush = 0x10, Geometry = 0x20 }
-    public enum VerticalAlignmentOptions { Top = 0x100, Middle = 0x200, Bottom = 0x400, Baseline = 0x800, Geometry = 0x1000, Capline = 0x2000 }
-    public enum TextAlignmentOptions
-    {
-        TopLeft = 0x101, Top = 0x102, TopRight = 0x104, TopJustified = 0x108,
-        Left = 0x201, Center = 0x202, Right = 0x204, Justified = 0x208,
-        BottomLeft = 0x401, Bottom = 0x402, BottomRight = 0x404, BottomJustified = 0x408,
-    }
     public enum FontWeight { Thin = 100, ExtraLight = 200, Light = 300, Regular = 400, Medium = 500, SemiBold = 600, Bold = 700, Heavy = 800, Black = 900 }
-    public enum FontStyles { Normal = 0x0, Bold = 0x1, Italic = 0x2, Underline = 0x4, LowerCase = 0x8, UpperCase = 0x10, SmallCaps = 0x20, Strikethrough = 0x40, Superscript = 0x80, Subscript = 0x100, Highlight = 0x200 }
-    public enum TextOverflowModes { Overflow = 0, Ellipsis = 1, Masking = 2, Truncate = 3, ScrollRect = 4, Page = 5, Linked = 6 }
-
-    public partial class TMP_FontAsset : ScriptableObject { }
 
     public abstract partial class TMP_Text : MaskableGraphic
     {
         [SerializeField] protected string m_text = "";
-        [SerializeField] protected TMP_FontAsset m_fontAsset;
         [SerializeField] protected float m_fontSize = 36f;
-        [SerializeField] protected FontStyles m_fontStyle;
-        [SerializeField] protected FontWeight m_fontWeight = FontWeight.Regular;
-        [SerializeField] protected TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
-        [SerializeField] protected bool m_enableWordWrapping = true;
-        [SerializeField] protected bool m_isRichText = true;
-        [SerializeField] protected TextOverflowModes m_overflowMode;
-        [SerializeField] protected bool m_enableAutoSizing;
-        [SerializeField] protected float m_characterSpacing;
-        [SerializeField] protected float m_lineSpacing;
 
         public virtual string text { get => m_text; set { m_text = value ?? ""; SetVerticesDirty(); } }
         public void SetText(string sourceText) => text = sourceText;
@@ -57,29 +36,6 @@ namespace TMPro
             }
             return s;
         }
-        public TMP_FontAsset font { get => m_fontAsset; set => m_fontAsset = value; }
-        public Material fontSharedMaterial { get => material; set => material = value; }
-        public Material fontMaterial { get => material; set => material = value; }
-        public float fontSize { get => m_fontSize; set => m_fontSize = value; }
-        public FontStyles fontStyle { get => m_fontStyle; set => m_fontStyle = value; }
-        public FontWeight fontWeight { get => m_fontWeight; set => m_fontWeight = value; }
-        public TextAlignmentOptions alignment { get => m_textAlignment; set => m_textAlignment = value; }
-        public HorizontalAlignmentOptions horizontalAlignment
-        {
-            get => (HorizontalAlignmentOptions)((int)m_textAlignment & 0xFF);
-            set => m_textAlignment = (TextAlignmentOptions)(((int)m_textAlignment & 0xFF00) | (int)value);
-        }
-        public VerticalAlignmentOptions verticalAlignment
-        {
-            get => (VerticalAlignmentOptions)((int)m_textAlignment & 0xFF00);
-            set => m_textAlignment = (TextAlignmentOptions)(((int)m_textAlignment & 0xFF) | (int)value);
-        }
-        public bool enableWordWrapping { get => m_enableWordWrapping; set => m_enableWordWrapping = value; }
-        public bool richText { get => m_isRichText; set => m_isRichText = value; }
-        public TextOverflowModes overflowMode { get => m_overflowMode; set => m_overflowMode = value; }
-        public bool enableAutoSizing { get => m_enableAutoSizing; set => m_enableAutoSizing = value; }
-        public float characterSpacing { get => m_characterSpacing; set => m_characterSpacing = value; }
-        public float lineSpacing { get => m_lineSpacing; set => m_lineSpacing = value; }
         public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
         /// <summary>No font metrics here: a character is taken as half the font size wide, a line as the size high.</summary>
         public float preferredWidth
@@ -87,15 +43,9 @@ namespace TMPro
             get { float w = 0f; foreach (var l in m_text.Split('\n')) w = Mathf.Max(w, l.Length * m_fontSize * 0.5f); return w; }
         }
         public float preferredHeight => m_text.Split('\n').Length * m_fontSize;
-        public Vector2 GetPreferredValues() => new Vector2(preferredWidth, preferredHeight);
-        public Vector2 GetPreferredValues(string t) => new Vector2(t.Length * m_fontSize * 0.5f, m_fontSize);
-        public void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false) { }
     }
 
     public partial class TextMeshProUGUI : TMP_Text { }
-
-    /// <summary>The world-space text component (a MeshRenderer in Unity).</summary>
-    public partial class TextMeshPro : TMP_Text { }
 
     public partial class TMP_Dropdown : Selectable
     {
@@ -115,7 +65,6 @@ namespace TMPro
         [NonSerialized] List<OptionData> m_Options = new List<OptionData>();
         [NonSerialized] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public TMP_Text captionText { get => m_CaptionText; set => m_CaptionText = value; }
         public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public int value

@@ -16,7 +16,6 @@ public class UniGifImage : MonoBehaviour
 
     [SerializeField] RawImage m_rawImage;
     [SerializeField] UniGifImageAspectController m_imgAspectCtrl;
-    [SerializeField] bool m_outputDebugLog;
 
     public State nowState { get; private set; } = State.None;
     public int loopCount { get; private set; }
