@@ -18,8 +18,6 @@ namespace UnityEngine.Events
         protected void AddCall(Delegate d) { if (d != null) m_Calls.Add(d); }
         protected void RemoveCall(Delegate d) { if (d != null) m_Calls.Remove(d); }
         protected Delegate[] Calls() => m_Calls.ToArray();
-        public void RemoveAllListeners() => m_Calls.Clear();
-        public int GetPersistentEventCount() => 0;
     }
 
     [Serializable]

@@ -13,26 +13,19 @@ namespace UnityEngine.UI
     {
         public Vector3 position;
         public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
-        public Vector4 uv1;
-        public static UIVertex simpleVert = new UIVertex { color = new Color32(255, 255, 255, 255), normal = Vector3.back };
     }
 
     public class VertexHelper : IDisposable
     {
         readonly List<UIVertex> m_Verts = new List<UIVertex>();
         readonly List<int> m_Indices = new List<int>();
-        public int currentVertCount => m_Verts.Count;
-        public int currentIndexCount => m_Indices.Count;
         public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
         public void AddVert(Vector3 position, Color32 color, Vector4 uv0) =>
             m_Verts.Add(new UIVertex { position = position, color = color, uv0 = uv0, normal = Vector3.back });
         public void AddVert(UIVertex v) => m_Verts.Add(v);
         public void AddTriangle(int idx0, int idx1, int idx2) { m_Indices.Add(idx0); m_Indices.Add(idx1); m_Indices.Add(idx2); }
-        public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = m_Verts[i];
-        public void SetUIVertex(UIVertex vertex, int i) => m_Verts[i] = vertex;
         public void Dispose() => Clear();
     }
 
@@ -51,7 +44,6 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public virtual Material defaultMaterial => defaultGraphicMaterial;
         public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set { if (m_Material == value) return; m_Material = value; SetMaterialDirty(); } }
-        public virtual Material materialForRendering => material;
         public virtual Texture mainTexture => Texture2D.whiteTexture;
         public RectTransform rectTransform => m_RectTransform ??= GetComponent<RectTransform>();
         public Canvas canvas => GetComponentInParent<Canvas>();
@@ -62,12 +54,7 @@ namespace UnityEngine.UI
         public virtual void SetLayoutDirty() { }
         public virtual void SetVerticesDirty() { }
         public virtual void SetMaterialDirty() { }
-        public virtual void SetNativeSize() { }
         public virtual void Rebuild() { }
-        protected virtual void UpdateGeometry()
-        {
-            using (var vh = new VertexHelper()) OnPopulateMesh(vh);
-        }
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
@@ -102,7 +89,6 @@ namespace UnityEngine.UI
             return true;
         }
 
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => color = targetColor;
         /// <summary>The alpha the renderer multiplies in (the colour is left as it is, as in Unity).</summary>
         public float crossFadeAlpha { get; private set; } = 1f;
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => crossFadeAlpha = alpha;
@@ -110,100 +96,51 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        [Serializable] public class CullStateChangedEvent : UnityEvent<bool> { }
-        [SerializeField] bool m_Maskable = true;
-        [NonSerialized] CullStateChangedEvent m_OnCullStateChanged = new CullStateChangedEvent();
-        public bool maskable { get => m_Maskable; set => m_Maskable = value; }
-        public CullStateChangedEvent onCullStateChanged { get => m_OnCullStateChanged; set => m_OnCullStateChanged = value; }
-        public virtual void RecalculateMasking() { }
-        public virtual void RecalculateClipping() { }
     }
 
     public class Image : MaskableGraphic, ICanvasRaycastFilter
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
         public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-        public enum OriginHorizontal { Left = 0, Right = 1 }
-        public enum OriginVertical { Bottom = 0, Top = 1 }
-        public enum Origin90 { BottomLeft = 0, TopLeft = 1, TopRight = 2, BottomRight = 3 }
-        public enum Origin180 { Bottom = 0, Left = 1, Top = 2, Right = 3 }
         public enum Origin360 { Bottom = 0, Right = 1, Top = 2, Left = 3 }
 
         [SerializeField] Sprite m_Sprite;
         [NonSerialized] Sprite m_OverrideSprite;
         [SerializeField] Type m_Type = Type.Simple;
-        [SerializeField] bool m_PreserveAspect;
-        [SerializeField] bool m_FillCenter = true;
         [SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
         [SerializeField] float m_FillAmount = 1f;
         [SerializeField] bool m_FillClockwise = true;
         [SerializeField] int m_FillOrigin;
-        [SerializeField] float m_PixelsPerUnitMultiplier = 1f;
-        [SerializeField] bool m_UseSpriteMesh;
 
         public Sprite sprite { get => m_Sprite; set { if (m_Sprite == value) return; m_Sprite = value; SetAllDirty(); } }
         public Sprite overrideSprite { get => m_OverrideSprite != null ? m_OverrideSprite : sprite; set => m_OverrideSprite = value; }
         public Type type { get => m_Type; set => m_Type = value; }
-        public bool preserveAspect { get => m_PreserveAspect; set => m_PreserveAspect = value; }
-        public bool fillCenter { get => m_FillCenter; set => m_FillCenter = value; }
         public FillMethod fillMethod { get => m_FillMethod; set => m_FillMethod = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public bool fillClockwise { get => m_FillClockwise; set => m_FillClockwise = value; }
         public int fillOrigin { get => m_FillOrigin; set => m_FillOrigin = value; }
-        public bool useSpriteMesh { get => m_UseSpriteMesh; set => m_UseSpriteMesh = value; }
-        public float pixelsPerUnitMultiplier { get => m_PixelsPerUnitMultiplier; set => m_PixelsPerUnitMultiplier = value; }
         public float pixelsPerUnit => sprite != null ? sprite.pixelsPerUnit / 100f : 1f;
-        public float alphaHitTestMinimumThreshold { get; set; }
-        public bool hasBorder => sprite != null && sprite.border != Vector4.zero;
         public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : base.mainTexture;
-        public override void SetNativeSize()
-        {
-            if (overrideSprite != null && rectTransform != null) rectTransform.sizeDelta = overrideSprite.rect.size / pixelsPerUnit;
-        }
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => true;
     }
 
     public class RawImage : MaskableGraphic
     {
         [SerializeField] Texture m_Texture;
-        [SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
         public Texture texture { get => m_Texture; set { if (m_Texture == value) return; m_Texture = value; SetMaterialDirty(); } }
-        public Rect uvRect { get => m_UVRect; set => m_UVRect = value; }
         public override Texture mainTexture => m_Texture != null ? m_Texture : base.mainTexture;
     }
 
     public class Text : MaskableGraphic
     {
         [SerializeField] protected string m_Text = "";
-        [SerializeField] Font m_Font;
         [SerializeField] int m_FontSize = 14;
-        [SerializeField] FontStyle m_FontStyle;
-        [SerializeField] TextAnchor m_Alignment = TextAnchor.UpperLeft;
-        [SerializeField] bool m_RichText = true;
-        [SerializeField] bool m_BestFit;
         [SerializeField] float m_LineSpacing = 1f;
-        [SerializeField] HorizontalWrapMode m_HorizontalOverflow;
-        [SerializeField] VerticalWrapMode m_VerticalOverflow;
 
         public virtual string text { get => m_Text; set { m_Text = value ?? ""; SetVerticesDirty(); } }
-        public Font font { get => m_Font; set => m_Font = value; }
-        public int fontSize { get => m_FontSize; set => m_FontSize = value; }
-        public FontStyle fontStyle { get => m_FontStyle; set => m_FontStyle = value; }
-        public TextAnchor alignment { get => m_Alignment; set => m_Alignment = value; }
-        public bool supportRichText { get => m_RichText; set => m_RichText = value; }
-        public bool resizeTextForBestFit { get => m_BestFit; set => m_BestFit = value; }
-        public float lineSpacing { get => m_LineSpacing; set => m_LineSpacing = value; }
-        public HorizontalWrapMode horizontalOverflow { get => m_HorizontalOverflow; set => m_HorizontalOverflow = value; }
-        public VerticalWrapMode verticalOverflow { get => m_VerticalOverflow; set => m_VerticalOverflow = value; }
         /// <summary>No font metrics here: a character is taken as half the font size wide.</summary>
         public virtual float preferredWidth => m_Text.Length * m_FontSize * 0.5f;
         public virtual float preferredHeight => m_FontSize * m_LineSpacing * (1 + m_Text.Split('\n').Length - 1);
-    }
-
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 
     public class CanvasScaler : UIBehaviour
@@ -215,10 +152,6 @@ namespace UnityEngine.UI
         [SerializeField] ScreenMatchMode m_ScreenMatchMode;
         [SerializeField] float m_MatchWidthOrHeight;
         [SerializeField] float m_ScaleFactor = 1f;
-        public ScaleMode uiScaleMode { get => m_UiScaleMode; set => m_UiScaleMode = value; }
-        public Vector2 referenceResolution { get => m_ReferenceResolution; set => m_ReferenceResolution = value; }
-        public ScreenMatchMode screenMatchMode { get => m_ScreenMatchMode; set => m_ScreenMatchMode = value; }
-        public float matchWidthOrHeight { get => m_MatchWidthOrHeight; set => m_MatchWidthOrHeight = value; }
         public float scaleFactor { get => m_ScaleFactor; set => m_ScaleFactor = value; }
 
         protected override void OnEnable() => Handle();
@@ -245,10 +178,5 @@ namespace UnityEngine.UI
             }
             canvas.scaleFactor = factor;
         }
-    }
-
-    public class GraphicRaycaster : UIBehaviour
-    {
-        public bool ignoreReversedGraphics { get; set; } = true;
     }
 }

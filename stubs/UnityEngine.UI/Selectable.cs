@@ -23,12 +23,10 @@ namespace UnityEngine.UI
         };
     }
 
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
         protected static readonly List<Selectable> s_Selectables = new List<Selectable>();
-        public static Selectable[] allSelectablesArray => s_Selectables.ToArray();
-        public static int allSelectableCount => s_Selectables.Count;
 
         [SerializeField] Transition m_Transition = Transition.ColorTint;
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
@@ -38,7 +36,6 @@ namespace UnityEngine.UI
         public Transition transition { get => m_Transition; set => m_Transition = value; }
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
         public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
         protected bool isPointerInside { get; private set; }
         protected bool isPointerDown { get; private set; }
@@ -71,13 +68,12 @@ namespace UnityEngine.UI
             isPointerDown = true;
         }
         public virtual void OnPointerUp(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) isPointerDown = false; }
-        public virtual void OnPointerEnter(PointerEventData eventData) => isPointerInside = true;
         public virtual void OnPointerExit(PointerEventData eventData) => isPointerInside = false;
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [NonSerialized] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
@@ -93,15 +89,12 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             Press();
         }
-        public virtual void OnSubmit(BaseEventData eventData) => Press();
     }
 
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
-        public enum ToggleTransition { None, Fade }
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
         public Graphic graphic;
         [SerializeField] ToggleGroup m_Group;
         [NonSerialized] public ToggleEvent onValueChanged = new ToggleEvent();
@@ -161,7 +154,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             InternalToggle();
         }
-        public virtual void OnSubmit(BaseEventData eventData) => InternalToggle();
     }
 
     [DisallowMultipleComponent]
@@ -196,40 +188,22 @@ namespace UnityEngine.UI
         }
         public bool AnyTogglesOn() => m_Toggles.Any(t => t.isOn);
         public IEnumerable<Toggle> ActiveToggles() => m_Toggles.Where(t => t.isOn).ToList();
-        public Toggle GetFirstActiveToggle() => ActiveToggles().FirstOrDefault();
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (var t in m_Toggles.ToArray()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            m_AllowSwitchOff = old;
-        }
     }
 
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         [SerializeField] RectTransform m_Content;
         [SerializeField] RectTransform m_Viewport;
         [SerializeField] bool m_Horizontal = true;
         [SerializeField] bool m_Vertical = true;
-        [SerializeField] MovementType m_MovementType = MovementType.Elastic;
-        [SerializeField] bool m_Inertia = true;
-        [SerializeField] float m_ScrollSensitivity = 1f;
         [NonSerialized] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         [NonSerialized] bool m_Dragging;
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
         public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
-        public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
-        public bool vertical { get => m_Vertical; set => m_Vertical = value; }
-        public MovementType movementType { get => m_MovementType; set => m_MovementType = value; }
-        public bool inertia { get => m_Inertia; set => m_Inertia = value; }
-        public float scrollSensitivity { get => m_ScrollSensitivity; set => m_ScrollSensitivity = value; }
-        public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         RectTransform viewRect => m_Viewport != null ? m_Viewport : (RectTransform)transform;
 
@@ -259,8 +233,6 @@ namespace UnityEngine.UI
             m_Content.anchoredPosition = p;
             m_OnValueChanged.Invoke(normalizedPosition);
         }
-        public virtual void StopMovement() => velocity = Vector2.zero;
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) => velocity = Vector2.zero;
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
@@ -279,17 +251,9 @@ namespace UnityEngine.UI
         {
             if (eventData.button == PointerEventData.InputButton.Left) m_Dragging = false;
         }
-        public virtual void OnScroll(PointerEventData data)
-        {
-            if (m_Content == null) return;
-            Vector2 d = data.scrollDelta * m_ScrollSensitivity;
-            if (!m_Horizontal) d.x = 0f;
-            if (!m_Vertical) d.y = 0f;
-            m_Content.anchoredPosition -= new Vector2(d.x, -d.y);
-        }
     }
 
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Dropdown : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class OptionData
@@ -308,11 +272,9 @@ namespace UnityEngine.UI
         [NonSerialized] List<OptionData> m_Options = new List<OptionData>();
         [NonSerialized] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public Text captionText { get => m_CaptionText; set => m_CaptionText = value; }
         public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public int value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(int input) => Set(input, false);
         void Set(int v, bool sendCallback)
         {
             v = Mathf.Clamp(v, 0, Math.Max(0, m_Options.Count - 1));
@@ -330,6 +292,5 @@ namespace UnityEngine.UI
         public void AddOptions(List<Sprite> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
         public virtual void OnPointerClick(PointerEventData eventData) { }
-        public virtual void OnSubmit(BaseEventData eventData) { }
     }
 }
