@@ -17,13 +17,9 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime => time;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float smoothDeltaTime => deltaTime;
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
-        public static double realtimeSinceStartupAsDouble => s_Clock.Elapsed.TotalSeconds;
 
         internal static void Reset()
         {
@@ -47,8 +43,6 @@ namespace UnityEngine
 
     public static partial class Debug
     {
-        public static bool isDebugBuild => true;
-
         static void Write(LogType type, object message)
         {
             string text = message?.ToString() ?? "Null";
@@ -72,7 +66,6 @@ namespace UnityEngine
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
     }
 
     public enum RuntimePlatform
@@ -95,17 +88,12 @@ namespace UnityEngine
 
         public static bool isPlaying => s_IsPlaying;
         public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string version { get; internal set; } = "1.0.0";
-        public static string productName => "Program";
-        public static string identifier => "com.program.client";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; } = true;
         public static string dataPath => Engine.DataPath;
         public static string streamingAssetsPath => Path.Combine(Engine.DataPath, "StreamingAssets");
         public static string persistentDataPath => Engine.PersistentPath ?? Path.Combine(Engine.DataPath, "Persistent");
-        public static string temporaryCachePath => Path.Combine(persistentDataPath, "Cache");
 
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
@@ -133,7 +121,6 @@ namespace UnityEngine
             op.SetDone();
             return op;
         }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static partial class PlayerPrefs
@@ -156,13 +143,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => s_Values.ContainsKey(key);
         public static void DeleteKey(string key) { s_Values.Remove(key); Save(); }
-        public static void DeleteAll() { s_Values.Clear(); Save(); }
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => s_Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetString(string key, string value) { s_Values[key] = value; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) =>
-            s_Values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : defaultValue;
-        public static void SetInt(string key, int value) => SetString(key, value.ToString());
         public static float GetFloat(string key, float defaultValue = 0f) =>
             s_Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float,
                 System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
@@ -176,19 +159,15 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static float dpi => 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static Rect safeArea => new Rect(0, 0, width, height);
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public partial struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -202,7 +181,6 @@ namespace UnityEngine
         internal static readonly HashSet<int> s_Buttons = new HashSet<int>();
         public static bool GetMouseButton(int button) => s_Buttons.Contains(button);
         public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
         public static float GetAxis(string axisName) => 0f;
     }
 }

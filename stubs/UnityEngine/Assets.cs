@@ -27,20 +27,17 @@ namespace UnityEngine
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public byte[] bytes => m_Bytes;
         public string text => Encoding.UTF8.GetString(m_Bytes);
-        public long dataSize => m_Bytes.Length;
         public override string ToString() => text;
     }
 
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
     public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
 
     public partial class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     /// <summary>A texture that keeps its pixels in memory; created blank (clear) like a placeholder.</summary>
@@ -58,14 +55,8 @@ namespace UnityEngine
         {
             get { var t = new Texture2D(4, 4); t.SetPixels(Enumerable.Repeat(Color.white, 16).ToArray()); return t; }
         }
-        public Color GetPixel(int x, int y) => m_Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = c; }
         public Color[] GetPixels() => (Color[])m_Pixels.Clone();
         public void SetPixels(Color[] colors) => Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
-        public Color32[] GetPixels32() => m_Pixels.Select(c => (Color32)c).ToArray();
-        public void SetPixels32(Color32[] colors) => SetPixels(colors.Select(c => (Color)c).ToArray());
-        public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
         public bool Resize(int w, int h) { base.width = w; base.height = h; m_Pixels = new Color[w * h]; return true; }
     }
 
@@ -126,30 +117,20 @@ namespace UnityEngine
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
         T Get<T>(int id) => m_Props.TryGetValue(id, out var v) && v is T t ? t : default;
-        public bool HasProperty(string name) => m_Props.ContainsKey(Shader.PropertyToID(name));
-        public bool HasProperty(int id) => m_Props.ContainsKey(id);
         public void SetFloat(string name, float v) => m_Props[Shader.PropertyToID(name)] = v;
         public void SetFloat(int id, float v) => m_Props[id] = v;
         public float GetFloat(string name) => Get<float>(Shader.PropertyToID(name));
         public float GetFloat(int id) => Get<float>(id);
-        public void SetInt(string name, int v) => SetFloat(name, v);
-        public void SetInt(int id, int v) => SetFloat(id, v);
-        public int GetInt(string name) => (int)GetFloat(name);
         public void SetColor(string name, Color v) => m_Props[Shader.PropertyToID(name)] = v;
         public void SetColor(int id, Color v) => m_Props[id] = v;
         public Color GetColor(string name) => m_Props.TryGetValue(Shader.PropertyToID(name), out var v) && v is Color c ? c : Color.white;
         public Color GetColor(int id) => m_Props.TryGetValue(id, out var v) && v is Color c ? c : Color.white;
         public void SetVector(string name, Vector4 v) => m_Props[Shader.PropertyToID(name)] = v;
         public void SetVector(int id, Vector4 v) => m_Props[id] = v;
-        public Vector4 GetVector(string name) => Get<Vector4>(Shader.PropertyToID(name));
-        public Vector4 GetVector(int id) => Get<Vector4>(id);
         public void SetTexture(string name, Texture v) => m_Props[Shader.PropertyToID(name)] = v;
         public void SetTexture(int id, Texture v) => m_Props[id] = v;
         public Texture GetTexture(string name) => Get<Texture>(Shader.PropertyToID(name));
         public Texture GetTexture(int id) => Get<Texture>(id);
-        public void EnableKeyword(string k) => m_Keywords.Add(k);
-        public void DisableKeyword(string k) => m_Keywords.Remove(k);
-        public bool IsKeywordEnabled(string k) => m_Keywords.Contains(k);
     }
 
     public partial class Mesh : Object
@@ -160,7 +141,6 @@ namespace UnityEngine
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
         public Bounds bounds { get; set; }
-        public int vertexCount => vertices.Length;
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; colors = new Color[0]; }
         public void RecalculateBounds()
         {
@@ -169,7 +149,6 @@ namespace UnityEngine
             foreach (var v in vertices) b.Encapsulate(v);
             bounds = b;
         }
-        public void RecalculateNormals() { normals = Enumerable.Repeat(Vector3.back, vertices.Length).ToArray(); }
     }
 
     /// <summary>Renderers draw nothing here; they keep materials, sorting and visibility.</summary>
@@ -179,7 +158,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && gameObject.activeInHierarchy;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
         public Material sharedMaterial { get => m_Materials.FirstOrDefault(); set => m_Materials = new[] { value }; }
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
@@ -188,16 +166,11 @@ namespace UnityEngine
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
-
     public partial class SpriteRenderer : Renderer
     {
         [SerializeField] Sprite m_Sprite;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public SpriteDrawMode drawMode { get; set; }
         public Vector2 size { get; set; }
         public override Bounds bounds
         {
@@ -213,7 +186,6 @@ namespace UnityEngine
     public partial class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
     public partial class MeshRenderer : Renderer
@@ -231,9 +203,7 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public int pixelWidth => Screen.width;
@@ -244,9 +214,6 @@ namespace UnityEngine
     public partial class AudioClip : Object
     {
         public float length { get; internal set; }
-        public int samples { get; internal set; }
-        public int channels { get; internal set; } = 1;
-        public int frequency { get; internal set; } = 44100;
     }
 
     /// <summary>Plays nothing: keeps the clip and settings, and counts as playing until stopped.</summary>
@@ -254,10 +221,7 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public float time { get; set; }
         public void Play() { isPlaying = clip; time = 0f; }
@@ -266,6 +230,5 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip; }
     }
 }

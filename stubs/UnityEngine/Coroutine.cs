@@ -15,7 +15,6 @@ namespace UnityEngine
         internal readonly MonoBehaviour Owner;
         internal readonly IEnumerator Routine;
         internal string MethodName;
-        internal string InvokeName;
         internal bool Done;
         object m_Wait;
         Coroutine m_Child;
@@ -133,8 +132,6 @@ namespace UnityEngine
         Action<AsyncOperation> m_Completed;
         public bool isDone => m_IsDone;
         public virtual float progress => m_IsDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed
         {

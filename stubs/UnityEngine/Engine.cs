@@ -339,8 +339,6 @@ namespace UnityEngine
         {
             foreach (var c in s_Coroutines.Where(c => c.Owner.gameObject == go && which(c)).ToArray()) c.Stop();
         }
-        internal static bool HasCoroutine(MonoBehaviour owner, Func<Coroutine, bool> which) =>
-            s_Coroutines.Any(c => c.Owner == owner && !c.Done && which(c));
         internal static void Forget(Coroutine c) => s_Coroutines.Remove(c);
         internal static void Adopt(Coroutine c) => s_Coroutines.Add(c);
 

@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
     public partial class Object
     {
         static int s_NextId;
@@ -16,8 +14,6 @@ namespace UnityEngine
         string m_Name = "";
         internal bool m_Destroyed;
         internal bool m_DestroyScheduled;
-
-        public HideFlags hideFlags { get; set; }
 
         public string name
         {
@@ -42,8 +38,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
         public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -30,15 +30,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public partial struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool isLoaded => true;
-        public bool IsValid() => name is not null;
-        public GameObject[] GetRootGameObjects() => Engine.Roots().ToArray();
     }
 
     /// <summary>One scene: the first one, which the player sets up. Scene assets are not in the repository.</summary>
@@ -46,8 +42,5 @@ namespace UnityEngine.SceneManagement
     {
         static Scene s_Active = new Scene { name = "StartUp", buildIndex = 0 };
         public static event Action<Scene, Scene> activeSceneChanged;
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCount => 1;
-        public static Scene GetActiveScene() => s_Active;
     }
 }

@@ -18,9 +18,6 @@ namespace UnityEngine.AI
             set => SetDestination(value);
         }
 
-        /// <summary>Distance left to the destination; 0 when the agent has no path.</summary>
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
-
         public bool SetDestination(Vector3 target)
         {
             m_Destination = target;

@@ -22,18 +22,7 @@ namespace UnityEngine
         /// <summary>Null when the stream does not hold a bundle, as in Unity.</summary>
         public static AssetBundle LoadFromStream(Stream stream) => Open(stream, false);
 
-        public static AssetBundle LoadFromFile(string path)
-        {
-            if (!File.Exists(path))
-            {
-                Debug.LogError($"Unable to open archive file: {path}");
-                return null;
-            }
-            return Open(File.OpenRead(path), true);
-        }
-
         public static AssetBundleCreateRequest LoadFromStreamAsync(Stream stream) => new AssetBundleCreateRequest(LoadFromStream(stream));
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(LoadFromFile(path));
 
         static AssetBundle Open(Stream stream, bool owns)
         {
@@ -64,7 +53,6 @@ namespace UnityEngine
         }
 
         public bool Contains(string name) => Find(name) != null;
-        public string[] GetAllAssetNames() => m_Entries.Keys.Select(k => k.ToLowerInvariant()).ToArray();
 
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
@@ -143,6 +131,5 @@ namespace UnityEngine
             SetDone();
         }
         public Object asset { get { Finish(); return m_Assets.FirstOrDefault(); } }
-        public Object[] allAssets { get { Finish(); return m_Assets; } }
     }
 }

@@ -52,7 +52,6 @@ namespace UnityEngine.Networking
         public ulong downloadedBytes => (ulong)Interlocked.Read(ref m_Downloaded);
         public float downloadProgress { get; private set; } = -1f;
         public ulong uploadedBytes { get; private set; }
-        public float uploadProgress => isDone ? 1f : 0f;
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -83,11 +82,6 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Put(string uri, byte[] bodyData) =>
             new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
         public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData ?? ""));
-
-        public void SetRequestHeader(string name, string value) => m_RequestHeaders[name] = value;
-        public string GetRequestHeader(string name) => m_RequestHeaders.TryGetValue(name, out var v) ? v : null;
-        public string GetResponseHeader(string name) => m_ResponseHeaders.TryGetValue(name, out var v) ? v : null;
-        public Dictionary<string, string> GetResponseHeaders() => m_ResponseHeaders;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -212,9 +206,6 @@ namespace UnityEngine.Networking
             if (Path.IsPathRooted(text) && !text.Contains("://")) return null;
             return Uri.TryCreate(text, UriKind.Absolute, out var u) ? u : null;
         }
-
-        public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
-        public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
     }
 
     public partial class UnityWebRequestAsyncOperation : AsyncOperation

@@ -7,10 +7,6 @@ namespace UnityEngine
 
     public partial struct LocationInfo
     {
-        public float latitude { get; internal set; }
-        public float longitude { get; internal set; }
-        public float altitude { get; internal set; }
-        public double timestamp { get; internal set; }
     }
 
     public partial class LocationService

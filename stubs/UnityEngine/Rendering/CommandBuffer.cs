@@ -19,7 +19,6 @@ namespace UnityEngine.Rendering
 
         public string name { get; set; } = "";
         public readonly List<Draw> draws = new List<Draw>();
-        public int sizeInBytes => draws.Count * 64;
 
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material)
             => DrawMesh(mesh, matrix, material, 0, -1, null);
@@ -54,6 +53,5 @@ namespace UnityEngine.Rendering
             copy.draws.AddRange(commandBuffer.draws);
             executed.Add(copy);
         }
-        public void Submit() { }
     }
 }

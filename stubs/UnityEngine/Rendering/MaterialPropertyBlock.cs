@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, object> m_Props = new Dictionary<int, object>();
 
-        public bool isEmpty => m_Props.Count == 0;
         public void Clear() => m_Props.Clear();
         T Get<T>(int id) => m_Props.TryGetValue(id, out var v) && v is T t ? t : default;
 
@@ -17,14 +16,10 @@ namespace UnityEngine
         public float GetFloat(string name) => Get<float>(Shader.PropertyToID(name));
         public void SetVector(string name, Vector4 value) => m_Props[Shader.PropertyToID(name)] = value;
         public void SetVector(int id, Vector4 value) => m_Props[id] = value;
-        public Vector4 GetVector(string name) => Get<Vector4>(Shader.PropertyToID(name));
-        public Vector4 GetVector(int id) => Get<Vector4>(id);
         public void SetColor(string name, Color value) => m_Props[Shader.PropertyToID(name)] = value;
         public void SetTexture(string name, Texture value) => m_Props[Shader.PropertyToID(name)] = value;
         public void SetVectorArray(string name, Vector4[] values) => m_Props[Shader.PropertyToID(name)] = (Vector4[])values.Clone();
         public void SetVectorArray(int id, Vector4[] values) => m_Props[id] = (Vector4[])values.Clone();
-        public Vector4[] GetVectorArray(string name) => Get<Vector4[]>(Shader.PropertyToID(name));
-        public void SetFloatArray(string name, float[] values) => m_Props[Shader.PropertyToID(name)] = (float[])values.Clone();
     }
 
     public partial class Renderer
@@ -33,12 +28,6 @@ namespace UnityEngine
 
         /// <summary>Keeps a copy of the block's values, as Unity does.</summary>
         public void SetPropertyBlock(MaterialPropertyBlock properties) => m_PropertyBlock = properties;
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            if (m_PropertyBlock is null || dest is null || ReferenceEquals(dest, m_PropertyBlock)) return;
-            dest.CopyFrom(m_PropertyBlock);
-        }
-        public bool HasPropertyBlock() => m_PropertyBlock is not null;
     }
 
     public partial class MaterialPropertyBlock

@@ -9,18 +9,6 @@ namespace UnityEngine
     {
         public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Vector2[] uv3 { get; set; } = new Vector2[0];
-        public Vector2[] uv4 { get; set; } = new Vector2[0];
-        public Color32[] colors32 { get => colors.Select(c => (Color32)c).ToArray(); set => colors = value.Select(c => (Color)c).ToArray(); }
-        public void SetVertices(List<Vector3> v) => vertices = v.ToArray();
-        public void SetUVs(int channel, List<Vector2> v)
-        {
-            if (channel == 0) uv = v.ToArray();
-            else if (channel == 1) uv2 = v.ToArray();
-            else if (channel == 2) uv3 = v.ToArray();
-            else uv4 = v.ToArray();
-        }
-        public void SetTriangles(List<int> t, int submesh) => triangles = t.ToArray();
-        public void SetColors(List<Color> c) => colors = c.ToArray();
     }
 
     public partial class Material
@@ -37,22 +25,12 @@ namespace UnityEngine
             get => m_Positions.Length;
             set { var p = m_Positions; System.Array.Resize(ref p, value); m_Positions = p; }
         }
-        public bool useWorldSpace { get; set; } = true;
         public bool loop { get; set; }
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
-        public float widthMultiplier { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
         public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
         public Vector3 GetPosition(int index) => m_Positions[index];
-        public void SetPositions(Vector3[] positions) => m_Positions = (Vector3[])positions.Clone();
-        public int GetPositions(Vector3[] positions)
-        {
-            int n = System.Math.Min(positions.Length, m_Positions.Length);
-            System.Array.Copy(m_Positions, positions, n);
-            return n;
-        }
     }
 
     public static partial class Graphics

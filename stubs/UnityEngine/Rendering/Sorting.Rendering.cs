@@ -9,7 +9,6 @@ namespace UnityEngine.Rendering
     public class SortingGroup : Behaviour
     {
         public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
     }
 }

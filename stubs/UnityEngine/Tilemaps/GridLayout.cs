@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector3 cellSize => Layout.size;
         public Vector3 cellGap => Layout.gap;
         public CellLayout cellLayout => Layout.layout;
-        public CellSwizzle cellSwizzle => Layout.swizzle;
 
         /// <summary>The grid settings this object lays out by: its own (Grid) or its parent Grid's (Tilemap).</summary>
         internal virtual (Vector3 size, Vector3 gap, CellLayout layout, CellSwizzle swizzle) Layout =>
@@ -64,19 +63,6 @@ namespace UnityEngine
                     throw new NotSupportedException("The grid stand-in does not compute the " + cellLayout + " layout.");
             }
         }
-
-        /// <summary>The centre of a cell relative to its CellToLocal point, in local units.</summary>
-        public Vector3 GetLayoutCellCenter() => CellToLocalInterpolated(new Vector3(0.5f, 0.5f, 0f));
-
-        public Bounds GetBoundsLocal(Vector3Int cellPosition)
-        {
-            Vector3 a = CellToLocal(cellPosition), b = CellToLocalInterpolated(cellPosition + new Vector3(1f, 1f, 0f));
-            var bounds = new Bounds(a, Vector3.zero);
-            bounds.Encapsulate(b);
-            bounds.Encapsulate(CellToLocalInterpolated(cellPosition + new Vector3(1f, 0f, 0f)));
-            bounds.Encapsulate(CellToLocalInterpolated(cellPosition + new Vector3(0f, 1f, 0f)));
-            return bounds;
-        }
     }
 
     public sealed partial class Grid : GridLayout
@@ -89,7 +75,6 @@ namespace UnityEngine
         public new Vector3 cellSize { get => m_CellSize; set => m_CellSize = value; }
         public new Vector3 cellGap { get => m_CellGap; set => m_CellGap = value; }
         public new CellLayout cellLayout { get => m_CellLayout; set => m_CellLayout = value; }
-        public new CellSwizzle cellSwizzle { get => m_CellSwizzle; set => m_CellSwizzle = value; }
         internal override (Vector3 size, Vector3 gap, CellLayout layout, CellSwizzle swizzle) Layout =>
             (m_CellSize, m_CellGap, m_CellLayout, m_CellSwizzle);
     }

@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.Tilemaps (Unity's 2D Tilemap package; Unity is not on this machine; README,
 // "Stand-ins"). Tiles are assets (ScriptableObjects, loaded from JSON like any other). A Tilemap keeps, per
 // cell, the tile placed there and the sprite, colour, transform and flags it took from the tile's data when it
-// was placed (as Unity does, later edits to the tile asset do not reach cells already set); SetColor and
-// SetTransformMatrix change one cell unless its flags lock them. Nothing is drawn. Cell/world conversions
+// was placed (as Unity does, later edits to the tile asset do not reach cells already set); SetColor
+// changes one cell unless its flags lock it. Nothing is drawn. Cell/world conversions
 // come from the parent Grid (GridLayout.cs).
 using System.Collections.Generic;
 
@@ -31,7 +31,6 @@ namespace UnityEngine.Tilemaps
     public abstract partial class TileBase : ScriptableObject
     {
         public virtual void GetTileData(Vector3Int position, ITilemap tilemap, ref TileData tileData) { }
-        public virtual void RefreshTile(Vector3Int position, ITilemap tilemap) { tilemap.m_Tilemap.RefreshTile(position); }
     }
 
     public partial class Tile : TileBase
@@ -74,7 +73,6 @@ namespace UnityEngine.Tilemaps
             layoutGrid is Grid g && g ? g.Layout : base.Layout;
 
         public Color color { get; set; } = Color.white;
-        public Vector3 tileAnchor { get; set; } = new Vector3(0.5f, 0.5f, 0f);
 
         /// <summary>Places a tile (null clears the cell) and takes its data for the cell.</summary>
         public void SetTile(Vector3Int position, TileBase tile)
@@ -85,40 +83,17 @@ namespace UnityEngine.Tilemaps
             Refresh(position, cell);
         }
 
-        public void SetTiles(Vector3Int[] positionArray, TileBase[] tileArray)
-        {
-            for (int i = 0; i < positionArray.Length; i++) SetTile(positionArray[i], tileArray[i]);
-        }
-
         public TileBase GetTile(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.tile : null;
         public T GetTile<T>(Vector3Int position) where T : TileBase => GetTile(position) as T;
-        public bool HasTile(Vector3Int position) => m_Cells.ContainsKey(position);
         public Sprite GetSprite(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.data.sprite : null;
         public Color GetColor(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.data.color : Color.white;
         public Matrix4x4 GetTransformMatrix(Vector3Int position) =>
             m_Cells.TryGetValue(position, out var c) ? c.data.transform : Matrix4x4.identity;
-        public TileFlags GetTileFlags(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.data.flags : TileFlags.None;
 
         public void SetColor(Vector3Int position, Color value)
         {
             if (m_Cells.TryGetValue(position, out var c) && (c.data.flags & TileFlags.LockColor) == 0) c.data.color = value;
         }
-
-        public void SetTransformMatrix(Vector3Int position, Matrix4x4 value)
-        {
-            if (m_Cells.TryGetValue(position, out var c) && (c.data.flags & TileFlags.LockTransform) == 0) c.data.transform = value;
-        }
-
-        public void SetTileFlags(Vector3Int position, TileFlags value) { if (m_Cells.TryGetValue(position, out var c)) c.data.flags = value; }
-        public void RemoveTileFlags(Vector3Int position, TileFlags value) { if (m_Cells.TryGetValue(position, out var c)) c.data.flags &= ~value; }
-
-        /// <summary>Takes the tile's data for the cell again.</summary>
-        public void RefreshTile(Vector3Int position) { if (m_Cells.TryGetValue(position, out var c)) Refresh(position, c); }
-        public void RefreshAllTiles() { foreach (var kv in m_Cells) Refresh(kv.Key, kv.Value); }
-        public void ClearAllTiles() => m_Cells.Clear();
-
-        public Vector3 GetCellCenterLocal(Vector3Int position) => CellToLocalInterpolated(position + tileAnchor);
-        public Vector3 GetCellCenterWorld(Vector3Int position) => LocalToWorld(GetCellCenterLocal(position));
 
         void Refresh(Vector3Int position, Cell cell)
         {

@@ -12,12 +12,7 @@ namespace UnityEngine
 
     public partial class AnimationEvent
     {
-        public string functionName { get; set; } = "";
         public float time { get; set; }
-        public string stringParameter { get; set; } = "";
-        public int intParameter { get; set; }
-        public float floatParameter { get; set; }
-        public Object objectReferenceParameter { get; set; }
     }
 
     public partial class AnimationClip
@@ -32,9 +27,6 @@ namespace UnityEngine
         readonly HashSet<string> m_UiTriggers = new HashSet<string>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public void SetTrigger(string name) => m_UiTriggers.Add(name);
-        public void ResetTrigger(string name) => m_UiTriggers.Remove(name);
-        /// <summary>Whether a trigger is set and not yet reset (the stand-in's view of the trigger parameters).</summary>
-        public bool IsTriggerSet(string name) => m_UiTriggers.Contains(name);
     }
 
     public partial class TextMesh

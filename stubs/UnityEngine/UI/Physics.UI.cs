@@ -12,7 +12,6 @@ namespace UnityEngine
     public partial class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         /// <summary>The world-space box around the collider (a point at its position when it has no shape).</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -40,7 +39,6 @@ namespace UnityEngine
     {
         [SerializeField] Vector2 m_Offset;
         public Vector2 offset { get => m_Offset; set => m_Offset = value; }
-        public bool isTrigger { get; set; }
         /// <summary>Whether the world point lies inside the shape (a collider without a shape holds no point).</summary>
         public bool OverlapPoint(Vector2 point)
         {
