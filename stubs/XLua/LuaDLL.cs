@@ -64,20 +64,15 @@ namespace XLua.LuaDLL
         public static extern int lua_absindex(IntPtr L, int idx);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern void lua_rotate(IntPtr L, int idx, int n);
-        public static void lua_insert(IntPtr L, int idx) { lua_rotate(L, idx, 1); }
         public static void lua_remove(IntPtr L, int idx) { lua_rotate(L, idx, -1); lua_pop(L, 1); }
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern void lua_pushvalue(IntPtr L, int idx);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_checkstack(IntPtr L, int n);
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern LuaTypes lua_type(IntPtr L, int idx);
         public static bool lua_isnil(IntPtr L, int idx) { return lua_type(L, idx) == LuaTypes.LUA_TNIL; }
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int lua_isinteger(IntPtr L, int idx);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_rawequal(IntPtr L, int idx1, int idx2);
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         static extern double lua_tonumberx(IntPtr L, int idx, IntPtr isnum);
@@ -96,8 +91,6 @@ namespace XLua.LuaDLL
         public static extern IntPtr lua_touserdata(IntPtr L, int idx);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern IntPtr lua_topointer(IntPtr L, int idx);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern IntPtr lua_tothread(IntPtr L, int idx);
 
         /// <summary>nil (or any value with no string form) gives null.</summary>
         public static string lua_tostring(IntPtr L, int idx)
@@ -169,10 +162,6 @@ namespace XLua.LuaDLL
         public static extern int lua_next(IntPtr L, int idx);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int lua_setmetatable(IntPtr L, int idx);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_getmetatable(IntPtr L, int idx);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern IntPtr lua_newuserdata(IntPtr L, UIntPtr size);
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int luaL_ref(IntPtr L, int t);
@@ -199,8 +188,6 @@ namespace XLua.LuaDLL
         public static extern int xlua_pgettable(IntPtr L, int idx);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int xlua_psettable(IntPtr L, int idx);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int xlua_pgettable_bypath(IntPtr L, int idx, [MarshalAs(UnmanagedType.LPUTF8Str)] string path);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int xlua_psettable_bypath(IntPtr L, int idx, [MarshalAs(UnmanagedType.LPUTF8Str)] string path);
 

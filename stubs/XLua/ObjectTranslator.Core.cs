@@ -47,8 +47,6 @@ namespace XLua
         Dictionary<string, List<Type>> genericsByName;
         int assemblyCount;
 
-        static readonly int structDataOffset = Lua.xlua_struct_data_offset();
-
         public ObjectTranslator(LuaEnv luaenv, IntPtr L)
         {
             luaEnv = luaenv;
