@@ -67,8 +67,6 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
             new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) =>
-            new TweenerCore<int>(getter, setter, endValue, duration, (a, b, t) => (int)Math.Round(a + (b - a) * t));
         public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration) =>
             new TweenerCore<Vector2>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
@@ -165,8 +163,6 @@ namespace DG.Tweening
             if (register) DOTween.Add(this);
         }
 
-        public bool IsActive() => active;
-        public float Elapsed(bool includeLoops = true) => includeLoops ? elapsed : (duration > 0f ? elapsed % duration : 0f);
         internal bool isPlaying => active && playing;
 
         /// <summary>Moves the tween on by dt seconds (a sequence moves its children itself).</summary>
@@ -258,16 +254,6 @@ namespace DG.Tweening
         }
         public void Pause() { if (active && playing) { playing = false; onPause?.Invoke(); } }
         public void Play() { if (active && !playing) { playing = true; onPlay?.Invoke(); } }
-        public void Restart(bool includeDelay = true, float changeDelayTo = -1f)
-        {
-            if (!active) return;
-            if (changeDelayTo >= 0f) delay = changeDelayTo;
-            delayElapsed = includeDelay ? 0f : delay;
-            completedLoops = 0;
-            elapsed = 0f;
-            if (started) SafeCall(() => ApplyAt(0, 0f));
-            playing = true;
-        }
     }
 
     public abstract class Tweener : Tween
@@ -330,19 +316,6 @@ namespace DG.Tweening
 
         internal Sequence() : base(Ease.Linear, true) { }
 
-        Sequence Place(float at, Tween t)
-        {
-            if (t == null) return this;
-            DOTween.Remove(t);
-            t.sequenceParent = this;
-            m_Items.Add((at, t, null));
-            float len = at + t.delay + (t.loops < 0 ? t.duration : t.duration * t.loops);
-            if (len > duration) duration = len;
-            return this;
-        }
-        public Sequence Append(Tween t) { m_LastAppendAt = duration; return Place(duration, t); }
-        public Sequence Join(Tween t) => Place(m_LastAppendAt, t);
-        public Sequence Insert(float atPosition, Tween t) => Place(atPosition, t);
         public Sequence AppendInterval(float interval) { m_LastAppendAt = duration; duration += interval; return this; }
         public Sequence AppendCallback(TweenCallback callback) { m_Items.Add((duration, null, callback)); return this; }
 
@@ -376,10 +349,8 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? DOTween.defaultEaseType : ease; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static Tweener From(this Tweener t)
         {
@@ -395,14 +366,9 @@ namespace DG.Tweening
     {
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration).SetTarget(target);
-        public static Tweener DOScale(this Transform target, float endValue, float duration) =>
-            DOScale(target, new Vector3(endValue, endValue, endValue), duration);
         public static Tweener DOColor(this Material target, Color endValue, float duration) =>
             DOTween.To(() => target.color, v => target.color = v, endValue, duration).SetTarget(target);
-        public static Tweener DOColor(this Material target, Color endValue, string property, float duration) =>
-            DOTween.To(() => target.GetColor(property), v => target.SetColor(property, v), endValue, duration).SetTarget(target);
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
-        public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
 
         // DOTweenModuleUI
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false) =>

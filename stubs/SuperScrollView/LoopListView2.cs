@@ -144,7 +144,6 @@ namespace SuperScrollView
         Func<LoopGridView, int, int, int, LoopListViewItem2> mOnGetItemByRowColumn;
         [SerializeField] int mFixedRowOrColumnCount = 1;
 
-        public LoopListViewItem2 NewListViewItem(string itemPrefabName) => NewItem(itemPrefabName);
         public void SetListItemCount(int itemCount, bool resetPos = true)
         {
             mItemTotalCount = Math.Max(itemCount, 0);

@@ -18,24 +18,6 @@ namespace TMPro
         [SerializeField] protected float m_fontSize = 36f;
 
         public virtual string text { get => m_text; set { m_text = value ?? ""; SetVerticesDirty(); } }
-        public void SetText(string sourceText) => text = sourceText;
-        public void SetText(string sourceText, float arg0) => text = Format(sourceText, arg0);
-        public void SetText(string sourceText, float arg0, float arg1) => text = Format(sourceText, arg0, arg1);
-        public void SetText(string sourceText, float arg0, float arg1, float arg2) => text = Format(sourceText, arg0, arg1, arg2);
-        static string Format(string s, params float[] args)
-        {
-            for (int i = 0; i < args.Length; i++)
-            {
-                int start = s.IndexOf("{" + i, StringComparison.Ordinal);
-                if (start < 0) continue;
-                int end = s.IndexOf('}', start);
-                string spec = s.Substring(start + 1, end - start - 1);
-                int colon = spec.IndexOf(':');
-                int decimals = colon >= 0 && int.TryParse(spec.Substring(colon + 1), out int d) ? d : 0;
-                s = s.Substring(0, start) + args[i].ToString("F" + decimals) + s.Substring(end + 1);
-            }
-            return s;
-        }
         public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
         /// <summary>No font metrics here: a character is taken as half the font size wide, a line as the size high.</summary>
         public float preferredWidth
@@ -65,8 +47,6 @@ namespace TMPro
         [NonSerialized] List<OptionData> m_Options = new List<OptionData>();
         [NonSerialized] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public int value
         {
             get => m_Value;
@@ -82,7 +62,6 @@ namespace TMPro
             if (m_CaptionText != null) m_CaptionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
         }
         public void AddOptions(List<string> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
     }
 }

@@ -46,10 +46,8 @@ namespace UnityEngine.EventSystems
         GameObject m_GameObject;
         public GameObject gameObject { get => m_GameObject; set => m_GameObject = value; }
         public object module;
-        public float distance;
         public float index;
         public int depth;
-        public int sortingOrder;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
         public void Clear() => this = default;

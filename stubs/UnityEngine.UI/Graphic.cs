@@ -1,10 +1,9 @@
-// Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Image, RawImage, Text, VertexHelper and the layout
-// helpers (Unity is not on this machine; README, "Stand-ins"). Nothing is drawn: they keep their state
+// Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Image, RawImage, Text, VertexHelper and
+// CanvasScaler (Unity is not on this machine; README, "Stand-ins"). Nothing is drawn: they keep their state
 // (colour, material, sprite, fill, text) under Unity's serialized field names, so prefab descriptions can
 // set them. Graphic.Raycast asks the ICanvasRaycastFilters and CanvasGroups on its object and parents.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -24,7 +23,6 @@ namespace UnityEngine.UI
         public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
         public void AddVert(Vector3 position, Color32 color, Vector4 uv0) =>
             m_Verts.Add(new UIVertex { position = position, color = color, uv0 = uv0, normal = Vector3.back });
-        public void AddVert(UIVertex v) => m_Verts.Add(v);
         public void AddTriangle(int idx0, int idx1, int idx2) { m_Indices.Add(idx0); m_Indices.Add(idx1); m_Indices.Add(idx2); }
         public void Dispose() => Clear();
     }
@@ -54,7 +52,6 @@ namespace UnityEngine.UI
         public virtual void SetLayoutDirty() { }
         public virtual void SetVerticesDirty() { }
         public virtual void SetMaterialDirty() { }
-        public virtual void Rebuild() { }
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
@@ -119,7 +116,6 @@ namespace UnityEngine.UI
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public bool fillClockwise { get => m_FillClockwise; set => m_FillClockwise = value; }
         public int fillOrigin { get => m_FillOrigin; set => m_FillOrigin = value; }
-        public float pixelsPerUnit => sprite != null ? sprite.pixelsPerUnit / 100f : 1f;
         public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : base.mainTexture;
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => true;
     }
@@ -134,13 +130,8 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         [SerializeField] protected string m_Text = "";
-        [SerializeField] int m_FontSize = 14;
-        [SerializeField] float m_LineSpacing = 1f;
 
         public virtual string text { get => m_Text; set { m_Text = value ?? ""; SetVerticesDirty(); } }
-        /// <summary>No font metrics here: a character is taken as half the font size wide.</summary>
-        public virtual float preferredWidth => m_Text.Length * m_FontSize * 0.5f;
-        public virtual float preferredHeight => m_FontSize * m_LineSpacing * (1 + m_Text.Split('\n').Length - 1);
     }
 
     public class CanvasScaler : UIBehaviour
@@ -152,7 +143,6 @@ namespace UnityEngine.UI
         [SerializeField] ScreenMatchMode m_ScreenMatchMode;
         [SerializeField] float m_MatchWidthOrHeight;
         [SerializeField] float m_ScaleFactor = 1f;
-        public float scaleFactor { get => m_ScaleFactor; set => m_ScaleFactor = value; }
 
         protected override void OnEnable() => Handle();
         void Update() => Handle();

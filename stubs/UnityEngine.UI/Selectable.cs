@@ -10,33 +10,16 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    [Serializable]
-    public struct ColorBlock
-    {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-            colorMultiplier = 1f, fadeDuration = 0.1f,
-        };
-    }
-
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
         protected static readonly List<Selectable> s_Selectables = new List<Selectable>();
 
         [SerializeField] Transition m_Transition = Transition.ColorTint;
-        [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
 
         public Transition transition { get => m_Transition; set => m_Transition = value; }
-        public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
         protected bool isPointerInside { get; private set; }
         protected bool isPointerDown { get; private set; }
 
@@ -204,7 +187,6 @@ namespace UnityEngine.UI
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
         public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
-        public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         RectTransform viewRect => m_Viewport != null ? m_Viewport : (RectTransform)transform;
 
         /// <summary>0..1 along the scrollable range (content larger than the view), as Unity measures it.</summary>
@@ -272,8 +254,6 @@ namespace UnityEngine.UI
         [NonSerialized] List<OptionData> m_Options = new List<OptionData>();
         [NonSerialized] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public int value { get => m_Value; set => Set(value, true); }
         void Set(int v, bool sendCallback)
         {
@@ -287,9 +267,7 @@ namespace UnityEngine.UI
         {
             if (m_CaptionText != null) m_CaptionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
         }
-        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<Sprite> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
         public virtual void OnPointerClick(PointerEventData eventData) { }
     }
