@@ -118,19 +118,12 @@ namespace UnityEngine
 
         T Get<T>(int id) => m_Props.TryGetValue(id, out var v) && v is T t ? t : default;
         public void SetFloat(string name, float v) => m_Props[Shader.PropertyToID(name)] = v;
-        public void SetFloat(int id, float v) => m_Props[id] = v;
         public float GetFloat(string name) => Get<float>(Shader.PropertyToID(name));
-        public float GetFloat(int id) => Get<float>(id);
         public void SetColor(string name, Color v) => m_Props[Shader.PropertyToID(name)] = v;
-        public void SetColor(int id, Color v) => m_Props[id] = v;
         public Color GetColor(string name) => m_Props.TryGetValue(Shader.PropertyToID(name), out var v) && v is Color c ? c : Color.white;
-        public Color GetColor(int id) => m_Props.TryGetValue(id, out var v) && v is Color c ? c : Color.white;
         public void SetVector(string name, Vector4 v) => m_Props[Shader.PropertyToID(name)] = v;
-        public void SetVector(int id, Vector4 v) => m_Props[id] = v;
         public void SetTexture(string name, Texture v) => m_Props[Shader.PropertyToID(name)] = v;
-        public void SetTexture(int id, Texture v) => m_Props[id] = v;
         public Texture GetTexture(string name) => Get<Texture>(Shader.PropertyToID(name));
-        public Texture GetTexture(int id) => Get<Texture>(id);
     }
 
     public partial class Mesh : Object
@@ -156,9 +149,7 @@ namespace UnityEngine
     {
         [SerializeField] Material[] m_Materials = new Material[0];
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
         public Material sharedMaterial { get => m_Materials.FirstOrDefault(); set => m_Materials = new[] { value }; }
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
         public Material[] sharedMaterials { get => m_Materials; set => m_Materials = value ?? new Material[0]; }
@@ -203,7 +194,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float depth { get; set; }
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public int pixelWidth => Screen.width;
@@ -227,7 +217,6 @@ namespace UnityEngine
         public void Play() { isPlaying = clip; time = 0f; }
         public void Play(ulong delay) => Play();
         public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
     }

@@ -23,9 +23,7 @@ namespace UnityEngine
         public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
     }
     public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public int order { get; set; } }
 }
 
 // src names UnityEngine.Serialization in using lines and uses nothing from it.

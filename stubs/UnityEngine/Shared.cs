@@ -33,14 +33,12 @@ namespace UnityEngine.SceneManagement
     public partial struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
         public bool isLoaded => true;
     }
 
     /// <summary>One scene: the first one, which the player sets up. Scene assets are not in the repository.</summary>
     public static partial class SceneManager
     {
-        static Scene s_Active = new Scene { name = "StartUp", buildIndex = 0 };
         public static event Action<Scene, Scene> activeSceneChanged;
     }
 }

@@ -52,8 +52,6 @@ namespace UnityEngine
                 string.Equals(Path.GetFileNameWithoutExtension(x.FullName), name, StringComparison.OrdinalIgnoreCase));
         }
 
-        public bool Contains(string name) => Find(name) != null;
-
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
 
@@ -79,7 +77,6 @@ namespace UnityEngine
         public Object[] LoadAllAssets() => m_Entries.Keys.ToArray().Select(k => LoadAsset(k, typeof(Object))).Where(a => a).ToArray();
 
         public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(this, () => new[] { LoadAsset(name, type) });
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
         public AssetBundleRequest LoadAllAssetsAsync() => new AssetBundleRequest(this, LoadAllAssets);
 
         /// <summary>Closes the archive; with true the assets loaded from it are destroyed as well.</summary>

@@ -35,7 +35,6 @@ namespace UnityEngine.Networking
         bool m_Aborted;
 
         public string url { get; set; }
-        public Uri uri { get => new Uri(url); set => url = value.AbsoluteUri; }
         public string method { get; set; } = kHttpVerbGET;
         /// <summary>Seconds; 0 waits for ever.</summary>
         public int timeout { get; set; }
@@ -81,7 +80,6 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Put(string uri, byte[] bodyData) =>
             new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData ?? ""));
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -234,7 +232,6 @@ namespace UnityEngine.Networking
         readonly MemoryStream m_Data = new MemoryStream();
         public override byte[] data { get { lock (m_Data) return m_Data.ToArray(); } }
         internal override void Receive(byte[] buffer, int count) { lock (m_Data) m_Data.Write(buffer, 0, count); }
-        public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
     }
 
     /// <summary>Writes the body to a file, making its folder; removeFileOnAbort deletes it when the transfer fails.</summary>
@@ -318,7 +315,6 @@ namespace UnityEngine
         bool m_Multipart;
 
         public void AddField(string fieldName, string value) => m_Fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
             m_Multipart = true;

@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public enum LocationServiceStatus { Stopped = 0, Initializing = 1, Running = 2, Failed = 3 }
 
-    public partial struct LocationInfo
-    {
-    }
+    public partial struct LocationInfo { }
 
     public partial class LocationService
     {

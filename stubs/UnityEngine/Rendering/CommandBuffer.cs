@@ -22,8 +22,6 @@ namespace UnityEngine.Rendering
 
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material)
             => DrawMesh(mesh, matrix, material, 0, -1, null);
-        public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int submeshIndex, int shaderPass)
-            => DrawMesh(mesh, matrix, material, submeshIndex, shaderPass, null);
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int submeshIndex, int shaderPass, MaterialPropertyBlock properties)
             => draws.Add(new Draw { mesh = mesh, material = material, matrix = matrix, count = 1 });
 
@@ -34,8 +32,6 @@ namespace UnityEngine.Rendering
 
         public void DrawRenderer(Renderer renderer, Material material)
             => draws.Add(new Draw { renderer = renderer, material = material, matrix = renderer ? renderer.transform.localToWorldMatrix : Matrix4x4.identity, count = 1 });
-        public void DrawRenderer(Renderer renderer, Material material, int submeshIndex, int shaderPass)
-            => DrawRenderer(renderer, material);
 
         public void Clear() => draws.Clear();
         public void Release() => draws.Clear();

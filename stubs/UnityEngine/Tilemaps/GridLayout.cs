@@ -72,9 +72,6 @@ namespace UnityEngine
         [SerializeField] CellLayout m_CellLayout = CellLayout.Rectangle;
         [SerializeField] CellSwizzle m_CellSwizzle = CellSwizzle.XYZ;
 
-        public new Vector3 cellSize { get => m_CellSize; set => m_CellSize = value; }
-        public new Vector3 cellGap { get => m_CellGap; set => m_CellGap = value; }
-        public new CellLayout cellLayout { get => m_CellLayout; set => m_CellLayout = value; }
         internal override (Vector3 size, Vector3 gap, CellLayout layout, CellSwizzle swizzle) Layout =>
             (m_CellSize, m_CellGap, m_CellLayout, m_CellSwizzle);
     }

@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine.Tilemaps (Unity's 2D Tilemap package; Unity is not on this machine; README,
 // "Stand-ins"). Tiles are assets (ScriptableObjects, loaded from JSON like any other). A Tilemap keeps, per
 // cell, the tile placed there and the sprite, colour, transform and flags it took from the tile's data when it
-// was placed (as Unity does, later edits to the tile asset do not reach cells already set); SetColor
-// changes one cell unless its flags lock it. Nothing is drawn. Cell/world conversions
-// come from the parent Grid (GridLayout.cs).
+// was placed (as Unity does, later edits to the tile asset do not reach cells already set). Nothing is drawn.
+// Cell/world conversions come from the parent Grid (GridLayout.cs).
 using System.Collections.Generic;
 
 namespace UnityEngine.Tilemaps
@@ -25,7 +24,6 @@ namespace UnityEngine.Tilemaps
     {
         internal Tilemap m_Tilemap;
         public T GetTile<T>(Vector3Int position) where T : TileBase => m_Tilemap.GetTile<T>(position);
-        public Vector3Int origin => Vector3Int.zero;
     }
 
     public abstract partial class TileBase : ScriptableObject
@@ -45,7 +43,6 @@ namespace UnityEngine.Tilemaps
         public Color color { get => m_Color; set => m_Color = value; }
         public Matrix4x4 transform { get => m_Transform; set => m_Transform = value; }
         public GameObject gameObject { get => m_InstancedGameObject; set => m_InstancedGameObject = value; }
-        public TileFlags flags { get => m_Flags; set => m_Flags = value; }
 
         public override void GetTileData(Vector3Int position, ITilemap tilemap, ref TileData tileData)
         {
@@ -85,15 +82,8 @@ namespace UnityEngine.Tilemaps
 
         public TileBase GetTile(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.tile : null;
         public T GetTile<T>(Vector3Int position) where T : TileBase => GetTile(position) as T;
-        public Sprite GetSprite(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.data.sprite : null;
-        public Color GetColor(Vector3Int position) => m_Cells.TryGetValue(position, out var c) ? c.data.color : Color.white;
         public Matrix4x4 GetTransformMatrix(Vector3Int position) =>
             m_Cells.TryGetValue(position, out var c) ? c.data.transform : Matrix4x4.identity;
-
-        public void SetColor(Vector3Int position, Color value)
-        {
-            if (m_Cells.TryGetValue(position, out var c) && (c.data.flags & TileFlags.LockColor) == 0) c.data.color = value;
-        }
 
         void Refresh(Vector3Int position, Cell cell)
         {

@@ -8,8 +8,6 @@ namespace UnityEngine
     public partial class Canvas : Behaviour
     {
         public float scaleFactor { get; set; } = 1f;
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
         public Canvas rootCanvas
         {
             get
@@ -54,6 +52,5 @@ namespace UnityEngine
             worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect is null ? 0f : rect.position.z);
             return true;
         }
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => new Vector2(worldPoint.x, worldPoint.y);
     }
 }
