@@ -35,7 +35,6 @@ namespace UnityEngine.Networking
         bool m_Aborted;
 
         public string url { get; set; }
-        public Uri uri { get => new Uri(url); set => url = value.AbsoluteUri; }
         public string method { get; set; } = kHttpVerbGET;
         /// <summary>Seconds; 0 waits for ever.</summary>
         public int timeout { get; set; }
@@ -52,7 +51,6 @@ namespace UnityEngine.Networking
         public ulong downloadedBytes => (ulong)Interlocked.Read(ref m_Downloaded);
         public float downloadProgress { get; private set; } = -1f;
         public ulong uploadedBytes { get; private set; }
-        public float uploadProgress => isDone ? 1f : 0f;
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -82,12 +80,6 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Put(string uri, byte[] bodyData) =>
             new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData ?? ""));
-
-        public void SetRequestHeader(string name, string value) => m_RequestHeaders[name] = value;
-        public string GetRequestHeader(string name) => m_RequestHeaders.TryGetValue(name, out var v) ? v : null;
-        public string GetResponseHeader(string name) => m_ResponseHeaders.TryGetValue(name, out var v) ? v : null;
-        public Dictionary<string, string> GetResponseHeaders() => m_ResponseHeaders;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -212,9 +204,6 @@ namespace UnityEngine.Networking
             if (Path.IsPathRooted(text) && !text.Contains("://")) return null;
             return Uri.TryCreate(text, UriKind.Absolute, out var u) ? u : null;
         }
-
-        public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
-        public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
     }
 
     public partial class UnityWebRequestAsyncOperation : AsyncOperation
@@ -243,7 +232,6 @@ namespace UnityEngine.Networking
         readonly MemoryStream m_Data = new MemoryStream();
         public override byte[] data { get { lock (m_Data) return m_Data.ToArray(); } }
         internal override void Receive(byte[] buffer, int count) { lock (m_Data) m_Data.Write(buffer, 0, count); }
-        public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
     }
 
     /// <summary>Writes the body to a file, making its folder; removeFileOnAbort deletes it when the transfer fails.</summary>
@@ -327,7 +315,6 @@ namespace UnityEngine
         bool m_Multipart;
 
         public void AddField(string fieldName, string value) => m_Fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
             m_Multipart = true;

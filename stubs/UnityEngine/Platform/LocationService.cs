@@ -5,13 +5,7 @@ namespace UnityEngine
 {
     public enum LocationServiceStatus { Stopped = 0, Initializing = 1, Running = 2, Failed = 3 }
 
-    public partial struct LocationInfo
-    {
-        public float latitude { get; internal set; }
-        public float longitude { get; internal set; }
-        public float altitude { get; internal set; }
-        public double timestamp { get; internal set; }
-    }
+    public partial struct LocationInfo { }
 
     public partial class LocationService
     {
