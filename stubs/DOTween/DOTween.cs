@@ -97,8 +97,6 @@ namespace DG.Tweening
             found.ForEach(a);
             return found.Count;
         }
-        public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false) =>
-            s_Active.Any(t => t.sequenceParent == null && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)) && (!alsoCheckIfIsPlaying || t.isPlaying));
 
         internal static float Evaluate(Ease ease, float t)
         {
@@ -162,8 +160,6 @@ namespace DG.Tweening
             ease = defaultEase;
             if (register) DOTween.Add(this);
         }
-
-        internal bool isPlaying => active && playing;
 
         /// <summary>Moves the tween on by dt seconds (a sequence moves its children itself).</summary>
         internal void Advance(float dt)

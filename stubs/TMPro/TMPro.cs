@@ -18,7 +18,6 @@ namespace TMPro
         [SerializeField] protected float m_fontSize = 36f;
 
         public virtual string text { get => m_text; set { m_text = value ?? ""; SetVerticesDirty(); } }
-        public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
         /// <summary>No font metrics here: a character is taken as half the font size wide, a line as the size high.</summary>
         public float preferredWidth
         {

@@ -12,14 +12,11 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
         protected static readonly List<Selectable> s_Selectables = new List<Selectable>();
 
-        [SerializeField] Transition m_Transition = Transition.ColorTint;
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
 
-        public Transition transition { get => m_Transition; set => m_Transition = value; }
         protected bool isPointerInside { get; private set; }
         protected bool isPointerDown { get; private set; }
 
