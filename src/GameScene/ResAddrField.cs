@@ -3,7 +3,7 @@ namespace GameScene
     /// <summary>
     /// Indices of the fields of a resource-address config row (the Lua module
     /// Data/ConfigData/Resources), read by ResAddrInfo.ConvertLuaTable. UnitManager reads index 3 of
-    /// the same row as the type ("106"); the other indices are placeholders until the config is seen.
+    /// the same row as the type ("106"); the other indices are not known from any file: they are guesses.
     /// </summary>
     public enum ResAddrField
     {
