@@ -64,8 +64,9 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerExitH
 		if(bPressed != value){
 			bPressed = value;
 			// Pressing or releasing resets the timing, so each hold starts again from zero. The
-			// repeat count is cleared by the next Update after release.
+			// repeat count starts again on press, and is cleared by the next Update after release.
 			PressTime = 0;
+			if(bPressed) _counter = 0;
 			if(pressShowObject != null){
 				pressShowObject.SetActive(bPressed);
 			}
