@@ -106,9 +106,7 @@ namespace UnityEngine
             }
             if (t.IsValueType || !v.GetType().IsSerializable) return v;
             // Unity's serializer also copies classes that have no parameterless constructor (GPUAnimationClip).
-            var copy = v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) is null
-                ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType())
-                : Activator.CreateInstance(v.GetType(), true);
+            var copy = JsonUtility.Create(v.GetType());
             foreach (var f in JsonUtility.SerializedFields(v.GetType())) f.SetValue(copy, CopyValue(f.GetValue(v), f.FieldType, map, false));
             return copy;
         }

@@ -101,7 +101,7 @@ namespace UnityEngine
         }
 
         /// <summary>As Unity's serializer: a class without a parameterless constructor is made uninitialized.</summary>
-        static object Create(Type t) => t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) is not null
+        internal static object Create(Type t) => t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) is not null
             ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 
         /// <summary>Reads a value of the given type; resolve turns a reference object into a UnityEngine.Object.</summary>

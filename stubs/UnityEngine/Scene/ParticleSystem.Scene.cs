@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<ParticleSystem> s_Playing = new List<ParticleSystem>();
         static ParticleSystemDriver s_Driver;
         float m_SimulationSpeed = 1f;
-        float m_Duration = 5f;
+        const float k_Duration = 5f;     // Unity's default main.duration
         bool m_Loop = true;
         bool m_Paused;
         ParticleSystemStopAction m_StopAction;
@@ -65,7 +65,7 @@ namespace UnityEngine
                     if (!ps || !ps.isPlaying) { s_Playing.Remove(ps); continue; }
                     if (!ps.gameObject.activeInHierarchy) continue;
                     ps.time += Time.deltaTime * ps.m_SimulationSpeed;
-                    if (ps.m_Loop || ps.time < ps.m_Duration) continue;
+                    if (ps.m_Loop || ps.time < k_Duration) continue;
                     ps.Stop();
                     if (ps.m_StopAction == ParticleSystemStopAction.Callback)
                         ps.gameObject.SendMessage("OnParticleSystemStopped", SendMessageOptions.DontRequireReceiver);
