@@ -212,6 +212,46 @@ public class UiTests
         Assert.Equal(1, presses);
     }
 
+    [Fact]
+    public void ADragFromLuaReportsWhetherTheItemWasDroppedOnTheArea()
+    {
+        Start();
+        Transform canvas = NewCanvas().transform;
+        RectTransform groupRect = Rect("Group", canvas, Vector2.zero, Vector2.zero);
+        var group = groupRect.gameObject.AddComponent<DragGroup>();
+        group.dropDownArea = Rect("Drop", canvas, new Vector2(1500, 500), new Vector2(200, 200));
+        RectTransform item = Rect("Item", groupRect, new Vector2(300, 500), new Vector2(100, 100));
+        item.gameObject.AddComponent<Image>();
+        using var env = new XLua.LuaEnv();
+        env.Global.Set("group", group);
+        env.Global.Set("item", item.gameObject.AddComponent<DragItem>());
+        env.DoString(@"log = {}
+            group:DoAddGragItem(item)
+            group.onBeginDrag:AddListener(function(i) log[#log + 1] = 'begin ' .. i.name end)
+            group.onEndDrag:AddListener(function(i, dropped) log[#log + 1] = 'end ' .. i.name .. ' ' .. tostring(dropped) end)");
+
+        void Drag(Vector2 to)
+        {
+            var hits = new List<RaycastResult>();
+            var e = Pointer(new Vector2(300, 500));
+            EventSystem.current.RaycastAll(e, hits);
+            e.pointerPressRaycast = e.pointerCurrentRaycast = hits[0];
+            e.position = to;
+            e.delta = to - e.pressPosition;
+            ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, e, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, e, ExecuteEvents.dragHandler);
+            Assert.Equal((Vector3)to, group.Substitute().transform.position);
+            ExecuteEvents.ExecuteHierarchy(hits[0].gameObject, e, ExecuteEvents.endDragHandler);
+        }
+
+        Drag(new Vector2(1520, 480));
+        Assert.True(group.Substitute() == null);
+        Engine.Step();
+        Assert.Single(groupRect.GetComponentsInChildren<DragItem>());
+        Drag(new Vector2(900, 480));
+        Assert.Equal(new[] { "begin Item", "end Item true", "begin Item", "end Item false" }, env.Global.Get<string[]>("log"));
+    }
+
     const string BadgePrefab = @"{""name"":""Badge"",""components"":[{""type"":""RedPointBehaviour"",""fields"":{
         ""uiRoot"":{""ref"":""Dot""},""_text"":{""ref"":""Dot/Num"",""type"":""Text""},""_maxNum"":99}}],
       ""children"":[{""name"":""Dot"",""active"":false,""children"":[{""name"":""Num"",""components"":[{""type"":""Text""}]}]}]}";
