@@ -60,7 +60,7 @@ public class BtUnit : MonoBehaviour
                 bullets[i].transform.position = lerp;
                 // Samples the curve slightly further along to aim the arrow. The -90 degree turn
                 // matches the arrow model's axis.
-                float far2 = Mathf.Min(attackPath[i] / far + 0.1f, 1);
+                float far2 = Mathf.Max(attackPath[i] / far - 0.1f, 0);
                 Vector3 lerp2 = Vector3.Lerp(attackDis[i], this.transform.position, far2);
                 float high2 = (1 - Mathf.Pow(Mathf.Abs(far2 - 0.5f) * 2, 1.7f)) * 5;
                 lerp2.y += high2;
@@ -142,7 +142,7 @@ public class BtUnit : MonoBehaviour
                 }
                 // A hit is queued whenever the current clip is an attack, even if the target is
                 // out of range. A distant target then takes longer to reach.
-                if (animator.CurrentClip.name.Contains("attack"))
+                if (animator.CurrentClip != null && animator.CurrentClip.name.Contains("attack"))
                 {
                     attackPath.Add(far);
                     attackDis.Add(target.transform.position);
