@@ -413,7 +413,7 @@ namespace DRAVIREX
 
             // The decoded texture is copied into a second texture of the same size and format, and
             // the temporary one is destroyed.
-            Texture2D resultTex = new Texture2D(originTex.width, originTex.height, TextureFormat.ARGB32, false, true);
+            Texture2D resultTex = new Texture2D(originTex.width, originTex.height, originTex.format, false, true);
             resultTex.filterMode = FilterMode.Trilinear;
             Graphics.CopyTexture(originTex, resultTex);
             GameObject.Destroy(originTex);
