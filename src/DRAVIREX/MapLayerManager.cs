@@ -468,12 +468,24 @@ namespace DRAVIREX {
         Mesh exportMesh;
         Mesh PointMesh;
         Mesh PointMeshRed;
+        Dictionary<Color, Mesh> exportMeshes = new Dictionary<Color, Mesh>();
+        private Mesh GetExportMesh(Color color, Color[] colors)
+        {
+            Mesh mesh;
+            if (!exportMeshes.TryGetValue(color, out mesh))
+            {
+                mesh = UnityEngine.Object.Instantiate(exportMesh);
+                mesh.colors = colors;
+                exportMeshes[color] = mesh;
+            }
+            return mesh;
+        }
         public void DrawExportMap(string type, Color color, MapLayer layer, CommandBuffer buf)
         {
             if (layer.dynamicProjs == null) return;
             var colors = new Color[] { color, color, color, color };
             // Every instance drawn from this call shares this one vertex colour.
-            exportMesh.colors = colors;
+            var mesh = GetExportMesh(color, colors);
             // Matrices are flushed in batches of 1000, below the instancing limit of 1023 per
             // call. Example: 2500 matching tiles draw as 1000, 1000 and 500.
             var matrixes = new Matrix4x4[1000];
@@ -490,19 +502,19 @@ namespace DRAVIREX {
                 matrixes[matindex++] = mat;
                 if (matindex >= 1000)
                 {
-                    buf.DrawMeshInstanced(exportMesh, 0, exportMaterial, 0, matrixes, matindex);
+                    buf.DrawMeshInstanced(mesh, 0, exportMaterial, 0, matrixes, matindex);
                     matindex = 0;
                 }
 
             }
-            buf.DrawMeshInstanced(exportMesh, 0, exportMaterial, 0, matrixes, matindex);
+            buf.DrawMeshInstanced(mesh, 0, exportMaterial, 0, matrixes, matindex);
         }
 
         public void DrawExportMapMaskLayer(string type, Color color, MapLayer layer, MapLayer maskLayer, string maskType, CommandBuffer buf)
         {
             if (layer.dynamicProjs == null) return;
             var colors = new Color[] { color, color, color, color };
-            exportMesh.colors = colors;
+            var mesh = GetExportMesh(color, colors);
             var matrixes = new Matrix4x4[1000];
             var matindex = 0;
             for (int i = 0; i < layer.dynamicProjs.Length; ++i)
@@ -519,12 +531,12 @@ namespace DRAVIREX {
                 matrixes[matindex++] = mat;
                 if (matindex >= 1000)
                 {
-                    buf.DrawMeshInstanced(exportMesh, 0, exportMaterial, 0, matrixes, matindex);
+                    buf.DrawMeshInstanced(mesh, 0, exportMaterial, 0, matrixes, matindex);
                     matindex = 0;
                 }
 
             }
-            buf.DrawMeshInstanced(exportMesh, 0, exportMaterial, 0, matrixes, matindex);
+            buf.DrawMeshInstanced(mesh, 0, exportMaterial, 0, matrixes, matindex);
         }
     }
 }
