@@ -193,6 +193,7 @@ namespace DRAVIREX
         public void RemoveElement(MapLayerElement ele)
         {
             if (ele == null) return;
+            HideElement(ele);
             ele.Destroy();
         }
 
@@ -231,6 +232,7 @@ namespace DRAVIREX
                 }
             }
             currentRender.Clear();
+            updateList.Clear();
         }
 
         public void ResetDynamics()
@@ -289,7 +291,7 @@ namespace DRAVIREX
                     staticMaterialElements.AddRange(kv.Value.ToArray());
                 }
             }
-            staticMaterialElements.Sort((a, b) => { return (int)Mathf.Sign(b.GetRenderingPos().y + b.ZBias - (a.GetRenderingPos().y + a.ZBias)); });
+            staticMaterialElements.Sort((a, b) => { return (b.GetRenderingPos().y + b.ZBias).CompareTo(a.GetRenderingPos().y + a.ZBias); });
             var prop = new MaterialPropertyBlock();
 
             foreach (var e in staticMaterialElements)
