@@ -374,8 +374,8 @@ namespace DRAVIREX
 
         /// <summary>
         /// Drops destroyed sub-resources together with their transforms. The index is stepped back
-        /// so the next element, shifted into the slot, is still checked. subResourceNames is not
-        /// pruned here.
+        /// so the next element, shifted into the slot, is still checked. subResourceNames is
+        /// pruned in step.
         /// </summary>
         public override void RefreshSub()
         {
@@ -385,6 +385,7 @@ namespace DRAVIREX
                 {
                     subResources.RemoveAt(i);
                     subResTrans.RemoveAt(i);
+                    subResourceNames.RemoveAt(i);
                     i--;
                 }
             }
