@@ -606,7 +606,7 @@ namespace DRAVIREX {
                         subElements [i].ZBias = lerpZ;
                     }
 
-                    subElements [i].Update (time, Trans, changeProp | force);
+                    subElements [i].Update (_time, Trans, changeProp | force);
                     // Every member still present is re-shown each frame, after its transform
                     // update.
                     layerRender?.ShowElement(subElements[i]);
