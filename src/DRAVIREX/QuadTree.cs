@@ -254,6 +254,7 @@ namespace DRAVIREX
 					nodes.Add(node);
 				}
 			}
+			isNodeVisible = (byte)(nodes.Count == 0 ? 0 : 1);
 		}
 
 		public RenderableObject()
@@ -381,8 +382,12 @@ namespace DRAVIREX
 		}
 		public virtual void SetRect(Rect rect)
 		{
-			// The node list is cleared without removing the object from the old nodes' dynamic
-			// lists.
+			// The object is removed from the old nodes' dynamic lists before the node list is
+			// cleared.
+			foreach (var node in nodes)
+			{
+				node.RemoveDynamicObject(this);
+			}
 			nodes.Clear();
 			area = rect;
 			List<QuadtreeNode> newNodes = new List<QuadtreeNode>();
