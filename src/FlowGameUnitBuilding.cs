@@ -64,20 +64,23 @@ public class FlowGameUnitBuilding : RecyclePoolItem
     }
 
     /// <summary>
-    /// Resets the cached icon id and timer state so the next owner redraws them, but keeps the
-    /// arrays and curstates.
+    /// Resets the cached icon id, timer state, states array and curstates so the next owner redraws
+    /// them; cityType entries are kept.
     /// </summary>
     public override void Recycle()
     {
         base.Recycle();
 
+        states = new FlowGameUnitBuildingState[6];
         statePool?.ResetAll();
-        buildId = 0;
+
+        curstates.Clear();
+        buildId = -1;
         state = 0;
     }
 
     /// <summary>
-    /// Unlike Recycle, this also drops the states array and clears curstates; cityType entries are
+    /// Like Recycle, this drops the states array and clears curstates; cityType entries are
     /// kept.
     /// </summary>
     public override void RecycleTemp()
@@ -88,7 +91,7 @@ public class FlowGameUnitBuilding : RecyclePoolItem
         statePool?.ResetAll();
 
         curstates.Clear();
-        buildId = 0;
+        buildId = -1;
         state = 0;
     }
 
@@ -131,8 +134,8 @@ public class FlowGameUnitBuilding : RecyclePoolItem
 
         UpdateLocation(ref worldPos);
         bool isSelf = info.ownerInfo != null ? (info.ownerInfo.owner == GameScene.UnitManager.mainplayerid) : false;
-        // recoveryEndTime is passed unscaled here but multiplied by 1000 in ShowOnlyCancel.
-        UpdateTimer(info.recoveryEndTime, serverTime, 5, isSelf);
+        // recoveryEndTime is in seconds and is multiplied by 1000, as in ShowOnlyCancel.
+        UpdateTimer(info.recoveryEndTime * 1000, serverTime, 5, isSelf);
     }
 
     public void ShowNpcCityInfo(GameScene.GridInfo info, ref Vector2 worldPos, long serverTime)
@@ -242,6 +245,7 @@ public class FlowGameUnitBuilding : RecyclePoolItem
 
         UpdateLocation(ref worldPos);
 
+        if (buidPanel.activeSelf) { buidPanel.SetActive(false); }
         bool isSelf = info.ownerInfo != null ? (info.ownerInfo.owner == GameScene.UnitManager.mainplayerid) : false;
         if (info.removeEndTime > 0)
         {
