@@ -151,12 +151,13 @@ namespace GameScene
 
         public static UnityEngine.Vector2Int GetCurGrid(Army info)
             {
-            // Fraction of the march time elapsed, scaled to the local path and floored, then
-            // clamped to [0, Length-1]. With start 0, arrive 1000, now 500 and 5 path tiles, this
-            // gives index 2. Equal start and arrive times divide by zero in double; the clamps
-            // turn the result into a valid index.
-            int path_index = Math.Max(Mathf.FloorToInt((float)((double)(GameConnection.Instance().GetServerMillSeconds() - info.start_time) / (info.arrive_time - info.start_time) * (info.march.path.Length - 1))), 0);
-            path_index = Math.Min(path_index, info.march.path.Length - 1);
+            // Fraction of the march time elapsed, scaled to the whole route and floored, shifted
+            // into the local slice by path_start_index, then clamped to [0, Length-1]. With start
+            // 0, arrive 1000, now 500 and a 5-tile route starting at index 0, this gives index 2.
+            // Equal start and arrive times divide by zero in double; the clamps turn the result
+            // into a valid index.
+            int path_index = Math.Max(Mathf.FloorToInt((float)((double)(GameConnection.Instance().GetServerMillSeconds() - info.start_time) / (info.arrive_time - info.start_time) * (info.march.path_total_size - 1))), 0) - info.march.path_start_index;
+            path_index = Math.Max(Math.Min(path_index, info.march.path.Length - 1), 0);
             return info.march.path[path_index];
         }
 
