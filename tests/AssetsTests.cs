@@ -183,6 +183,8 @@ public class AssetsTests
         Assert.Equal(0.8f, audio.GetMusicVolume(), 3);
         Assert.Equal("click", sources[1].clip.name);
         Assert.True(sources[1].isPlaying);
+        // No effect volume was set, so the effect plays at full volume.
+        Assert.Equal(1f, sources[1].volume);
     }
 
     /// <summary>The resource server of the hot update: /{platform}/{ver}.bytes and /{platform}/{hash}.</summary>

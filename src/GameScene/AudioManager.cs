@@ -11,8 +11,8 @@ namespace GameScene
     [LuaCallCSharp]
     public class AudioManager : MonoSingleton<AudioManager>
     {
-        private float currentVolume;
-        private float currentEffectVolume;
+        private float currentVolume = 1f;
+        private float currentEffectVolume = 1f;
         private AudioSource bgmMusic;
         private AudioSource effect;
 
