@@ -156,10 +156,10 @@ namespace GameScene
                 grid.buildInfo = new BuildInfo()
                 {
                     level = 1,
-                    buildingID = gridInfo.CityInfo.BuildingId,
+                    buildingID = gridInfo.CityInfo != null ? gridInfo.CityInfo.BuildingId : 0,
                     buildingState = 0,
-                    name = gridInfo.CityInfo.CityName,
-                    closeCityState = gridInfo.CityInfo.CloseCityState,
+                    name = gridInfo.CityInfo != null ? gridInfo.CityInfo.CityName : null,
+                    closeCityState = gridInfo.CityInfo != null ? gridInfo.CityInfo.CloseCityState : 0,
                     titleType = GridInfoMethods.GetTitleType(gridInfo.WanghuangTitle),
                     UpGrade = (byte)gridInfo.CityGrade,
                     buildStateEndTime = gridInfo.CityGradeTime
