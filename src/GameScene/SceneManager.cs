@@ -363,7 +363,6 @@ namespace GameScene
                 }
 
                 effect.SetActive(false);
-                Assets.UnloadAsset(req);
             }
 
 
