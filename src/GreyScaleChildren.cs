@@ -35,8 +35,12 @@ public class GreyScaleChildren : MonoBehaviour
 					continue;
 				}
 				graphics.Add(new Element(){material = g.material, graphic = g});
-				g.material = GreyScale.greyMaterial;
-				g.SetMaterialDirty();
+			}
+		}
+		if(GreyScale.greyMaterial){
+			foreach(var g in graphics){
+				g.graphic.material = GreyScale.greyMaterial;
+				g.graphic.SetMaterialDirty();
 			}
 		}
 		StartCoroutine(SetGrey());
