@@ -27,6 +27,7 @@ public class IToggle : Selectable, IPointerClickHandler
 
     protected override void OnEnable()
     {
+		base.OnEnable();
 		// Registering lets the group clamp the stored value against its selection limit.
 		if(group){
 			group.RegistToggle(this);
@@ -38,6 +39,7 @@ public class IToggle : Selectable, IPointerClickHandler
 
 	protected override void OnDisable()
 	{
+		base.OnDisable();
 		if(group){
 			// Leaving the group also switches the toggle off without notifying.
 			group.RemoveToggle(this,false);
