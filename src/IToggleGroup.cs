@@ -40,7 +40,7 @@ public class IToggleGroup : MonoBehaviour {
 		}
 		var isOn = toggle.isOn;
 		// A toggle that arrives already on while the limit is reached is registered as off.
-		if(isOn && SelectCot >= _MaxSelCot){
+		if(isOn && SelectCot - 1 >= _MaxSelCot){
 			isOn = false;
 		}
 		SetToggleValue(toggle, isOn, false);

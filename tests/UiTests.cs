@@ -374,6 +374,11 @@ public class UiTests
         Click(c);
         Assert.True(c.GetComponent<IToggle>().isOn);
 
+        // A toggle that is on already joins a group of one where nothing else is on, and stays on.
+        GameObject solo = Spawn("Solo", @"{""name"":""Solo"",""components"":[{""type"":""IToggleGroup""}],
+          ""children"":[{""name"":""On"",""components"":[{""type"":""IToggle"",""fields"":{""group"":{""ref"":"""",""type"":""IToggleGroup""},""_isOn"":true}}]}]}");
+        Assert.True(solo.GetComponentInChildren<IToggle>().isOn);
+
         GameObject list = Spawn("ToggleList", ToggleListPrefab);
         Engine.Step();
         var items = list.GetComponentsInChildren<IToggle>().Where(t => t.gameObject.activeInHierarchy).ToArray();
