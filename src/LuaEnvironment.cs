@@ -234,8 +234,9 @@ public class LuaEnvironment : MonoBehaviour
     public LuaTable LoadBehaviour(string path)
     {
         // Each call runs the cached chunk again, so each behaviour gets a fresh table. A missing
-        // script gives a null function, which throws here.
-        return LoadBehaviourWithCache(path).Call()[0] as LuaTable;
+        // script gives a null function, and null is returned.
+        LuaFunction script = LoadBehaviourWithCache(path);
+        return script != null ? script.Call()[0] as LuaTable : null;
     }
 
     //从缓存里移除，需要先卸载Assets

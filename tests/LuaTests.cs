@@ -88,6 +88,15 @@ return M";
         UnityEngine.Object.Destroy(go);
         Engine.Step();
         Assert.Equal("OnDestroy", Global<string[]>("log")[^1]);
+
+        // A behaviour with no script gets no table, and its Awake throws nothing.
+        var errors = new List<string>();
+        Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
+        Application.logMessageReceived += onLog;
+        var bare = new GameObject("bare").AddComponent<LuaBehaviour>();
+        Application.logMessageReceived -= onLog;
+        Assert.Null(bare.Lua());
+        Assert.Empty(errors);
     }
 
     static void SetField(object o, string name, object value) =>
