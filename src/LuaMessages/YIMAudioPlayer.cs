@@ -156,13 +156,18 @@ namespace LuaMessages
             }
             else
             {
-                // This branch returns without clearing the current path or raising onError, so the
-                // queue is not advanced from here.
+                // This branch clears the current path and raises onError, then the queue is
+                // advanced below.
                 Debug.Log("audio path create audio path failed!");
-                yield break;
+                _current = null;
+                onError?.Invoke("audio path create audio path failed!");
             }
 
             // Waits one frame before starting the next queued clip.
+            if (audio_queues.Count > 0)
+            {
+                _current = audio_queues.Peek();
+            }
             yield return 0;
             if (audio_queues.Count > 0)
             {
