@@ -118,7 +118,7 @@ namespace Map
                 SpriteRenderer sr = dottedLines[i].GetComponent<SpriteRenderer>();
                 cbuffer.DrawRenderer(sr, sr.material);
                 
-                Transform trans = dottedLines.Last().transform.Find("linearrow");
+                Transform trans = i == pathList.Count - 2 ? dottedLines[i].transform.Find("linearrow") : null;
                 if (trans)
                 {
                     SpriteRenderer child = trans.GetComponent<SpriteRenderer>();
@@ -133,7 +133,7 @@ namespace Map
         /// </summary>
         public void UpdateDottedLines()
         {
-            for (int i = pathList.Count - 1; i < dottedLines.Count; i++)
+            for (int i = Mathf.Max(0, pathList.Count - 1); i < dottedLines.Count; i++)
             {
                 dottedLines[i].gameObject.SetActive(false);
             }
