@@ -64,6 +64,7 @@ namespace Map
             // equality check with the raw int then never matches.
             this.arrow = (byte)arrow;
             MapLayer ml = MapLayerManager.Instance.GetLayer(layer);
+            if (ml == null) return;
             if (this.entity != null)
             {
                 ml.Renderer.HideElement(this.entity);
