@@ -68,7 +68,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         // A second copy, such as one loaded with a scene, destroys its whole GameObject and the
         // first instance stays.
-        if (_instance != null)
+        if (_instance != null && _instance != this)
         {
             Destroy(gameObject);
             return;
