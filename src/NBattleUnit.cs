@@ -106,6 +106,7 @@ public class NBattleUnit : MonoBehaviour
         else
         {
             transform.position = location;
+            complete?.Invoke();
         }
     }
 
@@ -179,8 +180,15 @@ public class NBattleUnit : MonoBehaviour
         if (isAnimat)
         {
             delta += Time.deltaTime;
+            if (!animator)
+            {
+                isAnimat = false;
+                onComplete?.Invoke();
+                return;
+            }
             var info = animator.GetCurrentAnimatorStateInfo(0);
-            var clipName = animator.GetCurrentAnimatorClipInfo(0)[0].clip.name;
+            var clipInfo = animator.GetCurrentAnimatorClipInfo(0);
+            var clipName = clipInfo.Length > 0 ? clipInfo[0].clip.name : string.Empty;
             // The 0.1 second wait lets Play switch state first, so the previous state's
             // normalizedTime is not read.
             if (delta > 0.1 && info.normalizedTime >= 0.9)

@@ -102,6 +102,12 @@ public class BattleReplayTests
         Assert.Equal(3f, attacker.transform.position.z - z, 3);
         Assert.False(attacker.moveLine.activeSelf);
         Assert.False(attacker.attackLine.activeSelf);
+
+        // A move with no time jumps there and reports at once.
+        bool moved = false;
+        attacker.MoveTo(5, 0, () => moved = true);
+        Assert.True(moved);
+        Assert.Equal(5f, attacker.transform.position.z - z, 3);
     }
 }
 
