@@ -14,8 +14,9 @@ public class PlayVideo : MonoBehaviour
 
     public void Play(string path)
     {
-        // Only assigns the URL and does not start playback.
+        // Assigns the URL and starts playback.
         videoPlayer.url = path;
+        videoPlayer.Play();
     }
 
 }
