@@ -72,11 +72,11 @@ public class QRBehaviour : MonoBehaviour {
     {
         if (webCamTexture)
         {
-            // Reads a centred size by size square, taken from screen dimensions. For example, a
-            // 1080-wide screen gives x = (1080-512)/2 = 284. This assumes the camera texture is at
-            // least screen sized.
-            int width = Screen.width - size;
-            int height = Screen.height - size;
+            // Reads a centred size by size square, taken from texture dimensions. For example, a
+            // 1080-wide texture gives x = (1080-512)/2 = 284. This assumes the camera texture is at
+            // least size by size.
+            int width = webCamTexture.width - size;
+            int height = webCamTexture.height - size;
             width /= 2;
             height /= 2;
             var cols = webCamTexture.GetPixels(width, height, size, size);
