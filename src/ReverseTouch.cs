@@ -92,7 +92,7 @@ public class ReverseTouch : MonoBehaviour, IPointerClickHandler, IBeginDragHandl
         // A missing target, or this object itself as target, blocks every point.
         if (targetUI && targetUI.gameObject != this.gameObject)
         {
-            var cover = RectTransformUtility.RectangleContainsScreenPoint(targetUI as RectTransform, sp);
+            var cover = RectTransformUtility.RectangleContainsScreenPoint(targetUI as RectTransform, sp, eventCamera);
             if (cover)
             {
                 // The rectangle check is refined by the Graphic's own raycast when it is a raycast
