@@ -76,7 +76,7 @@ namespace ThreeCountries
                     v3s.Add(s_pos + new Vector3(0, 0.8f));
                     v3s.Add(t_pos + new Vector3(0, 0.8f));
                 }
-                else if ((float)absV / 5f <= 2 || ((float)absV / 5f > 2 && absV % 5 == 0))
+                else
                 {
                     Vector3 s_pos = MapTileManager.Instance.DoTile2World(startV3i);
                     v3s.Add(s_pos + new Vector3(0, 0.8f));
