@@ -84,6 +84,10 @@ public class ThreeCountriesTests
         // Moved a few tiles away, the fog closes behind it and opens around it (driven through the wrap, as
         // the game's Lua does).
         GameObject.Find("qibing0").transform.position = m.DoTile2World(new Vector3Int(-28, -22, 0)) + new Vector3(0, 0.8f);
+        // A second unit keeps the fog open around it while the rider moves.
+        var other = new GameObject("body");
+        other.transform.position = m.DoTile2World(new Vector3Int(-40, -30, 0)) + new Vector3(0, 0.8f);
+        m.AddMarchShadow(other);
         using var env = new XLua.LuaEnv();
         object[] r = env.DoString(@"local M = CS.ThreeCountries.MapTileManager
             M.Instance:DoUpdateAllMask(0)
@@ -91,6 +95,7 @@ public class ThreeCountriesTests
         Assert.Equal(new[] { 20, 18 }, r.Select(Convert.ToInt32));
         Assert.Same(m.testMaskTile, ThreeCountriesScene.TileAt(m, 20, 18));
         Assert.Same(m.testMaskTile1, ThreeCountriesScene.TileAt(m, 22, 28));
+        Assert.Same(m.testMaskTile1, ThreeCountriesScene.TileAt(m, 30, 40));
     }
 
     [Fact]
@@ -98,16 +103,16 @@ public class ThreeCountriesTests
     {
         MapTileManager m = ThreeCountriesScene.Start();
         var odd = new MapTile();
-        odd.DoSetBind(MapTileManager.DoTile2Index(4, 5), m._maskGrid);
+        odd.DoSetBind(MapTileManager.DoTile2Index(5, 4), m._maskGrid);
         odd.DoSetTile(m.testMaskTile, m.testMaskTile1);
         var even = new MapTile();
-        even.DoSetBind(MapTileManager.DoTile2Index(4, 6), m._maskGrid);
+        even.DoSetBind(MapTileManager.DoTile2Index(6, 4), m._maskGrid);
         even.DoSetTile(m.testMaskTile, m.testMaskTile1);
 
         odd.DoShowOrHideMask();
         even.DoShowOrHideMask();
-        Assert.Equal(-0.8f, m._maskGrid.GetTransformMatrix(new Vector3Int(-5, -4, 0)).m03);
-        Assert.Equal(0f, m._maskGrid.GetTransformMatrix(new Vector3Int(-6, -4, 0)).m03);
+        Assert.Equal(-0.8f, m._maskGrid.GetTransformMatrix(new Vector3Int(-4, -5, 0)).m03);
+        Assert.Equal(0f, m._maskGrid.GetTransformMatrix(new Vector3Int(-4, -6, 0)).m03);
     }
 
     [Fact]

@@ -41,7 +41,7 @@ namespace ThreeCountries
         {
             Tile t = isShowMask?tile: tile1;
             // Odd rows are shifted half a diamond, -0.8 by -0.4, to stagger the grid.
-            if (tileMapY%2!=0)
+            if (tileMapX%2!=0)
             {
                 // This edits the shared Tile asset's transform, so every cell using that asset
                 // moves with it.
@@ -84,7 +84,7 @@ namespace ThreeCountries
             _cityTile = Resources.Load<Tile>("Tile/10000");
             // A copy, so the offset set below affects only this cell's tile.
             _cityTile = GameObject.Instantiate<Tile>(_cityTile);
-            // The stagger here uses tileMapX parity, unlike DoSetTile which uses tileMapY.
+            // The stagger here uses tileMapX parity, as DoSetTile does.
             if (tileMapX % 2 != 0)
             {
                 Matrix4x4 matrix4X4 = _cityTile.transform;
@@ -224,7 +224,10 @@ namespace ThreeCountries
                 GetCamaraView();
                 //先恢复成0
                 DoResetMaskState();
-                DoUpdateMask(m_selfs[index]);
+                for (int k = 0; k < m_selfs.Count; k++)
+                {
+                    DoUpdateMask(m_selfs[k]);
+                }
                 DoShowOrHideMask();
             }
         }
@@ -347,9 +350,9 @@ namespace ThreeCountries
             int x = Mathf.Abs(v3i.y);
             int y = Mathf.Abs(v3i.x);
             // A 60-cell window around the camera, clamped to 0 near the low edge and to width-60
-            // past the far edge.
-            _leftRange.x = x - 30 > 0 && x + 30 < tileMapWidth ? x - 30 : (x - 30 >= tileMapWidth ? tileMapWidth - 60 : 0);
-            _leftRange.y = y - 30 > 0 && y + 30 < tileMapHeight ? y - 30 : (y - 30 >= tileMapHeight ? tileMapHeight - 60 : 0);
+            // near the far edge.
+            _leftRange.x = x - 30 > 0 && x + 30 < tileMapWidth ? x - 30 : (x + 30 >= tileMapWidth ? tileMapWidth - 60 : 0);
+            _leftRange.y = y - 30 > 0 && y + 30 < tileMapHeight ? y - 30 : (y + 30 >= tileMapHeight ? tileMapHeight - 60 : 0);
             // The right edge is inclusive in DoUpdateMask but exclusive in the loops.
             _rightRange.x = _leftRange.x + 59;
             _rightRange.y = _leftRange.y + 59;
