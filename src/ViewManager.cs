@@ -135,7 +135,10 @@ public class ViewManager {
 					GameObject controllerObj = GameObject.Instantiate(req.asset, CreateParent()) as GameObject;
 					// The controller name is forced to the registered view name so GetSubView
 					// finds it.
-					ctrl = (controllerObj.GetComponent<ViewController>()) ?? controllerObj.AddComponent<ViewController>();
+					ctrl = controllerObj.GetComponent<ViewController>();
+					if (ctrl == null) {
+						ctrl = controllerObj.AddComponent<ViewController>();
+					}
 					ctrl.CtrlName = viewName;
 					if (req.refCount > 1) {
 						libx.Assets.UnloadAsset(req);
