@@ -351,11 +351,11 @@ namespace DRAVIREX {
                     layer.Renderer.IsStaticLayer = false;
                     var resList = new List<MapLayerResources>();
                     var newPosList = new List<int>();
-                    var newerPosList = new List<int>();
+                    var removePosList = new List<int>();
                     // The remove list starts with tiles that left the view. Visible tiles whose
                     // resource lookup returns null are added to it as well, so the renderer drops
                     // them too.
-                    newerPosList.AddRange(disappear);
+                    removePosList.AddRange(disappear);
 
                     foreach (var tileId in tiles)
                     {
@@ -373,12 +373,12 @@ namespace DRAVIREX {
                             }
                             else
                             {
-                                newerPosList.Add(tileId);
+                                removePosList.Add(tileId);
                             }
                         }
                     }
 
-                    layer.Renderer.UpdateDynamicElements(newerPosList.ToArray(), newPosList.ToArray(), resList.ToArray());
+                    layer.Renderer.UpdateDynamicElements(removePosList.ToArray(), newPosList.ToArray(), resList.ToArray());
                 }
                 else
                 {

@@ -50,12 +50,12 @@ namespace ThreeCountries
             // 左右移动方案01
             if (startV3i.y == targetV3i.y)
             {
-                int absDifference = startV3i.x - targetV3i.x;
+                int difference = startV3i.x - targetV3i.x;
                 // The sign is taken from the sign bit of the difference: 3 gives 1, -3 gives -1.
-                int sign = (absDifference >> 31) == 0 ? 1 : -1;
+                int sign = (difference >> 31) == 0 ? 1 : -1;
                 // The loop is inclusive, so a distance of 3 adds 4 points: the start tile, the two
                 // tiles between, and the target tile.
-                for (int i = 0; i <= Mathf.Abs(absDifference); i++)
+                for (int i = 0; i <= Mathf.Abs(difference); i++)
                 {
                     Vector3Int nextV3i = startV3i - new Vector3Int(sign * i, 0);
                     // Every route point is lifted 0.8 world units above its tile position. The
