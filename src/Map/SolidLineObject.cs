@@ -109,11 +109,9 @@ namespace Map
         public void UpdateSolidLines()
         {
             // The line direction is measured from end back towards start.
-            Vector2 cameraStart = end;
             Vector3 pointStart = start;
             Vector3 pointEnd = end;
-            Vector2 dis = start - cameraStart;
-            float tan = Mathf.Atan2(dis.x, dis.y);
+            Vector2 dis = start - end;
 
             // The texture repeats once per 4 units of length: a length of 10 gives repCount 2.5,
             // repSub 0.5, repRound 3, so U runs from 0.5 to 3.

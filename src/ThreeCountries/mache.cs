@@ -46,8 +46,7 @@ namespace ThreeCountries
                         float.TryParse(arry[0], out x);
                         float y;
                         float.TryParse(arry[1], out y);
-                        Vector3 one = new Vector3(x, y);
-                        posList.Add(one);
+                        posList.Add(new Vector3(x, y));
                     }
                 }
             }
