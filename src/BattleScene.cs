@@ -183,8 +183,8 @@ public class BattleScene : MonoBehaviour
             {
                 for (int h = 0; h < 2; h++)
                 {
-                    GameObject drag = GameObject.Instantiate<GameObject>(Gongbing.gameObject);
-                    drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+                    GameObject model = GameObject.Instantiate<GameObject>(Gongbing.gameObject);
+                    model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
                     GameObject unit = new GameObject();
                     NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
                     agent.radius = 0.5f;
@@ -199,7 +199,7 @@ public class BattleScene : MonoBehaviour
                     btUnit.range = 50;
                     btUnit.arrow = Arrow;
                     btUnit.run = true;
-                    drag.transform.SetParent(unit.transform, false);
+                    model.transform.SetParent(unit.transform, false);
                     gong1.Add(unit);
                     units1die.Add(unit);
                 }
@@ -213,8 +213,8 @@ public class BattleScene : MonoBehaviour
             {
                 for (int h = 0; h < 2; h++)
                 {
-                    GameObject drag = GameObject.Instantiate<GameObject>(Gongbing.gameObject);
-                    drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+                    GameObject model = GameObject.Instantiate<GameObject>(Gongbing.gameObject);
+                    model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
                     GameObject unit = new GameObject();
                     NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
                     agent.radius = 0.5f;
@@ -228,7 +228,7 @@ public class BattleScene : MonoBehaviour
                     btUnit.range = 50;
                     btUnit.arrow = Arrow;
                     btUnit.run = true;
-                    drag.transform.SetParent(unit.transform, false);
+                    model.transform.SetParent(unit.transform, false);
                     gong0.Add(unit);
                     units0die.Add(unit);
                 }
@@ -245,8 +245,8 @@ public class BattleScene : MonoBehaviour
         /// 上
         for (int w = -26; w <= 26; w++)
         {
-            GameObject drag = GameObject.Instantiate<GameObject>(Dunbing.gameObject);
-            drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+            GameObject model = GameObject.Instantiate<GameObject>(Dunbing.gameObject);
+            model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
             GameObject unit = new GameObject();
             NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
             agent.radius = 0.5f;
@@ -256,15 +256,15 @@ public class BattleScene : MonoBehaviour
             BtUnit btUnit = unit.AddComponent<BtUnit>();
             btUnit.scene = this;
             btUnit.playerID = 1;
-            drag.transform.SetParent(unit.transform, false);
+            model.transform.SetParent(unit.transform, false);
             dun1.Add(unit);
             units1.Add(unit);
         }
         // 下
         for (int w = -26; w <= 26; w++)
         {
-            GameObject drag = GameObject.Instantiate<GameObject>(Dunbing.gameObject);
-            drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+            GameObject model = GameObject.Instantiate<GameObject>(Dunbing.gameObject);
+            model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
             GameObject unit = new GameObject();
             NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
             agent.radius = 0.5f;
@@ -275,7 +275,7 @@ public class BattleScene : MonoBehaviour
             BtUnit btUnit = unit.AddComponent<BtUnit>();
             btUnit.scene = this;
             btUnit.playerID = 0;
-            drag.transform.SetParent(unit.transform, false);
+            model.transform.SetParent(unit.transform, false);
             dun0.Add(unit);
             units0.Add(unit);
         }
@@ -289,8 +289,8 @@ public class BattleScene : MonoBehaviour
         // 上
         for (int w = -26; w <= 26; w++)
         {
-            GameObject drag = GameObject.Instantiate<GameObject>(Qiangbing.gameObject);
-            drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+            GameObject model = GameObject.Instantiate<GameObject>(Qiangbing.gameObject);
+            model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
             GameObject unit = new GameObject();
             NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
             agent.radius = 0.5f;
@@ -300,15 +300,15 @@ public class BattleScene : MonoBehaviour
             BtUnit btUnit = unit.AddComponent<BtUnit>();
             btUnit.scene = this;
             btUnit.playerID = 1;
-            drag.transform.SetParent(unit.transform, false);
+            model.transform.SetParent(unit.transform, false);
             qiang1.Add(unit);
             units1.Add(unit);
         }
         // 下
         for (int w = -26; w <= 26; w++)
         {
-            GameObject drag = GameObject.Instantiate<GameObject>(Qiangbing.gameObject);
-            drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+            GameObject model = GameObject.Instantiate<GameObject>(Qiangbing.gameObject);
+            model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
             GameObject unit = new GameObject();
             NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
             agent.radius = 0.5f;
@@ -319,7 +319,7 @@ public class BattleScene : MonoBehaviour
             BtUnit btUnit = unit.AddComponent<BtUnit>();
             btUnit.scene = this;
             btUnit.playerID = 0;
-            drag.transform.SetParent(unit.transform, false);
+            model.transform.SetParent(unit.transform, false);
             qiang0.Add(unit);
             units0.Add(unit);
         }
@@ -334,8 +334,8 @@ public class BattleScene : MonoBehaviour
         // 上
         for (int w = -14; w <= 14; w++)
         {
-            GameObject drag = GameObject.Instantiate<GameObject>(Qibing.gameObject);
-            drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+            GameObject model = GameObject.Instantiate<GameObject>(Qibing.gameObject);
+            model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
             GameObject unit = new GameObject();
             NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
             agent.radius = 0.75f;
@@ -347,15 +347,15 @@ public class BattleScene : MonoBehaviour
             btUnit.scene = this;
             btUnit.playerID = 1;
             btUnit.AP = 5;
-            drag.transform.SetParent(unit.transform, false);
+            model.transform.SetParent(unit.transform, false);
             qi1.Add(unit);
             units1.Add(unit);
         }
         // 下
         for (int w = -14; w <= 14; w++)
         {
-            GameObject drag = GameObject.Instantiate<GameObject>(Qibing.gameObject);
-            drag.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
+            GameObject model = GameObject.Instantiate<GameObject>(Qibing.gameObject);
+            model.GetComponent<GPUAnimator>().Play("stand", Random.Range(0f, 1f));
             GameObject unit = new GameObject();
             NavMeshAgent agent = unit.AddComponent<NavMeshAgent>();
             agent.radius = 0.75f;
@@ -368,7 +368,7 @@ public class BattleScene : MonoBehaviour
             btUnit.scene = this;
             btUnit.playerID = 0;
             btUnit.AP = 5;
-            drag.transform.SetParent(unit.transform, false);
+            model.transform.SetParent(unit.transform, false);
             qi0.Add(unit);
             units0.Add(unit);
         }

@@ -167,8 +167,8 @@ public class BehaviourData : MonoBehaviour
                     var intTable = LuaEnvironment.Instance().LuaEnv.NewTable();
                     for (int i = 0; i < count; i++)
                     {
-                        var str = behaviour.integers[idx + i];
-                        intTable.Set(i + 1, str);
+                        var value = behaviour.integers[idx + i];
+                        intTable.Set(i + 1, value);
                     }
 
                     propertyTable.SetInPath(pty.key, intTable);
@@ -187,8 +187,8 @@ public class BehaviourData : MonoBehaviour
                     var floatTable = LuaEnvironment.Instance().LuaEnv.NewTable();
                     for (int i = 0; i < count; i++)
                     {
-                        var str = behaviour.decimals[idx + i];
-                        floatTable.Set<int, double>(i + 1, str);
+                        var value = behaviour.decimals[idx + i];
+                        floatTable.Set<int, double>(i + 1, value);
                     }
 
                     propertyTable.SetInPath(pty.key, floatTable);

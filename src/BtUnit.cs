@@ -21,11 +21,11 @@ public class BtUnit : MonoBehaviour
     public int AP = 2;
     /// <summary>
     /// Parallel lists, one entry per hit in flight: attackPath holds the distance still to cover,
-    /// attackDis the target position when fired, and bullets the arrow object when arrow is set.
-    /// Their indices have to stay aligned.
+    /// attackTargets the target position when fired, and bullets the arrow object when arrow is
+    /// set. Their indices have to stay aligned.
     /// </summary>
     List<float> attackPath = new List<float>();
-    List<Vector3> attackDis = new List<Vector3>();
+    List<Vector3> attackTargets = new List<Vector3>();
     float deathTime;
     public GameObject arrow;
     List<GameObject> bullets = new List<GameObject>();
@@ -46,14 +46,14 @@ public class BtUnit : MonoBehaviour
         }
         for (int i = 0;i<attackPath.Count;i++)
         {
-            float far = Vector3.Distance(attackDis[i], this.transform.position);
+            float far = Vector3.Distance(attackTargets[i], this.transform.position);
             // Hits travel at 50 units per second. A target 25 away is hit after 0.5 seconds.
             attackPath[i] -= 50*Time.deltaTime;
             if (arrow)
             {
                 // The lerp runs from the target point back toward the shooter, so a shrinking
                 // attackPath moves the arrow toward the target.
-                Vector3 lerp = Vector3.Lerp(attackDis[i], this.transform.position, attackPath[i] / far);
+                Vector3 lerp = Vector3.Lerp(attackTargets[i], this.transform.position, attackPath[i] / far);
                 // The height arc is 5 at the midpoint and 0 at both ends, with exponent 1.7.
                 float high= (1 - Mathf.Pow(Mathf.Abs(attackPath[i] / far - 0.5f) * 2, 1.7f)) * 5;
                 lerp.y += high;
@@ -61,7 +61,7 @@ public class BtUnit : MonoBehaviour
                 // Samples the curve slightly further along to aim the arrow. The -90 degree turn
                 // matches the arrow model's axis.
                 float far2 = Mathf.Max(attackPath[i] / far - 0.1f, 0);
-                Vector3 lerp2 = Vector3.Lerp(attackDis[i], this.transform.position, far2);
+                Vector3 lerp2 = Vector3.Lerp(attackTargets[i], this.transform.position, far2);
                 float high2 = (1 - Mathf.Pow(Mathf.Abs(far2 - 0.5f) * 2, 1.7f)) * 5;
                 lerp2.y += high2;
                 bullets[i].transform.rotation = Quaternion.LookRotation(lerp2-lerp) * Quaternion.AngleAxis(-90, Vector3.up);
@@ -76,7 +76,7 @@ public class BtUnit : MonoBehaviour
                     target.HP = 0;
                 }
                 attackPath.RemoveAt(i);
-                attackDis.RemoveAt(i);
+                attackTargets.RemoveAt(i);
                 if (arrow)
                 {
                     Object.Destroy(bullets[i]);
@@ -145,7 +145,7 @@ public class BtUnit : MonoBehaviour
                 if (animator.CurrentClip != null && animator.CurrentClip.name.Contains("attack"))
                 {
                     attackPath.Add(far);
-                    attackDis.Add(target.transform.position);
+                    attackTargets.Add(target.transform.position);
                     this.transform.rotation = Quaternion.LookRotation(target.transform.position - this.transform.position);
                     if (arrow)
                     {
@@ -163,7 +163,7 @@ public class BtUnit : MonoBehaviour
                 // With no target, hits still in flight are dropped, because they have no unit to
                 // damage.
                 attackPath.Clear();
-                attackDis.Clear();
+                attackTargets.Clear();
                 if (arrow)
                 {
                     foreach (GameObject bullet in bullets)

@@ -8,8 +8,7 @@ public static class DateTimeEx
         date = date.ToUniversalTime();
         // One tick is 100 ns, so a second is 10,000,000 ticks. The division truncates to whole
         // seconds.
-        int ticks = (int)((date.Ticks - new System.DateTime(1970, 1, 1).Ticks) / 10000000);  //计算时间戳
-        return ticks;
+        return (int)((date.Ticks - new System.DateTime(1970, 1, 1).Ticks) / 10000000);  //计算时间戳
     }
 
     public static long Since1970MilSeconds()
@@ -17,8 +16,7 @@ public static class DateTimeEx
         var date = DateTime.Now;
         date = date.ToUniversalTime();
         // A millisecond is 10,000 ticks.
-        long ticks = ((date.Ticks - new System.DateTime(1970, 1, 1).Ticks) / 10000);  //计算毫秒
-        return ticks;
+        return ((date.Ticks - new System.DateTime(1970, 1, 1).Ticks) / 10000);  //计算毫秒
     }
 
 }

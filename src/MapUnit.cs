@@ -138,13 +138,13 @@ public class MapUnit : MonoBehaviour {
 		var totalDistance = dirNormal.magnitude / 2;
 
 		var prePos = target;
-		var dy = dirNormal.normalized;
+		var direction = dirNormal.normalized;
 		int i = 0;
 		for (; i < totalDistance - 1; i++) {
-			prePos = _createLine(dy, prePos, angle, i, 2f);
+			prePos = _createLine(direction, prePos, angle, i, 2f);
 		}
 		var lastDistance = Vector3.Distance(transform.position, prePos);
-		_createLine(dy, prePos, angle, i, lastDistance);
+		_createLine(direction, prePos, angle, i, lastDistance);
 	}
 
 	private Vector3 _createLine(Vector3 normal, Vector3 target, float angle, int index, float distance) {
@@ -174,10 +174,10 @@ public class MapUnit : MonoBehaviour {
 			// One dotted segment per waypoint pair, starting 0.15 past the earlier point; segments
 			// already passed are grey.
 			float angle = Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg - 90;
-			var normal = moveList[i] + (dir.normalized * 0.15f);
+			var segmentStart = moveList[i] + (dir.normalized * 0.15f);
 
-			lineRender.size = new Vector2(Vector3.Distance(normal, moveList[i + 1]), 0.15f);
-			lineRender.transform.position = Vector3.Lerp(normal, moveList[i + 1], 0.5f);
+			lineRender.size = new Vector2(Vector3.Distance(segmentStart, moveList[i + 1]), 0.15f);
+			lineRender.transform.position = Vector3.Lerp(segmentStart, moveList[i + 1], 0.5f);
 			lineRender.transform.rotation = Quaternion.AngleAxis(angle, Vector3.back);
 			var arrow = lineRender.transform.Find("linearrow");
 			lineRender.color = i >= currentIdx ? Color.white : greyColor;

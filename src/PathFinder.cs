@@ -174,13 +174,13 @@ public static class PathFinder
                         // not replace it.
                         if (!pathParent.ContainsKey(nearIndex))
                         {
-                            float num15 = costFunc(nodePos, nearPos);
+                            float stepCost = costFunc(nodePos, nearPos);
 
-                            if (num15 > 0)
+                            if (stepCost > 0)
                             {
                                 path_node nextNode;
                                 nextNode.position = nearPos;
-                                nextNode.cost = num15 + nodeCost;
+                                nextNode.cost = stepCost + nodeCost;
                                 swapList.Add(nextNode);
                                 pathParent.Add(nearIndex, node);
                             }

@@ -20,13 +20,13 @@ public class PolygonTouchImage : Image {
 	/// </summary>
 	public override bool Raycast(Vector2 sp, Camera eventCamera)
 	{
-		var dot = polygonCollider;
-		if(dot){
+		var hitCollider = polygonCollider;
+		if(hitCollider){
 			Vector3 point3D;
 			// The screen point is projected onto the parent's rectangle plane and then checked
 			// against the collider in world space.
 			RectTransformUtility.ScreenPointToWorldPointInRectangle(transform.parent.GetComponent<RectTransform>(), sp, eventCamera, out point3D);
-			return dot.OverlapPoint((Vector2)point3D);
+			return hitCollider.OverlapPoint((Vector2)point3D);
 		}
 		return base.Raycast(sp, eventCamera);
 	} 

@@ -75,11 +75,11 @@ public class QRBehaviour : MonoBehaviour {
             // Reads a centred size by size square, taken from texture dimensions. For example, a
             // 1080-wide texture gives x = (1080-512)/2 = 284. This assumes the camera texture is at
             // least size by size.
-            int width = webCamTexture.width - size;
-            int height = webCamTexture.height - size;
-            width /= 2;
-            height /= 2;
-            var cols = webCamTexture.GetPixels(width, height, size, size);
+            int x = webCamTexture.width - size;
+            int y = webCamTexture.height - size;
+            x /= 2;
+            y /= 2;
+            var cols = webCamTexture.GetPixels(x, y, size, size);
             Color32[] retval = new Color32[cols.Length];
             for (int i = 0; i < cols.Length; i++)
             {

@@ -262,20 +262,18 @@ public class TimeCounter : MonoBehaviour
                 }
             case TimerType.MSECOND:
                 {
-                    // Despite the names, "second" holds whole minutes and "min" holds leftover
-                    // seconds. Example: 125 gives 2 and 5.
-                    var second = (long)Math.Floor(tick / 60.0);
-                    var min = tick % 60;
-                    _setstring(this.format, second, min);
+                    // Example: 125 gives 2 minutes and 5 seconds.
+                    var minute = (long)Math.Floor(tick / 60.0);
+                    var second = tick % 60;
+                    _setstring(this.format, minute, second);
                     break;
                 }
             case TimerType.HMINUTE:
                 {
                     var hour = (long)Math.Floor(tick / 3600.0);
-                    // "second" here is the minute part of the hour. Example: 3725 gives 1 hour and
-                    // 2.
-                    var second = (tick / 60) % 60;
-                    _setstring(this.format, hour, second);
+                    // Example: 3725 gives 1 hour and 2 minutes.
+                    var minute = (tick / 60) % 60;
+                    _setstring(this.format, hour, minute);
                     break;
                 }
             case TimerType.HMSECOND:

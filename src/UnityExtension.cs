@@ -633,17 +633,17 @@ public static class UnityExtension
     /// </summary>
     public static Rect GetScreenRect(this Collider collider, Camera camera)
     {
-        var bounds = collider.bounds.center;
+        var center = collider.bounds.center;
         var extents = collider.bounds.extents;
-        var boundsCorners = new Bounds(camera.WorldToScreenPoint(new Vector3(bounds.x - extents.x, bounds.y - extents.y, bounds.z - extents.z)), Vector3.zero);
+        var boundsCorners = new Bounds(camera.WorldToScreenPoint(new Vector3(center.x - extents.x, center.y - extents.y, center.z - extents.z)), Vector3.zero);
 
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x + extents.x, bounds.y - extents.y, bounds.z - extents.z)));
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x - extents.x, bounds.y - extents.y, bounds.z + extents.z)));
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x + extents.x, bounds.y - extents.y, bounds.z + extents.z)));
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x - extents.x, bounds.y + extents.y, bounds.z - extents.z)));
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x + extents.x, bounds.y + extents.y, bounds.z - extents.z)));
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x - extents.x, bounds.y + extents.y, bounds.z + extents.z)));
-        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(bounds.x + extents.x, bounds.y + extents.y, bounds.z + extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x + extents.x, center.y - extents.y, center.z - extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x - extents.x, center.y - extents.y, center.z + extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x + extents.x, center.y - extents.y, center.z + extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x - extents.x, center.y + extents.y, center.z - extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x + extents.x, center.y + extents.y, center.z - extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x - extents.x, center.y + extents.y, center.z + extents.z)));
+        boundsCorners.Encapsulate(camera.WorldToScreenPoint(new Vector3(center.x + extents.x, center.y + extents.y, center.z + extents.z)));
 
         var w = boundsCorners.size.x * CanvasAdaptor.WidthRate;
         var h = boundsCorners.size.y * CanvasAdaptor.HeightRate;

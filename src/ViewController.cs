@@ -119,9 +119,9 @@ public class ViewController : MonoBehaviour {
 	}
 
 	public void RemoveChildrenBy(string name, bool bDestroy) {
-		ViewController how = GetSubView(name);
-		if (how) {
-			RemoveChildren(how, bDestroy);
+		ViewController sub = GetSubView(name);
+		if (sub) {
+			RemoveChildren(sub, bDestroy);
 		}
 	}
 

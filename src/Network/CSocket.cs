@@ -162,9 +162,9 @@ namespace Network
       {
         socket = new Socket(ipAddress.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
-        var punnyEndPoint = new IPEndPoint(ipAddress, port);
+        var remoteEndPoint = new IPEndPoint(ipAddress, port);
 
-        socket.BeginConnect(punnyEndPoint, result => { ConnectionResult(result); }, socket);
+        socket.BeginConnect(remoteEndPoint, result => { ConnectionResult(result); }, socket);
 
         // Waits the full TimeoutSec even when the connect finishes early. Only a socket still
         // CONNECTING after the wait is treated as timed out.

@@ -314,8 +314,8 @@ namespace libx {
         }
 
         // 更新进度
-        void onDownloaderUpdate(long a, long b, float c) {
-            onUpdateProgress?.Invoke(a, b, c);
+        void onDownloaderUpdate(long downloaded, long total, float speed) {
+            onUpdateProgress?.Invoke(downloaded, total, speed);
         }
 
         // 更新完成，存储版本号并重新初始化

@@ -4,7 +4,7 @@ namespace Xiaomi.GameSDK
 {
     public interface IMiSDKLoginCallback
     {
-        void FinishLoginProcess(int code, MiAccountInfo var2);
+        void FinishLoginProcess(int code, MiAccountInfo accountInfo);
     }
 }
 
