@@ -107,7 +107,7 @@ public class BattleScene : MonoBehaviour
             // (0.8) a zero-HP unit dies, at 9000 (0.9) it waits. The break also stops the loop
             // right after Remove, so the enumerator is not used again after the list has changed.
             BtUnit unit = go.GetComponent<BtUnit>();
-            if (unit.HP == 0 && (float)units0.Count / (float)unitsCount0 > (float)HP0 / (float)MaxHP0)
+            if (unit.HP == 0 && (float)units0.Count / (float)unitsCount0 > HP0 / (float)MaxHP0)
             {
                 unit.Die();
                 units0die.Add(go);
@@ -119,7 +119,7 @@ public class BattleScene : MonoBehaviour
         foreach (GameObject go in units1)
         {
             BtUnit unit = go.GetComponent<BtUnit>();
-            if (unit.HP == 0 && (float)units1.Count / (float)unitsCount1 > (float)HP1 / (float)MaxHP1)
+            if (unit.HP == 0 && (float)units1.Count / (float)unitsCount1 > HP1 / (float)MaxHP1)
             {
                 unit.Die();
                 units1die.Add(go);

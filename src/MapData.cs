@@ -30,11 +30,8 @@ public class MapData
         return SceneManager.Instance.GetGridConfig(x, y);
     }
 
-    /// <summary>
-    /// The terrain value is cast to int so callers on the Lua side get a plain number.
-    /// </summary>
     public static int GetTerrain(int x, int y)
     {
-        return (int)SceneManager.Instance.GetTerrain(x, y);
+        return SceneManager.Instance.GetTerrain(x, y);
     }
 }

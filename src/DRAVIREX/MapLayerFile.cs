@@ -458,7 +458,7 @@ namespace DRAVIREX
 
             int layerCount = stream.ReadInt32();
             if (callback != null)
-                callback((int)0, (int)((int)stream.BaseStream.Length / 1024));
+                callback(0, (int)stream.BaseStream.Length / 1024);
             yield return Awaiters.FixedUpdate;
             //读取所有层
             for (int i = 0; i < layerCount; ++i)
@@ -752,11 +752,11 @@ namespace DRAVIREX
             // The final progress call uses layerCount*4 for both values, so it signals completion
             // on a different scale from the kilobyte reports.
             if (callback != null)
-                callback((int)layerCount * 4, (int)layerCount * 4);
+                callback(layerCount * 4, layerCount * 4);
 
             yield return Awaiters.NextFrame;
-            (MonoSingleton<MapLayerManager>.Instance.mapDataStream as Stream).Close();
-            (MonoSingleton<MapLayerManager>.Instance.mapDataStream as Stream).Dispose();
+            MonoSingleton<MapLayerManager>.Instance.mapDataStream.Close();
+            MonoSingleton<MapLayerManager>.Instance.mapDataStream.Dispose();
         }
         [System.Serializable]
         public struct LayerList

@@ -867,7 +867,7 @@ namespace GameScene
                 return null;
             }
 
-            var sp = LoadDotLine((int) Color);
+            var sp = LoadDotLine(Color);
             var dl = new DottedLineObject(sp);
             dl.SetLine(path);
             dl.CallCheck(0);

@@ -62,7 +62,7 @@ namespace Network
                 var request = new Heartbeat.ping_req()
                 {
                     ClientTimestamp =
-                        (long)DateTimeOffset.Now.ToUnixTimeMilliseconds(),
+                        DateTimeOffset.Now.ToUnixTimeMilliseconds(),
                 };
                 Post((ushort)GameCmd.CMDCODE.CMD_CODE_PING,
                     request.ToByteArray());

@@ -103,7 +103,7 @@ namespace Network
                 var request = new Heartbeat.ping_req()
                 {
                     ClientTimestamp =
-                        (long)DateTimeOffset.Now.ToUnixTimeMilliseconds(),
+                        DateTimeOffset.Now.ToUnixTimeMilliseconds(),
                 };
                 Post((ushort)GameCmd.CMDCODE.CMD_CODE_PING,
                     request.ToByteArray());
@@ -145,7 +145,7 @@ namespace Network
         /// </summary>
         public long GetServerMillSeconds()
         {
-            return (long)DateTimeOffset.Now.ToUnixTimeMilliseconds() - ServerTimeDelta;
+            return DateTimeOffset.Now.ToUnixTimeMilliseconds() - ServerTimeDelta;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace Network
         /// </summary>
         public double GetServerMillSeconds2()
         {
-            return ((long)DateTimeOffset.Now.ToUnixTimeMilliseconds() -
+            return (DateTimeOffset.Now.ToUnixTimeMilliseconds() -
                     ServerTimeDelta) * 0.001;
         }
 
@@ -162,7 +162,7 @@ namespace Network
         /// </summary>
         public int GetServerSeconds()
         {
-            return (int)(((long)DateTimeOffset.Now.ToUnixTimeMilliseconds() -
+            return (int)((DateTimeOffset.Now.ToUnixTimeMilliseconds() -
                           ServerTimeDelta) * 0.001);
         }
 
@@ -192,7 +192,7 @@ namespace Network
         void handleHeartBet(byte[] buffer, int offset, int len)
         {
             var notify = Heartbeat.ping_res.Parser.ParseFrom(buffer, offset, len);
-            var now = (long)DateTimeOffset.Now.ToUnixTimeMilliseconds();
+            var now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
             var delta = Mathf.FloorToInt((now - notify.ClientTimestamp) * 0.5f);
             // NetDelay <= 0 means no usable sample has been seen yet, so the first reply always
             // sets the offset.

@@ -139,7 +139,7 @@ namespace ThreeCountries
                 Destroy(linesObj);
             }
             linesObj = new GameObject("DottedLineObjParent");
-            Vector3 startPos = (Vector3)v3s[0];
+            Vector3 startPos = v3s[0];
             
             for (int i = 1; i < v3s.Count; i++)
             {
