@@ -892,9 +892,7 @@ namespace GameScene
             // The camera's rotation is applied to a -10 z offset so the target tile sits under the
             // view. The current z is then kept so depth never changes.
             var poscamera = MainCamera.transform.rotation * rot + (Vector3) pos;
-            var v3 = MainCamera.transform.position;
-            var zv3 = v3.z;
-            poscamera.z = zv3;
+            poscamera.z = MainCamera.transform.position.z;
             PlayerCameraChangeEffect(poscamera);
         }
 
