@@ -116,16 +116,14 @@ public class BehaviourData : MonoBehaviour
             int idx;
             int count;
 
-            var proertys = behaviour.propertys;
-
-            foreach (var pty in proertys)
+            foreach (var pty in behaviour.propertys)
             {
                 // Types 0 and 1 are ints, 2 and 3 floats, 4 and 5 strings, 6 and 7 objects; odd
                 // codes are arrays read from idx through idx + count - 1.
                 type = (pty.type & TYPE_FLAG) >> TYPE_MOVE_BYTE;
                 idx = (pty.type & INDEX_FLAG) >> INDEX_MOVE_BYTE;
 
-                if (type == 6)
+                if (type == (int)DynamicEnum.OBJECT)
                 {
                     //object 
                     var o = behaviour.objects[idx];
@@ -136,7 +134,7 @@ public class BehaviourData : MonoBehaviour
                         propertyTable.SetInPath(pty.key, o);
                     }
                 }
-                else if (type == 7)
+                else if (type == (int)DynamicEnum.OBJECT_ARRAY)
                 {
                     //object 
                     count = pty.type & COUNT_FLAG;
@@ -154,13 +152,13 @@ public class BehaviourData : MonoBehaviour
 
                     propertyTable.SetInPath(pty.key, oTable);
                 }
-                else if (type == 0)
+                else if (type == (int)DynamicEnum.INTEGER)
                 {
                     //int
                     var it = behaviour.integers[idx];
                     propertyTable.SetInPath(pty.key, it);
                 }
-                else if (type == 1)
+                else if (type == (int)DynamicEnum.INTEGER_ARRAY)
                 {
                     //int
                     count = pty.type & COUNT_FLAG;
@@ -173,14 +171,14 @@ public class BehaviourData : MonoBehaviour
 
                     propertyTable.SetInPath(pty.key, intTable);
                 }
-                else if (type == 2)
+                else if (type == (int)DynamicEnum.DECIMAL)
                 {
                     //float 
                     var it = behaviour.decimals[idx];
                     // Floats go into Lua as doubles.
                     propertyTable.SetInPath<double>(pty.key, it);
                 }
-                else if (type == 3)
+                else if (type == (int)DynamicEnum.DECIMAL_ARRAY)
                 {
                     //float 
                     count = pty.type & COUNT_FLAG;
@@ -193,13 +191,13 @@ public class BehaviourData : MonoBehaviour
 
                     propertyTable.SetInPath(pty.key, floatTable);
                 }
-                else if (type == 4)
+                else if (type == (int)DynamicEnum.STRING)
                 {
                     //string
                     var it = behaviour.strings[idx];
                     propertyTable.SetInPath(pty.key, it);
                 }
-                else if (type == 5)
+                else if (type == (int)DynamicEnum.STRING_ARRAY)
                 {
                     //string
                     count = pty.type & COUNT_FLAG;
