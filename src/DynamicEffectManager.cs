@@ -141,7 +141,7 @@ public class MaCheUnit
         Vector3 dir = to - from;
         // Atan2(x, y) measures the angle from +y in degrees, from -180 to 180. Each range maps to
         // one sprite direction index.
-        float v = Mathf.Atan2(dir.x, dir.y) * 57.29578f;
+        float v = Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg;
         //  角度区间使用 -180 -- 180
         if (v < -140.0f)
         {

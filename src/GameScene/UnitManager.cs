@@ -941,7 +941,7 @@ namespace GameScene
                         var lua = CacheData.GetResAddr(cfg.type - 1000);
                         if (lua != null)
                         {
-                            var kind = lua.Get<int, string>(3);
+                            var kind = lua.Get<int, string>((int)ResAddrField.Type);
                             if (kind == "106")
                             {
                                 ResAddrInfo resAddrInfo = new ResAddrInfo();

@@ -169,7 +169,7 @@ namespace Network
 
             // The frame is the 4-byte prefix, 9 header bytes and the payload. The serialized
             // header is expected to fill the first 13 bytes.
-            byte[] realBuffer = new byte[HeadLength + 9 + buffer.Length];
+            byte[] realBuffer = new byte[HeadLength + Pack.PKGLENGTH + buffer.Length];
             byte[] headBuffer = SerializeHeader(head);
             Array.Copy(headBuffer, 0, realBuffer, 0, headBuffer.Length);
             Array.Copy(buffer, 0, realBuffer, headBuffer.Length, buffer.Length);

@@ -11,10 +11,10 @@ namespace libx {
 
         public static string GetDisplaySpeed(float downloadSpeed)
         {
-            // 0.00000095367431640625 is 1/1048576, so 2097152 B/s shows as "2.00MB/s".
+            // BYTES_2_MB is 1/1048576, so 2097152 B/s shows as "2.00MB/s".
             if (downloadSpeed >= 1048576f)
             {
-                return string.Format("{0:f2}MB/s", downloadSpeed * 0.00000095367431640625f);
+                return string.Format("{0:f2}MB/s", downloadSpeed * BYTES_2_MB);
             }
             if (downloadSpeed >= 1024f)
             {
@@ -27,7 +27,7 @@ namespace libx {
         {
             if (downloadSize >= 1048576L)
             {
-                return string.Format("{0:f2}MB", downloadSize * 0.00000095367431640625f);
+                return string.Format("{0:f2}MB", downloadSize * BYTES_2_MB);
             }
             if (downloadSize >= 1024L)
             {
