@@ -4,8 +4,7 @@ namespace XLua
 {
     /// <summary>
     /// The part of the generated WrapPusher that XLuaGenToCSharp.cs calls: its enums go to Lua as one
-    /// cached userdata per value, so that values compare equal in Lua. It comes into the build with
-    /// XLuaGenToCSharp.cs, once all its types are in.
+    /// cached userdata per value, so that values compare equal in Lua.
     /// </summary>
     public partial class ObjectTranslator
     {
