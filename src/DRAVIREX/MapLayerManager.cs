@@ -469,13 +469,13 @@ namespace DRAVIREX {
         Mesh PointMesh;
         Mesh PointMeshRed;
         Dictionary<Color, Mesh> exportMeshes = new Dictionary<Color, Mesh>();
-        private Mesh GetExportMesh(Color color, Color[] colors)
+        private Mesh GetExportMesh(Color color)
         {
             Mesh mesh;
             if (!exportMeshes.TryGetValue(color, out mesh))
             {
                 mesh = UnityEngine.Object.Instantiate(exportMesh);
-                mesh.colors = colors;
+                mesh.colors = new Color[] { color, color, color, color };
                 exportMeshes[color] = mesh;
             }
             return mesh;
@@ -483,9 +483,8 @@ namespace DRAVIREX {
         public void DrawExportMap(string type, Color color, MapLayer layer, CommandBuffer buf)
         {
             if (layer.dynamicProjs == null) return;
-            var colors = new Color[] { color, color, color, color };
             // Every instance drawn from this call shares this one vertex colour.
-            var mesh = GetExportMesh(color, colors);
+            var mesh = GetExportMesh(color);
             // Matrices are flushed in batches of 1000, below the instancing limit of 1023 per
             // call. Example: 2500 matching tiles draw as 1000, 1000 and 500.
             var matrixes = new Matrix4x4[1000];
@@ -513,8 +512,7 @@ namespace DRAVIREX {
         public void DrawExportMapMaskLayer(string type, Color color, MapLayer layer, MapLayer maskLayer, string maskType, CommandBuffer buf)
         {
             if (layer.dynamicProjs == null) return;
-            var colors = new Color[] { color, color, color, color };
-            var mesh = GetExportMesh(color, colors);
+            var mesh = GetExportMesh(color);
             var matrixes = new Matrix4x4[1000];
             var matindex = 0;
             for (int i = 0; i < layer.dynamicProjs.Length; ++i)
