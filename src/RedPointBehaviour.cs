@@ -101,6 +101,9 @@ public class RedPointBehaviour : MonoBehaviour
         {
             if(!string.IsNullOrEmpty(_treeNode))
             {
+                // Setting the same path again drops the old subscription first, so the node keeps
+                // one receiver for this badge.
+                ResetPoint();
                 curNode = RedPointTree.Regist(treeNode, OnRedPointNotify);
                 OnRedPointNotify(curNode != null ? curNode.GetNum() : 0);
             }

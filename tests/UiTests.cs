@@ -283,6 +283,12 @@ public class UiTests
         Assert.False(dot.gameObject.activeSelf);
         RedPointTree.SetSystemEnable(true);
         Assert.True(dot.gameObject.activeSelf);
+
+        // Watching the same path again keeps one subscription: a hidden badge no longer follows the count.
+        RedPointTree.GoWatch(mail, "mail");
+        mail.SetActive(false);
+        RedPointTree.SetRedNum("mail.new", 7);
+        Assert.Equal("1", dot.Find("Num").GetComponent<Text>().text);
     }
 
     const string ListPrefab = @"{""name"":""List"",""components"":[{""type"":""RecyclePool"",""fields"":{
