@@ -121,7 +121,7 @@ public class NetworkGameTests
     }
 
     // A message posted before the login is replayed after it even when a request of the same command waits
-    // with it.
+    // with it. A replayed request whose owner was destroyed meanwhile is sent, but its handler stays silent.
     [Fact]
     public void APostQueuedBeforeTheLoginIsSentBesideARequestOfTheSameCommand()
     {
@@ -132,12 +132,18 @@ public class NetworkGameTests
         try
         {
             game.Initialize("127.0.0.1", (short)server.Port, 1);
-            Pack reply = null;
+            Pack reply = null, late = null;
+            var owner = new GameObject("Owner");
+            game.TryRequest(78, new byte[] { 3 }, p => late = p, owner);
+            UnityEngine.Object.Destroy(owner);
+            LoopbackServer.Run(1);
             game.TryRequest(77, new byte[] { 1 }, p => reply = p);
             game.TryPost(77, new byte[] { 2 });
             Assert.True(LoopbackServer.Frames(() => game.isConnected()));
             game.ResendCacheMessages();
             Assert.True(LoopbackServer.Frames(() => reply != null && Count(log, "cmd 77") == 2));
+            Assert.Single(log, l => l.Contains("cmd 78"));
+            Assert.Null(late);
         }
         finally
         {

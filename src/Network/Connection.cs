@@ -394,10 +394,12 @@ namespace Network
       HasVerify = true;
       foreach (var pack in resendPacks)
       {
+        // A queued request is replayed through its own TempReciver, which keeps its owner check: a reply
+        // for an owner destroyed meanwhile is dropped.
         if (pack.reciver == null)
           Post(pack.CmdCode, pack.Packet);
         else
-          Request(pack.CmdCode, pack.Packet, pack.reciver.GetReciver(), pack.reciver.GetRefObj(), 5000);
+          Request(pack.CmdCode, pack.Packet, pack.reciver.Invoke, null, 5000);
         Debug.LogWarning(string.Format("[{0}] ResendCacheMessages: {1}, {2}", this.GetType().Name, pack.CmdCode, pack.Packet.Length));
       }
       resendPacks.Clear();
